@@ -1,0 +1,66 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Despawns a pooled projectile after disTime seconds and then deactivates its parent so it can be
+/// reused.
+/// </summary>
+public class Disappear : MonoBehaviour
+{
+    public Animator anim;
+
+    public GameObject trail;
+
+    public float disTime;
+
+    private AudioSource audi01;
+
+    private float soundMultiplier;
+
+    private void PlaySound(AudioSource source, float pitch, float volume)
+    {
+        source.volume = volume * soundMultiplier;
+        source.pitch = pitch;
+        source.Play();
+    }
+
+    private void Start()
+    {
+        audi01 = GetComponent<AudioSource>();
+        // A stored VolumeSound of 0 mutes the sound, because it scales every volume.
+        soundMultiplier = PlayerPrefs.GetInt("VolumeSound", 1);
+        StartCoroutine(Disapear());
+    }
+
+    private void OnEnable()
+    {
+        GetComponent<CircleCollider2D>().enabled = true;
+        anim.SetBool("Restart", value: false);
+        StartCoroutine(Disapear());
+        StartCoroutine(ActivateTrail());
+    }
+
+    private IEnumerator ActivateTrail()
+    {
+        // The trail turns on one physics step after enabling, so it does not streak from the old
+        // off-screen position.
+        yield return new WaitForFixedUpdate();
+        trail.SetActive(value: true);
+    }
+
+    private IEnumerator Disapear()
+    {
+        yield return new WaitForSeconds(disTime);
+        trail.SetActive(value: false);
+        anim.SetTrigger("Disapear");
+        GetComponent<CircleCollider2D>().enabled = false;
+        PlaySound(audi01, 1f, 0.1f);
+        yield return new WaitForSeconds(0.5f);
+        // Moved far off-screen before the restart animation so it is not seen snapping back.
+        base.transform.position = new Vector3(-1000f, -1000f, 0f);
+        yield return new WaitForFixedUpdate();
+        anim.SetBool("Restart", value: true);
+        yield return new WaitForSeconds(0.3f);
+        base.transform.parent.gameObject.SetActive(value: false);
+    }
+}

@@ -1,0 +1,46 @@
+using UnityEngine;
+using System.Collections;
+
+public class MovingPIT : MonoBehaviour {
+    GameObject player, cam;
+    PlayerScript playScript;
+    public float speed;
+    public float maxpos;
+
+    bool wait;
+	// Use this for initialization
+	void Start ()
+    {
+        player = GameObject.FindGameObjectWithTag("Player");
+        playScript = player.GetComponent<PlayerScript>();
+        cam = GameObject.FindGameObjectWithTag("MainCamera");
+        StartCoroutine(Wait());
+    }
+
+    IEnumerator Wait()
+    {
+        yield return new WaitForSeconds(1.0f);
+        wait = true;
+    }
+
+    void FixedUpdate()
+    {
+        // Pit stays still until the first tap made while the player is above y = 0.
+        if (speed == 0 && Input.GetMouseButtonDown(0)) //TURN ON PIT AFTER PLAYER STARTS
+        {
+            if (player.transform.position.y > 0)
+                speed = 1;
+        }
+
+        // Rises 0.002 * speed per physics tick, only while below the camera by 1.5, after the
+        // one-second delay, and while the player is alive and not squished.
+        if (transform.position.y < cam.transform.position.y - 1.5f && wait && playScript.health > 0 && !playScript.squish)
+        transform.position = new Vector3(transform.position.x, transform.position.y + (0.002f * speed), transform.position.z);
+
+        // Never falls more than maxpos behind the player; jumps up to that gap instead.
+        if (player.transform.position.y - transform.position.y > maxpos && player.activeSelf && wait)
+        {
+            transform.position = new Vector3(transform.position.x, player.transform.position.y - maxpos, transform.position.z);
+        }
+	}
+}
