@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Facebook.Unity;
 using Facebook;
-using SimpleJSON;
 
 /// <summary>
 /// Level controller on a trigger object: pauses and resumes play, advances or restarts levels, and

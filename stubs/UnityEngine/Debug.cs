@@ -1,0 +1,47 @@
+// Stand-in for Unity's Debug: Log, LogWarning and LogError write to the console and to lists the
+// host can read (and to an optional host hook); DrawRay draws nothing (there is no editor view).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Debug
+    {
+        static readonly List<string> messages = new List<string>();
+        static readonly List<string> errors = new List<string>();
+
+        /// <summary>Every logged message (Log, LogWarning, LogError), oldest first.</summary>
+        public static IReadOnlyList<string> Messages => messages;
+
+        /// <summary>The messages passed to LogError, oldest first.</summary>
+        public static IReadOnlyList<string> Errors => errors;
+
+        /// <summary>Optional host hook called with each message.</summary>
+        public static Action<string> LogHandler { get; set; }
+
+        public static void Log(object message) => Write(message?.ToString() ?? "Null", false);
+
+        public static void LogWarning(object message) => Write(message?.ToString() ?? "Null", false);
+
+        public static void LogError(object message) => Write(message?.ToString() ?? "Null", true);
+
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color)
+        {
+        }
+
+        static void Write(string text, bool error)
+        {
+            messages.Add(text);
+            if (error) errors.Add(text);
+            Console.WriteLine(text);
+            LogHandler?.Invoke(text);
+        }
+
+        internal static void ResetStandIn()
+        {
+            messages.Clear();
+            errors.Clear();
+            LogHandler = null;
+        }
+    }
+}

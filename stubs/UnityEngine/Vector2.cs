@@ -1,0 +1,71 @@
+// Stand-in for Unity's Vector2: a 2D point/direction with the arithmetic the scripts and stubs use.
+using System;
+
+namespace UnityEngine
+{
+    public struct Vector2
+    {
+        public float x;
+        public float y;
+
+        public Vector2(float x, float y)
+        {
+            this.x = x;
+            this.y = y;
+        }
+
+        public static Vector2 zero => new Vector2(0f, 0f);
+        public static Vector2 one => new Vector2(1f, 1f);
+        public static Vector2 right => new Vector2(1f, 0f);
+        public static Vector2 left => new Vector2(-1f, 0f);
+        public static Vector2 up => new Vector2(0f, 1f);
+        public static Vector2 down => new Vector2(0f, -1f);
+
+        public float sqrMagnitude => x * x + y * y;
+        public float magnitude => MathF.Sqrt(sqrMagnitude);
+
+        public Vector2 normalized
+        {
+            get
+            {
+                Vector2 v = this;
+                v.Normalize();
+                return v;
+            }
+        }
+
+        public void Normalize()
+        {
+            float m = magnitude;
+            if (m > 1e-5f)
+            {
+                x /= m;
+                y /= m;
+            }
+            else
+            {
+                x = y = 0f;
+            }
+        }
+
+        public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
+
+        public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
+
+        public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
+        public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
+        public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
+        public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
+        public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
+        public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
+        public static bool operator ==(Vector2 a, Vector2 b) => (a - b).sqrMagnitude < 9.99999944E-11f;
+        public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
+
+        public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
+        public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
+
+        public override bool Equals(object other) => other is Vector2 v && x.Equals(v.x) && y.Equals(v.y);
+        public override int GetHashCode() => HashCode.Combine(x, y);
+        public override string ToString() => FormattableString.Invariant($"({x:F2}, {y:F2})");
+    }
+}
