@@ -20,6 +20,9 @@ public static class Host
         output = print ?? (s => { });
         System.IO.Directory.CreateDirectory(saveFolder);
         EngineLoop.Reset(saveFolder);
+        // A launch is a new process: the game's static fields start at their defaults.
+        foreach (FieldInfo f in typeof(DataScript).Assembly.GetTypes().SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)))
+            if (!f.IsLiteral && !f.IsInitOnly && !f.FieldType.IsGenericTypeDefinition && !f.DeclaringType.ContainsGenericParameters) f.SetValue(null, null);
         Debug.LogHandler = s => output(s);
         Screen.width = 1080;
         Screen.height = 1920;

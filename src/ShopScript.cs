@@ -127,7 +127,7 @@ public class ShopScript : MonoBehaviour
             price = ChestPrices[chestNumber];
         }
 
-        if (data.Gold < price || LockedInChests(rewardType).Count < numberReward)
+        if (data.Gold < price || (rewardType != 0 && LockedInChests(rewardType).Count < numberReward))
         {
             menuSounds.PlayWrongButtonSound();
             return;
