@@ -311,7 +311,7 @@ public class MenuCamera : MonoBehaviour
 
                 }
                 else if(!scrolling && !achievBool &&
-                    (Mathf.Abs(Input.mousePosition.y - posStartY) < Mathf.Abs(Input.mousePosition.x-posStartX) && Mathf.Abs(Input.mousePosition.y - posStartY) > (3 * DPImultiplier))
+                    (Mathf.Abs(Input.mousePosition.y - posStartY) < Mathf.Abs(Input.mousePosition.x-posStartX) && Mathf.Abs(Input.mousePosition.x - posStartX) > (3 * DPImultiplier))
                     || swiping)
                 {
                     swiping = true; 

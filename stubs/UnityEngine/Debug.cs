@@ -1,5 +1,5 @@
-// Stand-in for Unity's Debug: Log, LogWarning and LogError write to the console and to lists the
-// host can read (and to an optional host hook); DrawRay draws nothing (there is no editor view).
+// Stand-in for Unity's Debug: Log, LogWarning and LogError go to lists the host can read and to
+// the host's hook (the console when none is set); DrawRay draws nothing (there is no editor view).
 using System;
 using System.Collections.Generic;
 
@@ -33,8 +33,7 @@ namespace UnityEngine
         {
             messages.Add(text);
             if (error) errors.Add(text);
-            Console.WriteLine(text);
-            LogHandler?.Invoke(text);
+            (LogHandler ?? Console.WriteLine)(text);
         }
 
         internal static void ResetStandIn()
