@@ -14,8 +14,8 @@ public static class Host
 {
     static Action<string> output = s => { };
 
-    /// <summary>Clears the world and starts SplashScene with its save in saveFolder.</summary>
-    public static void Start(string saveFolder, Action<string> print)
+    /// <summary>Clears the world and starts SplashScene with its save in saveFolder, on a device set to language.</summary>
+    public static void Start(string saveFolder, Action<string> print, SystemLanguage language = SystemLanguage.English)
     {
         output = print ?? (s => { });
         System.IO.Directory.CreateDirectory(saveFolder);
@@ -27,6 +27,7 @@ public static class Host
         Screen.width = 1080;
         Screen.height = 1920;
         Screen.dpi = 450;
+        Application.systemLanguage = language;
         SceneManager.RegisterScene("SplashScene", 0, SplashScene.Build);
         SceneManager.RegisterScene("SettingsMenu", 1, MenuScene.Build);
         SceneManager.RegisterScene("Infinite_Dungeon", 2, DungeonScene.Build);

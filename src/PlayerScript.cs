@@ -93,6 +93,9 @@ public class PlayerScript : MonoBehaviour
 			dir = Vector2.up;
 		rb2d.velocity = dir.normalized * strength;
 		started = true;
+		// The stones slide one step each time the player launches.
+		foreach (StoneScript stone in FindObjectsOfType<StoneScript>())
+			stone.MoveStone();
 
 		List<AudioClip> clips = audioScript.LaunchLow;
 		if (strength > maxLaunch * 0.66f)

@@ -139,6 +139,21 @@ public static class DungeonScene
         GameObject pitVisual = Make("PitVisual", null, null, 0f, -3f);
         pitVisual.Add<SpriteRenderer>().sprite = Blank("pit");
         pitVisual.Add<followPit>();
+        // Blend-mode effects: the pit's glow falls back to a plain sprite on low-end devices, the
+        // light beams hide.
+        GameObject pitGlow = Make("PitGlow", pitVisual.transform, null, 0f, 1f);
+        pitGlow.Add<SpriteRenderer>().sprite = Blank("pit_glow");
+        pitGlow.Add<BlendModes.BlendModeEffect>();
+        BlendModeToGrab glowGrab = pitGlow.Add<BlendModeToGrab>();
+        glowGrab.deactivateBlend = true;
+        glowGrab.spriteDefault = new Material { name = "SpriteDefault" };
+        glowGrab.spriteAndroid = Blank("pit_glow_plain");
+        glowGrab.newColor = new Color(1f, 0.5f, 0.2f, 0.6f);
+        GameObject beams = Make("LightBeams", cam.transform, null, 0f, 0f);
+        beams.transform.localPosition = new Vector3(0f, 0f, 15f);
+        beams.Add<SpriteRenderer>().sprite = Blank("light_beams");
+        beams.Add<BlendModes.BlendModeEffect>();
+        beams.Add<BlendModeToGrab>().spriteDefault = new Material { name = "SpriteDefault" };
 
         // ---- Clock.
         Make("Clock", null, "Clock").Add<ClockScript>();
@@ -184,8 +199,8 @@ public static class DungeonScene
             generation.Blocks.Add(MakePrefab(block));
         }
 
-        // ---- The first floor: pillars (level 0 only) and a fixed block holding one of each
-        // enemy, prop and hazard (its BlockScript is set to choose trap 1).
+        // ---- The first floor: its ground, and on level 0 only (StartPillars) the pillars and a
+        // fixed block holding one of each enemy, prop and hazard (its BlockScript chooses trap 1).
         GameObject startFloor = Make("StartFloor", null, null, 0f, 0f);
         GameObject ground = Make("Ground", startFloor.transform, null, 0f, 0.9f);
         ground.layer = Walls;
@@ -194,7 +209,7 @@ public static class DungeonScene
         pillars.Add<StartPillars>();
         Make("PillarLeft", pillars.transform, null, -2f, 2f).Add<SpriteRenderer>().sprite = Blank("pillar");
         Make("PillarRight", pillars.transform, null, 2f, 2f).Add<SpriteRenderer>().sprite = Blank("pillar");
-        Block("StartBlock", startFloor.transform, background, coin, points, true);
+        Block("StartBlock", pillars.transform, background, coin, points, true);
 
         // ---- Medal ribbons at 100, 200 and 300 m.
         string[] medals = { "RibbonBronze", "RibbonSilver", "RibbonGold" };
@@ -355,8 +370,7 @@ public static class DungeonScene
         levels.DiamondValue = 250;
 
         ads.gameOverScript = over;
-        // AdvertScript.dailyScript stays empty here: its reward-0 branch looks up the quest banner,
-        // which is hidden while the start screen's board is open.
+        ads.dailyScript = board;
 
         // ---- The floor-end block (Generation's LastBlock): chest with EndLevel.
         generation.LastBlock = MakePrefab(FloorEnd(coin, points, background));

@@ -1,6 +1,6 @@
 // SettingsMenu (build index 1), as its scene file would hold it: the menu camera with its four
 // panels (characters, shop, achievements, leaderboard) and panel buttons, the settings screen,
-// the daily reward board and its chest, the medal, the start panel with the tower selection,
+// the medal, the start panel with the tower selection,
 // MenuSounds, AdvertScript, EventSystem, Transition with its map, LoadingPurchase, the Gold text,
 // and the persistent AudioAmbiance and Purchaser that first appear here.
 // World layout: panels at x 0, 10, 20, 30 (camera at z -100, orthographic size 5, so a 1080x1920
@@ -226,11 +226,12 @@ public static class MenuScene
         start.FlagSprite = new List<Sprite> { Blank("Flag") };
         start.FlagSprtRdr = Sr(Make("Flag", startObj.transform, null, 1.5f, 0.6f), "Flag");
 
-        // Advert: the daily board's rewarded ad comes back to the board.
+        // Advert: the shop's rewarded ad opens the ad chest (the daily reward board is the
+        // dungeon's, where its ad branch finds the game over screen and the banner).
         GameObject advertObj = Make("AdvertScript", null, "AdvertScript");
-        AdvertScript advert = advertObj.Add<AdvertScript>();
+        advertObj.Add<AdvertScript>().shopScript = shop;
 
-        // Menu camera; the panel buttons, top bar and daily board are its children.
+        // Menu camera; the panel buttons and top bar are its children.
         GameObject camObj = Make("MainCamera", null, "MainCamera");
         camObj.transform.position = screenPos[0].transform.position;
         Camera cam = camObj.Add<Camera>();
@@ -263,9 +264,6 @@ public static class MenuScene
         start.Gold = goldText;
         GameObject settingsButton = Make("SettingsButton", topBar.transform, null, 2.3f, 0f);
         settingsButton.Add<Button>();
-        GameObject dailyRewardButton = Make("DailyRewardButton", topBar.transform, null, 1.1f, 0f);
-        dailyRewardButton.Add<Button>();
-        Sr(dailyRewardButton, "DailyRewardButton");
 
         // Settings screen, where SetSettings moves the camera.
         GameObject settings = Make("Settings", null, null, 50f, 0f, false);
@@ -276,67 +274,6 @@ public static class MenuScene
         foreach (var (n, y) in new[] { ("TwitterButton", -1.6f), ("UnlockAllButton", -2.6f), ("DeleteButton", -3.6f), ("SettingsCloseButton", 4f) })
             Make(n, settings.transform, null, 0f, y).Add<Button>();
         start.settingsScreen = settings;
-
-        // Daily reward board (opened over the camera) and its gold chest.
-        GameObject dailyObj = Make("DailyReward");
-        DailyRewardBoard daily = dailyObj.Add<DailyRewardBoard>();
-        GameObject board = Make("DailyBoard", camObj.transform, null, 0f, 0f, false);
-        board.transform.localPosition = new Vector3(0f, 0f, 100f);
-        GameObject frame = Make("BoardFrame", board.transform, "DailyBoard", 0f, 1f);
-        frame.layer = UILayer;
-        frame.Box(5f, 5f);
-        Sr(frame, "DailyBoard");
-        daily.RewardGot = new List<GameObject>();
-        daily.RewardDay = new List<TextMeshProUGUI>();
-        for (int i = 0; i < 6; i++)
-        {
-            GameObject slot = Make("Day" + i, frame.transform, null, -1.6f + 1.6f * (i % 3), 1.2f - 2f * (i / 3));
-            Sr(slot, "DaySlot");
-            TextMeshProUGUI day = Tmp("DayText", slot.transform, "");
-            Tmp("DayTextShadow", day.transform, "");
-            daily.RewardDay.Add(day);
-            GameObject got = Make("Collected", slot.transform, null, 0f, 0f, false);
-            Sr(got, "Collected");
-            daily.RewardGot.Add(got);
-        }
-        daily.RewardSelected = Make("RewardSelected", board.transform);
-        Sr(daily.RewardSelected, "RewardSelected");
-        GameObject claim = Make("DailyClaimButton", board.transform, "Button", 0f, -2.5f);
-        claim.layer = UILayer;
-        claim.Box(3f, 1f);
-        daily.sprtbutton = Blank("ClaimButton");
-        daily.sprtbutton_pressed = Blank("ClaimButtonPressed");
-        Sr(claim, "ClaimButton").sprite = daily.sprtbutton;
-        daily.dailyButton = claim;
-        daily.CountdownReward = Tmp("Countdown", claim.transform, "");
-        daily.CountdownReward02 = Tmp("CountdownShadow", daily.CountdownReward.transform, "");
-        daily.GemChestButton = new List<GameObject> { claim };
-        daily.GemChestButton.Add(Make("ClaimIcon", claim.transform, null, -1f, 0f));
-        Sr(daily.GemChestButton[1], "AdIcon");
-        daily.GemChestButton.Add(Make("ClaimChest", claim.transform, null, 1f, 0f));
-        Sr(daily.GemChestButton[2], "ChestGold");
-        daily.GemChestButton.Add(Make("ReadyMark", claim.transform, null, 1.4f, 0.4f));
-        daily.Halo = Make("Halo", board.transform, null, 0f, -2.5f);
-        Sr(daily.Halo, "Halo");
-        daily.board = board;
-        daily.DailyRewardButton = dailyRewardButton;
-        daily.advertScript = advert;
-        daily.uiMask = 1 << UILayer;
-
-        GameObject dailyChest = Make("DailyRewardChest", null, null, 0f, -2f, false);
-        OpenGoldChestAd chestAd = dailyChest.Add<OpenGoldChestAd>();
-        Make("WatchAdButton", dailyChest.transform, null, 0f, -1.5f).Add<Button>();
-        GameObject goldChest = Chest("GoldChest", dailyChest.transform, 0f, 0f);
-        chestAd.chest = goldChest;
-        chestAd.reward = Make("Reward", dailyChest.transform, null, 0f, 2f, false);
-        Sr(chestAd.reward, "Gold");
-        daily.RewardTextChest = Label("RewardText", chestAd.reward.transform, "");
-        chestAd.grad = Gradient("ChestGradient", dailyChest.transform, 0.8f);
-        chestAd.grad.SetActive(false);
-        chestAd.Chestscale = new Vector3(1.5f, 1.5f, 1f);
-        daily.DailyRewardChest = dailyChest;
-        daily.openDailyChestScript = chestAd;
-        advert.dailyScript = daily;
 
         // The menu camera's inspector values.
         menuCam.ScreenPosList = screenPos;

@@ -33,6 +33,8 @@ public static class SplashScene
         data.ZH_TW_Font = Font("ZH_TW_Font");
         data.ZH_Font = Font("ZH_Font");
         data.ListOfDailyRewards = new List<int> { 50, 100, 150, 200, 300, 500 };
+        // The quest pool DailyChest draws from until a finished set sets it again.
+        data.numberOfQuest = 10;
         // As many slots as the scripts index: characters 0-37, weapons 0-38 (36 to 38 are the
         // loot and ribbon weapons); the first character and weapon come unlocked.
         data.CharactersUnlocked = Enumerable.Range(0, 38).Select(i => i == 0).ToList();
