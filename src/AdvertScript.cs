@@ -82,13 +82,13 @@ public class AdvertScript : MonoBehaviour
     {
         yield return new WaitForSeconds(0.1f);
         // The counter grows even when ads are removed, but only shows at the fifth call (count
-        // above 3) and resets after showing.
+        // above 4) and resets after showing.
         PlayerPrefs.SetInt("Interstitial", PlayerPrefs.GetInt("Interstitial", 0) + 1);
 
         if (data.AdsRemoved)
             yield break;
         
-        if (PlayerPrefs.GetInt("Interstitial") > 3)
+        if (PlayerPrefs.GetInt("Interstitial") > 4)
         {
             ShowInterstitial();
             PlayerPrefs.SetInt("Interstitial", 0);
@@ -111,8 +111,8 @@ public class AdvertScript : MonoBehaviour
         {
             dailyScript.OpenDailyRewardChest();
             gameOverScript.watchedAd = true;
-            GameObject.FindGameObjectWithTag("Banner").GetComponent<DailyChest>().skipTag.SetActive(false);
-            GameObject.FindGameObjectWithTag("Banner").GetComponent<DailyChest>().skipButton.SetActive(false);
+            gameOverScript.banner.GetComponent<DailyChest>().skipTag.SetActive(false);
+            gameOverScript.banner.GetComponent<DailyChest>().skipButton.SetActive(false);
         }
         else if (rewardNumber == AD_REWARD_CONTINUE && gameOverScript != null)
         {

@@ -38,6 +38,7 @@ public static class DungeonScene
 
         Make("EventSystem", null, "EventSystem");
         Make("FPSCounter").Add<DisplayFPS>();
+        Make("LowEndCheck").Add<DetectLowEnd>();
         LeaderboardScript leaderboard = Make("Leaderboard").Add<LeaderboardScript>();
 
         // ---- Player: root with visuals (child 0, followBall) and the ball (child 1).
@@ -424,7 +425,6 @@ public static class DungeonScene
         OpacityUp o = go.Add<OpacityUp>();
         o.col = new Color(0f, 0f, 0f, alpha);
         o.multy = 1f;
-        o.UpdateOpa = true;
         return go;
     }
 
@@ -484,10 +484,11 @@ public static class DungeonScene
         board.RewardSelected = Art("DailySelected", panel.transform, "selected").gameObject;
         board.CountdownReward = Tmp("DailyCountdown", board.board.transform, "");
         board.CountdownReward02 = Tmp("DailyCountdownShadow", board.board.transform, "");
+        // The claim button's own sprite is the first, so its colour tells Update whether it is live.
         board.GemChestButton = new List<GameObject>
         {
+            claim,
             Art("DailyChestIcon", claim.transform, "chest").gameObject,
-            Art("DailyChestIconLid", claim.transform, "chest_lid").gameObject,
             Art("DailyAdIcon", claim.transform, "ad_icon").gameObject,
             Make("DailyReadyMark", claim.transform),
         };

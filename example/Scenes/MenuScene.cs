@@ -434,7 +434,6 @@ public static class MenuScene
         Sr(g, "Gradient");
         OpacityUp up = g.Add<OpacityUp>();
         up.col = new Color(0f, 0f, 0f, alpha);
-        up.UpdateOpa = true;
         up.multy = 1f;
         return g;
     }

@@ -1,0 +1,280 @@
+// Jobs 10, 16, 17 and 18 (daily reward, ads, daily quest, game over) and the rules they rest on.
+using System;
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.Analytics;
+using UnityEngine.UI;
+using Xunit;
+
+public class DungeonQuestTests : GameTest
+{
+    const float ClaimX = 540, ClaimY = 600, BannerX = 540, BannerY = 1500;
+
+    /// <summary>Starts the game, lets setup change the save, then starts the infinite tower.</summary>
+    void EnterDungeon(Action<DataScript> setup = null)
+    {
+        Launch();
+        setup?.Invoke(Data);
+        Data.Save();
+        Host.Click("StartGame", "Startgame.StartInfiniteTower", "0");
+        Host.Wait(2.5f);
+    }
+
+    /// <summary>Climbs to the given metres and falls into the pit.</summary>
+    static void DieAt(int metres, float wait = 1.5f)
+    {
+        Host.Move("Player", 0f, 1.5f + metres / 10f);
+        Host.Hit("Player", "Pit");
+        Host.Wait(wait);
+    }
+
+    /// <summary>The first tap opens a chest, the second takes its reward.</summary>
+    static void OpenAndCollect()
+    {
+        Host.Tap(540, 960);
+        Host.Wait(1f);
+        Host.Tap(540, 960);
+        Host.Wait(1f);
+    }
+
+    static long Stamp(DateTime d) => long.Parse(d.ToString("yyyyMMddHHmmss"));
+    static string TextOf(string name) => Host.Find(name).GetComponent<Text>()?.text ?? Find<TextMeshProUGUI>(name).text;
+
+    [Fact]
+    public void Job10_DailyReward()
+    {
+        EnterDungeon(d =>
+        {
+            d.DailyRewardNumber = 2;
+            d.ResetGemAdChest = Stamp(DateTime.Today);
+            d.LastLogin = Stamp(DateTime.Now);
+        });
+        Host.Click("DailyReward", "DailyRewardBoard.OpenBoard");
+        Assert.Equal("Today", TextOf("DailyDay2"));
+        Assert.Equal("Tomorrow", TextOf("DailyDay3"));
+        Assert.True(Host.Find("DailyReadyMark").activeSelf);
+
+        Host.Tap(ClaimX, ClaimY);
+        Host.Wait(0.5f);
+        OpenAndCollect();
+        Assert.Equal(new[] { "DailyReward" }, IronSource.Agent.RewardedVideoShows);
+        Assert.Equal(Data.ListOfDailyRewards[2], Data.Gold);
+        Assert.Equal(3, Data.DailyRewardNumber);
+
+        Host.Click("DailyReward", "DailyRewardBoard.OpenBoard");
+        Assert.All(new[] { 0, 1, 2 }, i => Assert.True(Host.Find("DailyGot" + i).activeSelf));
+        Assert.False(Host.Find("DailyGot3").activeSelf);
+        Assert.Equal("Today", TextOf("DailyDay2"));
+        Assert.Equal("Tomorrow", TextOf("DailyDay3"));
+        Assert.Matches(@"^\d\d:\d\d:\d\d$", TextOf("DailyCountdown"));
+        Assert.False(Host.Find("DailyReadyMark").activeSelf);
+        Host.Tap(ClaimX, ClaimY);
+        Host.Wait(0.5f);
+        Assert.Single(IronSource.Agent.RewardedVideoShows);
+    }
+
+    [Fact]
+    public void DailyRewardStreakRestartsOnlyAfterAMissedDay()
+    {
+        EnterDungeon(d =>
+        {
+            d.DailyRewardNumber = 4;
+            d.ResetGemAdChest = Stamp(DateTime.Today);
+            d.LastLogin = Stamp(DateTime.Now);
+        });
+        Host.Click("DailyReward", "DailyRewardBoard.OpenBoard");
+        Assert.Equal(4, Data.DailyRewardNumber);
+        Assert.Equal("Today", TextOf("DailyDay4"));
+
+        Data.ResetGemAdChest = Stamp(DateTime.Today.AddDays(-1));
+        Host.Key("Escape");
+        Host.Wait(0.2f);
+        Host.Click("DailyReward", "DailyRewardBoard.OpenBoard");
+        Assert.Equal(0, Data.DailyRewardNumber);
+        Assert.Equal("Today", TextOf("DailyDay0"));
+        Assert.False(Host.Find("DailyGot0").activeSelf);
+    }
+
+    [Fact]
+    public void Job16_Ads()
+    {
+        EnterDungeon(d => { d.FirstDailyChest = true; d.FirstContinueUsed = true; });
+        AudioSource music = Find<AudioSource>("AudioAmbiance");
+        DieAt(100);
+        Host.Key("Escape");
+        Host.Wait(1.5f);
+        Assert.True(Host.Find("GoldChestAd").activeInHierarchy);
+        Assert.True(Everyplay.IsRecording());
+        (float timeScale, bool musicPlaying, bool recordingPaused) during = default;
+        IronSourceEvents.onRewardedVideoAdOpenedEvent += () => during = (Time.timeScale, music.isPlaying, Everyplay.Paused);
+        bool musicBefore = music.isPlaying;
+
+        Host.Click("GoldChestAd", "OpenGoldChestAd.WatchAdGoldChest");
+        Assert.Equal((0f, false, true), during);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(Everyplay.Paused);
+        Assert.Equal(musicBefore, music.isPlaying);
+        OpenAndCollect();
+        Assert.Equal(100, Data.Gold);
+        Assert.Contains(Analytics.Events, e => e.name == "Ad_watched" && (string)e.parameters["Reward"] == "DefaultRewardedVideo");
+    }
+
+    [Fact]
+    public void Job17_DailyQuest()
+    {
+        EnterDungeon();
+        DieAt(300, 3f);
+        OpenAndCollect();
+        Assert.Contains(Data.Gold, Find<DailyChest>("Banner").prices);
+        Assert.Equal("x" + Data.Gold, TextOf("QuestRewardGold"));
+        Assert.Equal(1, Data.CurrentQuestCounter);
+        Assert.NotEqual(0, Data.QuestSelected);
+        Assert.True(Data.dailyChestFillup > 0);
+        Assert.Contains(Analytics.Events, e => e.name == "Quest_completed" && (int)e.parameters["Gold"] == Data.Gold);
+    }
+
+    [Fact]
+    public void Job18_GameOverAndContinue()
+    {
+        EnterDungeon(d => { d.FirstDailyChest = true; d.FirstContinueUsed = true; });
+        PlayerScript player = Find<PlayerScript>("Player");
+        player.Damage(1);
+        DieAt(200);
+        Assert.True(Host.Find("ContinuePanel").activeInHierarchy);
+        string before = TextOf("ContinueTimer");
+        Host.Tap(540, 100);
+        Assert.Equal((int.Parse(before) - 1).ToString(), TextOf("ContinueTimer"));
+
+        Host.Click("AdvertScript", "AdvertScript.PlayRewardedVideo", "1");
+        Host.Wait(2.5f);
+        Assert.False(Find<OverGame>("GameOver").enabled);
+        Assert.False(player.fall);
+        Assert.Equal(player.healthStart, player.health);
+        Assert.False(Host.Find("ContinuePanel").activeSelf);
+
+        Data.EarnGold(1000);
+        DieAt(0, 2.5f);
+        Assert.True(Host.Find("FinalPanel").activeSelf);
+        Assert.Equal("200", TextOf("Score"));
+        Assert.Equal(200, Data.BestScore);
+        Assert.Contains((200L, "Super_Tower_Best_Score"), Social.ReportedScores);
+        Assert.True(Host.Find("GetAPrizeButton").activeSelf);
+        Assert.Contains(Analytics.Events, e => e.name == "Game_over" && (int)e.parameters["Continue_Used"] == 100);
+    }
+    /// <summary>A save with a travel quest under way: quests done so far, chests in this set, metres left.</summary>
+    static Action<DataScript> QuestUnderWay(int completed, int chestsInSet, int left, int quest = 0) => d =>
+    {
+        d.numberOfQuestCompleted = completed;
+        d.completedOneQuest = true;
+        d.CurrentQuestCounter = chestsInSet;
+        d.QuestSelected = quest;
+        d.dailyChestFillup = left;
+    };
+
+    [Theory]
+    [InlineData(0, 0, 100)]
+    [InlineData(6, 1, 200)]
+    [InlineData(5, 1, 400)]
+    [InlineData(6, 4, 600)]
+    public void QuestTargetTierFollowsTheQuestsCompleted(int completed, int chestsInSet, int metres)
+    {
+        EnterDungeon(QuestUnderWay(completed, chestsInSet, 50));
+        DieAt(0, 2f);
+        Assert.Equal("Travel " + metres + " meters", TextOf("QuestText"));
+    }
+
+    [Theory]
+    [InlineData(3, 90, 10)]
+    [InlineData(10, 180, 15)]
+    [InlineData(20, 480, 15)]
+    public void FifthChestOfASetStartsACooldownThatGrowsWithTheQuestsCompleted(int completed, int minutes, int pool)
+    {
+        EnterDungeon(QuestUnderWay(completed, 4, 50));
+        DieAt(300, 5f);
+        Assert.True(Host.Find("QuestTimer").activeSelf);
+        TimeSpan left = TimeSpan.Parse(TextOf("QuestTimerText"));
+        Assert.InRange(left.TotalSeconds, minutes * 60 - 10, minutes * 60);
+        Assert.Equal(0, Data.CurrentQuestCounter);
+        Assert.Equal(pool, Data.numberOfQuest);
+    }
+
+    [Theory]
+    [InlineData(0, 70, 20)]
+    [InlineData(4, 100, 70)]
+    public void BestInOneRunQuestsKeepTheBestAndCountingQuestsDoNotCountARunTwiceAfterAContinue(int quest, int leftAfterFirstDeath, int leftAfterContinue)
+    {
+        EnterDungeon(d => { QuestUnderWay(6, 1, 100, quest)(d); d.FirstDailyChest = true; });
+        DieAt(30, 3f);
+        Assert.Equal(leftAfterFirstDeath, Data.dailyChestFillup);
+        Host.Click("GameOver", "OverGame.ContinueWithDiamonds");
+        Host.Wait(2.5f);
+        DieAt(80, 3f);
+        Assert.Equal(leftAfterContinue, Data.dailyChestFillup);
+    }
+
+    [Fact]
+    public void FirstContinueIsFreeThenEachCosts250Gold()
+    {
+        EnterDungeon(d => { d.FirstDailyChest = true; d.EarnGold(400); });
+        bool ContinueWithGold()
+        {
+            DieAt(50);
+            Host.Click("GameOver", "OverGame.ContinueWithDiamonds");
+            Host.Wait(2.5f);
+            bool revived = !Find<PlayerScript>("Player").fall;
+            Host.Click("ResetController", "reset.BackToBottom");
+            Host.Wait(1f);
+            return revived;
+        }
+        Assert.True(ContinueWithGold());
+        Assert.Equal(400, Data.Gold);
+        Assert.True(Data.FirstContinueUsed);
+        Assert.True(ContinueWithGold());
+        Assert.Equal(150, Data.Gold);
+        Assert.False(ContinueWithGold());
+        Assert.Equal(150, Data.Gold);
+    }
+
+    [Fact]
+    public void InterstitialShowsOnEveryFifthCallUnlessAdsAreRemoved()
+    {
+        EnterDungeon(d => d.FirstDailyChest = true);
+        void Call() { Host.Click("AdvertScript", "AdvertScript.InterstitialFunction"); Host.Wait(0.2f); }
+        for (int i = 0; i < 4; i++) Call();
+        Assert.Equal(0, IronSource.Agent.InterstitialShows);
+        Call();
+        Assert.Equal(1, IronSource.Agent.InterstitialShows);
+        Assert.Equal(1f, Time.timeScale);
+
+        Host.Click("ResetController", "reset.BackToBottom");
+        Host.Wait(1f);
+        Data.AdsRemoved = true;
+        for (int i = 0; i < 10; i++) Call();
+        Assert.Equal(1, IronSource.Agent.InterstitialShows);
+    }
+    [Fact]
+    public void RewardedAdsSkipTheQuestAndThenTheCooldownThatFollows()
+    {
+        EnterDungeon(QuestUnderWay(3, 4, 150));
+        DieAt(0, 3f);
+        Host.Tap(BannerX, BannerY);
+        Host.Wait(0.5f);
+        OpenAndCollect();
+        Assert.Equal("SkipQuest", IronSource.Agent.RewardedVideoShows.Single());
+        Assert.Contains(Analytics.Events, e => e.name == "Quest_skipped");
+        Assert.Contains(Data.Gold, Find<DailyChest>("Banner").prices02);
+        Assert.True(Host.Find("QuestTimer").activeSelf);
+
+        Host.Click("ResetController", "reset.BackToBottom");
+        Host.Wait(1f);
+        DieAt(0, 3f);
+        Assert.True(Host.Find("SkipTimerButton").activeSelf);
+        Host.Tap(BannerX, BannerY);
+        Host.Wait(0.5f);
+        Assert.Equal("SkipQuestTimer", IronSource.Agent.RewardedVideoShows.Last());
+        Assert.False(Host.Find("QuestTimer").activeSelf);
+        Assert.Equal(4, Data.numberOfQuestCompleted);
+        Assert.True(Data.dailyChestFillup > 0);
+    }
+}
