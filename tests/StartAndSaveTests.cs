@@ -22,7 +22,7 @@ public class StartAndSaveTests : GameTest
         Assert.True(Data.WeaponUnlocked.Count >= 36);
         Assert.Equal(new[] { 0 }, Data.NumbCharaUnlocked);
         Assert.Equal(LanguageCode.EN, Language.Current);
-        Assert.Same(Data, Object.FindObjectOfType<DataScript>());
+        Assert.Same(Data, Assert.Single(Object.FindObjectsOfType<DataScript>()));
     }
 
     [Fact]

@@ -91,8 +91,6 @@ namespace GooglePlayGames
 		/// <summary>True once Activate has been called.</summary>
 		public static bool Activated { get; private set; }
 
-		/// <summary>The configuration given to InitializeInstance, or null.</summary>
-		public static PlayGamesClientConfiguration Configuration => configuration;
 
 		/// <summary>Folder holding one file per saved game: Application.persistentDataPath + "_cloud/".</summary>
 		public static string CloudFolder => UnityEngine.Application.persistentDataPath + "_cloud/";

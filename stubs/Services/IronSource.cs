@@ -9,8 +9,6 @@ public static class IronSourceAdUnits
 {
 	public const string REWARDED_VIDEO = "rewardedvideo";
 	public const string INTERSTITIAL = "interstitial";
-	public const string OFFERWALL = "offerwall";
-	public const string BANNER = "banner";
 }
 
 public class IronSourceError
@@ -23,27 +21,15 @@ public class IronSourceError
 		code = errorCode;
 		description = errorDescription;
 	}
-
-	public int getCode() => code;
-	public string getDescription() => description;
 }
 
 public class IronSourcePlacement
 {
 	readonly string placementName;
-	readonly string rewardName;
-	readonly int rewardAmount;
 
-	public IronSourcePlacement(string placementName, string rewardName, int rewardAmount)
-	{
-		this.placementName = placementName;
-		this.rewardName = rewardName;
-		this.rewardAmount = rewardAmount;
-	}
+	public IronSourcePlacement(string placementName) => this.placementName = placementName;
 
 	public string getPlacementName() => placementName;
-	public string getRewardName() => rewardName;
-	public int getRewardAmount() => rewardAmount;
 }
 
 public static class IronSourceEvents
@@ -117,7 +103,7 @@ public class IronSource
 	{
 		RewardedVideoShows.Add(placementName);
 		IronSourceEvents.RaiseRewardedVideoOpened();
-		IronSourceEvents.RaiseRewardedVideoRewarded(new IronSourcePlacement(placementName == "" ? "DefaultRewardedVideo" : placementName, "Virtual Item", 1));
+		IronSourceEvents.RaiseRewardedVideoRewarded(new IronSourcePlacement(placementName == "" ? "DefaultRewardedVideo" : placementName));
 		IronSourceEvents.RaiseRewardedVideoClosed();
 	}
 

@@ -12,9 +12,6 @@ namespace UnityEngine
         /// <summary>Host-facing: every trigger name set, oldest first.</summary>
         public IReadOnlyList<string> triggersSet => triggers;
 
-        /// <summary>Host-facing: the last trigger set, or null.</summary>
-        public string lastTrigger => triggers.Count > 0 ? triggers[triggers.Count - 1] : null;
-
         public void SetTrigger(string name) => triggers.Add(name);
 
         public void SetBool(string name, bool value) => bools[name] = value;

@@ -27,7 +27,6 @@ namespace UnityEngine
 
         public bool loop { get; set; }
 
-        public bool mute { get; set; }
 
         public float pitch
         {

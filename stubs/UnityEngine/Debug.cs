@@ -1,4 +1,4 @@
-// Stand-in for Unity's Debug: Log, LogWarning and LogError go to lists the host can read and to
+// Stand-in for Unity's Debug: Log and LogError go to lists the host can read and to
 // the host's hook (the console when none is set); DrawRay draws nothing (there is no editor view).
 using System;
 using System.Collections.Generic;
@@ -7,11 +7,7 @@ namespace UnityEngine
 {
     public static class Debug
     {
-        static readonly List<string> messages = new List<string>();
         static readonly List<string> errors = new List<string>();
-
-        /// <summary>Every logged message (Log, LogWarning, LogError), oldest first.</summary>
-        public static IReadOnlyList<string> Messages => messages;
 
         /// <summary>The messages passed to LogError, oldest first.</summary>
         public static IReadOnlyList<string> Errors => errors;
@@ -21,8 +17,6 @@ namespace UnityEngine
 
         public static void Log(object message) => Write(message?.ToString() ?? "Null", false);
 
-        public static void LogWarning(object message) => Write(message?.ToString() ?? "Null", false);
-
         public static void LogError(object message) => Write(message?.ToString() ?? "Null", true);
 
         public static void DrawRay(Vector3 start, Vector3 dir, Color color)
@@ -31,14 +25,12 @@ namespace UnityEngine
 
         static void Write(string text, bool error)
         {
-            messages.Add(text);
             if (error) errors.Add(text);
             (LogHandler ?? Console.WriteLine)(text);
         }
 
         internal static void ResetStandIn()
         {
-            messages.Clear();
             errors.Clear();
             LogHandler = null;
         }

@@ -34,6 +34,7 @@ namespace UnityEngine
 
         public static T FromJson<T>(string json)
         {
+            if (string.IsNullOrWhiteSpace(json)) throw new ArgumentException("JSON parse error: The document is empty.");
             T result = JsonSerializer.Deserialize<T>(json, Options);
             if (result != null) FillEmpty(result);
             return result;

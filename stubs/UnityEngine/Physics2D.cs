@@ -178,8 +178,6 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
 
         public Collider2D collider { get; }
-
-        public Rigidbody2D rigidbody => gameObject.GetComponent<Rigidbody2D>();
     }
 
     /// <summary>

@@ -33,17 +33,9 @@ namespace UnityEngine
         {
         }
 
-        public bool CompareTag(string t) => owner.tag == t;
-
         public T GetComponent<T>() => owner.GetComponent<T>();
 
-        public Component GetComponent(Type type) => owner.GetComponent(type);
-
         public T[] GetComponents<T>() => owner.GetComponents<T>();
-
-        public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => owner.GetComponentsInChildren<T>(includeInactive);
 
         public void SendMessage(string methodName, object value = null) => owner.SendMessage(methodName, value);
     }

@@ -1,6 +1,6 @@
 // Stand-in for Unity's coroutine scheduler and yield instructions: a coroutine runs to its first
 // yield at once, then resumes after null (next frame), WaitForSeconds (scaled time),
-// WaitForSecondsRealtime, WaitForFixedUpdate, WaitForEndOfFrame, another Coroutine, a nested
+// WaitForSecondsRealtime, WaitForFixedUpdate, another Coroutine, a nested
 // IEnumerator or an AsyncOperation. Coroutines of a deactivated object stop.
 using System;
 using System.Collections;
@@ -31,15 +31,11 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
     public sealed class Coroutine : YieldInstruction
     {
         internal static readonly List<Coroutine> Running = new List<Coroutine>();
 
-        internal enum Wake { NextFrame, ScaledTime, RealTime, FixedUpdate, EndOfFrame, Other }
+        internal enum Wake { NextFrame, ScaledTime, RealTime, FixedUpdate, Other }
 
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal readonly MonoBehaviour Owner;
@@ -101,7 +97,7 @@ namespace UnityEngine
 
         bool Ready(Wake kind)
         {
-            if (StartFrame >= Time.frameCount && WakeOn != Wake.FixedUpdate && WakeOn != Wake.EndOfFrame) return false;
+            if (StartFrame >= Time.frameCount && WakeOn != Wake.FixedUpdate) return false;
             switch (WakeOn)
             {
                 case Wake.ScaledTime: return Time.time >= WakeAt - 1e-5f;
@@ -156,9 +152,6 @@ namespace UnityEngine
                         break;
                     case WaitForFixedUpdate _:
                         WakeOn = Wake.FixedUpdate;
-                        break;
-                    case WaitForEndOfFrame _:
-                        WakeOn = Wake.EndOfFrame;
                         break;
                     case Coroutine _:
                     case SceneManagement.AsyncOperation _:

@@ -1,6 +1,6 @@
 // Stand-in for the Unity player loop, driven by the host (example/ and tests): runs fixed 1/60 s
 // frames that call the Unity messages (Awake, OnEnable, Start, FixedUpdate every 0.02 s of
-// scaled time, Update, LateUpdate, OnGUI, OnDisable, OnDestroy), resumes coroutines, applies
+// scaled time, Update, LateUpdate, OnGUI, OnDisable), resumes coroutines, applies
 // destroys and scene loads at the end of the frame, sends the application to the background and
 // back, and clears every object and static stand-in state between runs.
 using System;
@@ -74,7 +74,6 @@ namespace UnityEngine
             Coroutine.Resume(Coroutine.Wake.RealTime);
             Broadcast("LateUpdate");
             Broadcast("OnGUI");
-            Coroutine.Resume(Coroutine.Wake.EndOfFrame);
             foreach (var d in destroyQueue.Where(d => d.at <= Time.time + 1e-5f).ToList())
             {
                 destroyQueue.Remove(d);
@@ -167,8 +166,6 @@ namespace UnityEngine
             if (obj is GameObject go)
             {
                 if (go.activeInHierarchy) ActiveChanged(go, false);
-                foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>(true))
-                    if (mb.awoken) Invoke(mb, "OnDestroy", Array.Empty<object>(), false);
                 go.transform.parent?.children.Remove(go.transform);
                 MarkDestroyed(go);
             }
@@ -178,7 +175,6 @@ namespace UnityEngine
                 {
                     Coroutine.Stop(mb, r => true);
                     if (mb.enabledValue && mb.gameObject.activeInHierarchy) Invoke(mb, "OnDisable", Array.Empty<object>(), false);
-                    Invoke(mb, "OnDestroy", Array.Empty<object>(), false);
                 }
                 c.gameObject.components.Remove(c);
                 c.destroyed = true;

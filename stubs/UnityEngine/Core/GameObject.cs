@@ -54,27 +54,9 @@ namespace UnityEngine
             if (wasActive != activeInHierarchy) EngineLoop.ActiveChanged(this, activeInHierarchy);
         }
 
-        public bool CompareTag(string t) => tag == t;
-
         public T GetComponent<T>() => (T)(object)components.FirstOrDefault(c => c is T && !c.destroyed);
 
-        public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
-
-        public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed);
-
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
-
-        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            var found = new List<T>();
-            if (!includeInactive && !activeInHierarchy) return found.ToArray();
-            found.AddRange(GetComponents<T>());
-            foreach (Transform child in transform.children.ToList())
-                found.AddRange(child.gameObject.GetComponentsInChildren<T>(includeInactive));
-            return found.ToArray();
-        }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
@@ -113,8 +95,6 @@ namespace UnityEngine
 
         public static GameObject FindGameObjectWithTag(string tag) =>
             EngineLoop.Objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
 
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
             EngineLoop.Objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();

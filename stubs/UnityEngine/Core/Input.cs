@@ -18,11 +18,7 @@ namespace UnityEngine
     {
         public Vector2 position { get; set; }
 
-        public Vector2 deltaPosition { get; set; }
-
         public TouchPhase phase { get; set; }
-
-        public int fingerId { get; set; }
     }
 
     public enum KeyCode
@@ -42,7 +38,7 @@ namespace UnityEngine
     public static class Input
     {
         static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-        static bool mouseDown, mouseUp, mouseHeld, touching;
+        static bool mouseDown, mouseUp, touching;
         static Touch touch;
         static bool pendingDown, pendingUp, pendingMove;
         static Vector2 pendingPosition;
@@ -61,8 +57,6 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
 
         public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
-
-        public static bool GetMouseButton(int button) => button == 0 && mouseHeld;
 
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
 
@@ -102,36 +96,28 @@ namespace UnityEngine
             mouseUp = pendingUp;
             if (pendingDown || pendingUp || pendingMove)
             {
-                Vector2 old = touch.position;
                 mousePosition = new Vector3(pendingPosition.x, pendingPosition.y, 0f);
                 touch.position = pendingPosition;
-                touch.deltaPosition = pendingDown ? Vector2.zero : pendingPosition - old;
                 touch.phase = pendingDown ? TouchPhase.Began : pendingUp ? TouchPhase.Ended : TouchPhase.Moved;
                 touching = true;
             }
             else if (touching)
             {
                 touch.phase = TouchPhase.Stationary;
-                touch.deltaPosition = Vector2.zero;
             }
-            if (pendingDown) mouseHeld = true;
             pendingDown = pendingUp = pendingMove = false;
         }
 
         internal static void EndFrame()
         {
-            if (mouseUp)
-            {
-                mouseHeld = false;
-                touching = false;
-            }
+            if (mouseUp) touching = false;
         }
 
         internal static void ResetStandIn()
         {
             keysDown.Clear();
             pendingKeys.Clear();
-            mouseDown = mouseUp = mouseHeld = touching = pendingDown = pendingUp = pendingMove = false;
+            mouseDown = mouseUp = touching = pendingDown = pendingUp = pendingMove = false;
             touch = default;
             mousePosition = Vector3.zero;
         }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's MonoBehaviour: coroutines, Invoke and print. The engine loop calls its
+// Stand-in for Unity's MonoBehaviour: coroutines and print. The engine loop calls its
 // Unity messages (Awake, OnEnable, Start, Update, ...) by name, private ones included.
 using System.Collections;
 
@@ -17,27 +17,11 @@ namespace UnityEngine
             return routine == null ? null : Coroutine.Start(this, routine, methodName);
         }
 
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            var routine = EngineLoop.Invoke(this, methodName, new[] { value }) as IEnumerator;
-            return routine == null ? null : Coroutine.Start(this, routine, methodName);
-        }
-
         public void StopCoroutine(string methodName) => Coroutine.Stop(this, c => c.MethodName == methodName);
 
         public void StopCoroutine(IEnumerator routine) => Coroutine.Stop(this, c => c.Root == routine);
 
         public void StopCoroutine(Coroutine routine) => Coroutine.Stop(this, c => c == routine);
-
-        public void StopAllCoroutines() => Coroutine.Stop(this, c => true);
-
-        public void Invoke(string methodName, float time) => StartCoroutine(InvokeLater(methodName, time));
-
-        IEnumerator InvokeLater(string methodName, float time)
-        {
-            yield return new WaitForSeconds(time);
-            EngineLoop.Invoke(this, methodName, System.Array.Empty<object>());
-        }
 
         public static void print(object message) => Debug.Log(message);
     }

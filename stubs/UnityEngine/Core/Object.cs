@@ -50,8 +50,6 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.scene = SceneManagement.SceneManager.DontDestroyScene;
         }
 
-        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
-
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             var found = new List<T>();

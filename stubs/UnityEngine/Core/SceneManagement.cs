@@ -19,7 +19,6 @@ namespace UnityEngine.SceneManagement
 
         public int buildIndex { get; internal set; }
 
-        public bool isLoaded => name != null && name == SceneManager.activeName;
     }
 
     public class AsyncOperation : YieldInstruction
@@ -27,8 +26,6 @@ namespace UnityEngine.SceneManagement
         public float progress { get; internal set; }
 
         public bool isDone { get; internal set; }
-
-        public bool allowSceneActivation { get; set; } = true;
     }
 
     public static class SceneManager
@@ -58,8 +55,6 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(int sceneBuildIndex) => pending.Add((Find(sceneBuildIndex), null));
 
-        public static AsyncOperation LoadSceneAsync(string sceneName) => Async(Find(sceneName));
-
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => Async(Find(sceneBuildIndex));
 
         static AsyncOperation Async(string name)
@@ -88,7 +83,7 @@ namespace UnityEngine.SceneManagement
             if (pending.Count == 0) return;
             foreach (var p in pending.Where(p => p.op != null && p.op.progress < 0.9f))
                 p.op.progress = Mathf.Min(0.9f, p.op.progress + 0.3f);
-            var ready = pending.LastOrDefault(p => p.op == null || p.op.progress >= 0.9f && p.op.allowSceneActivation);
+            var ready = pending.LastOrDefault(p => p.op == null || p.op.progress >= 0.9f);
             if (ready.name == null) return;
             pending.Remove(ready);
             Load(ready.name);
@@ -107,7 +102,6 @@ namespace UnityEngine.SceneManagement
             var entry = scenes.First(s => s.name == name);
             activeName = name;
             LoadingSceneName = name;
-            Time.levelLoadTime = Time.time;
             var before = new HashSet<GameObject>(EngineLoop.Objects);
             EngineLoop.SuspendAwake++;
             try

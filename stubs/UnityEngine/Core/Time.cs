@@ -9,8 +9,6 @@ namespace UnityEngine
 
         public static float deltaTime => FrameLength * timeScale;
 
-        public static float unscaledDeltaTime => FrameLength;
-
         public static float fixedDeltaTime { get; set; } = 0.02f;
 
         public static float time { get; internal set; }
@@ -19,17 +17,13 @@ namespace UnityEngine
 
         public static float realtimeSinceStartup => unscaledTime;
 
-        public static float timeSinceLevelLoad => time - levelLoadTime;
-
-        internal static float levelLoadTime;
-
         public static int frameCount { get; internal set; }
 
         internal static void ResetStandIn()
         {
             timeScale = 1f;
             fixedDeltaTime = 0.02f;
-            time = unscaledTime = levelLoadTime = 0f;
+            time = unscaledTime = 0f;
             frameCount = 0;
         }
     }

@@ -100,11 +100,5 @@ namespace UnityEngine
         }
 
         public void Rotate(Vector3 eulers) => localRotation = localRotation * Quaternion.Euler(eulers.x, eulers.y, eulers.z);
-
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-
-        public void Translate(Vector3 translation) => position = position + rotation * translation;
-
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
     }
 }
