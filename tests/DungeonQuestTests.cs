@@ -29,15 +29,6 @@ public class DungeonQuestTests : GameTest
         Host.Wait(wait);
     }
 
-    /// <summary>The first tap opens a chest, the second takes its reward.</summary>
-    static void OpenAndCollect()
-    {
-        Host.Tap(540, 960);
-        Host.Wait(1f);
-        Host.Tap(540, 960);
-        Host.Wait(1f);
-    }
-
     static long Stamp(DateTime d) => long.Parse(d.ToString("yyyyMMddHHmmss"));
     static string TextOf(string name) => Host.Find(name).GetComponent<Text>()?.text ?? Find<TextMeshProUGUI>(name).text;
 

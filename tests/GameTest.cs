@@ -22,6 +22,15 @@ public abstract class GameTest : IDisposable
         Host.Wait(seconds);
     }
 
+    /// <summary>The first tap opens a chest, the second takes its reward.</summary>
+    protected static void OpenAndCollect()
+    {
+        Host.Tap(540, 960);
+        Host.Wait(1f);
+        Host.Tap(540, 960);
+        Host.Wait(1f);
+    }
+
     protected static T Find<T>(string objectName) where T : Component => Host.Find(objectName).GetComponent<T>();
 
     public void Dispose()

@@ -139,10 +139,7 @@ public class MenuTests : GameTest
         int gold = Data.Gold;
         Host.Click("AchievPanel", "AchievementScript.OpenChest", "0");
         Host.Wait(1f);
-        Host.Tap(540, 960);
-        Host.Wait(1f);
-        Host.Tap(540, 960);
-        Host.Wait(1f);
+        OpenAndCollect();
         Assert.Equal(1, Data.metersTraveledCompleted);
         Assert.Equal(gold + Find<AchievementScript>("AchievPanel").Rewards[0], Data.Gold);
         Assert.Contains(Social.ReportedProgress, p => p.id == "YOUR_TRAVEL_METERS_ACHIEVEMENT_ID");
@@ -174,10 +171,7 @@ public class MenuTests : GameTest
         StandInStore.PaysNextPurchase = true;
         Host.Click("Purchaser", "Purchaser.BuyConsumable", "medium_pouch");
         Host.Wait(0.5f);
-        Host.Tap(540, 960);
-        Host.Wait(1f);
-        Host.Tap(540, 960);
-        Host.Wait(1f);
+        OpenAndCollect();
         Assert.Equal(7000, Data.Gold);
         Assert.True(Data.AdsRemoved);
     }
@@ -193,10 +187,7 @@ public class MenuTests : GameTest
         Host.Click("ShopPanel", "ShopScript.SetRewardQuantity", "1");
         Host.Click("ShopPanel", "ShopScript.GetChestNow", "0");
         Host.Wait(0.5f);
-        Host.Tap(540, 960);
-        Host.Wait(1f);
-        Host.Tap(540, 960);
-        Host.Wait(1f);
+        OpenAndCollect();
         Assert.True(Data.Gold < 5000);
         Assert.Equal(2, Data.NumbCharaUnlocked.Count);
         Assert.Equal(1, Data.numberOfChestsOpened);

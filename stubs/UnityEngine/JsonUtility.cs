@@ -34,7 +34,8 @@ namespace UnityEngine
 
         public static T FromJson<T>(string json)
         {
-            if (string.IsNullOrWhiteSpace(json)) throw new ArgumentException("JSON parse error: The document is empty.");
+            // An empty document (a new cloud save holds no bytes) reads as nothing, as in Unity.
+            if (string.IsNullOrEmpty(json)) return default;
             T result = JsonSerializer.Deserialize<T>(json, Options);
             if (result != null) FillEmpty(result);
             return result;
