@@ -139,7 +139,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0) continue;
+                    if (f.IsInitOnly) continue;
                     if (!standIn && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     f.SetValue(to, CopyValue(f.GetValue(from), map));
                 }
