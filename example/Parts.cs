@@ -1,4 +1,5 @@
 // Small helpers the scene builders use to make objects as a scene file would hold them.
+using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -45,6 +46,32 @@ public static class Parts
 
     /// <summary>A silent placeholder clip named after its role.</summary>
     public static AudioClip Clip(string role, float seconds = 0.5f) => AudioClip.Create(role, seconds);
+
+    /// <summary>The object tagged MenuSounds: its source and two child sources, each clip a placeholder.</summary>
+    public static MenuSounds MenuSoundsObject()
+    {
+        GameObject sounds = Make("MenuSounds", null, "MenuSounds");
+        sounds.Add<AudioSource>();
+        Make("MenuSounds02", sounds.transform).Add<AudioSource>();
+        Make("MenuSounds03", sounds.transform).Add<AudioSource>();
+        MenuSounds ms = sounds.Add<MenuSounds>();
+        ms.Select = Clip("Select", 0.2f);
+        ms.Select02 = Clip("Select02", 0.2f);
+        ms.Board = Clip("Board", 0.4f);
+        ms.Unlock = Clip("Unlock", 0.6f);
+        ms.Cancel = Clip("Cancel", 0.2f);
+        ms.Tap = Clip("Tap", 0.1f);
+        ms.Open = Clip("Open", 0.5f);
+        ms.turn = Clip("Turn", 0.4f);
+        ms.reward = new List<AudioClip> { Clip("RewardCharacter", 1f), Clip("RewardWeapon", 1f), Clip("RewardGold", 1f) };
+        ms.scrollSide = Clip("ScrollSide", 0.2f);
+        ms.scrollLoop = Clip("ScrollLoop", 1f);
+        ms.Halo = Clip("Halo", 1f);
+        ms.Fillup = Clip("Fillup", 1f);
+        ms.PauseSound = Clip("Pause", 0.2f);
+        ms.UnPauseSound = Clip("UnPause", 0.2f);
+        return ms;
+    }
 
     /// <summary>A box collider of the given size, for taps and raycasts.</summary>
     public static BoxCollider2D Box(this GameObject go, float width, float height)

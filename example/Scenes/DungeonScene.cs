@@ -104,12 +104,7 @@ public static class DungeonScene
         Label("Gold", goldCounter.transform, "", "Gold");
 
         // ---- Menu sounds, ads, recording.
-        GameObject menuSounds = Make("MenuSounds", null, "MenuSounds");
-        menuSounds.Add<AudioSource>();
-        menuSounds.Add<MenuSounds>();
-        Make("MenuSounds2", menuSounds.transform).Add<AudioSource>();
-        Make("MenuSounds3", menuSounds.transform).Add<AudioSource>();
-        WireMenuSounds(menuSounds.GetComponent<MenuSounds>());
+        MenuSoundsObject();
 
         GameObject advert = Make("AdvertScript", null, "AdvertScript");
         AdvertScript ads = advert.Add<AdvertScript>();
@@ -516,25 +511,6 @@ public static class DungeonScene
         s.Weapon = L("weapon");
         s.WeaponParticle = L("weapon_particle");
         return s;
-    }
-
-    static void WireMenuSounds(MenuSounds m)
-    {
-        m.Select = Clip("select");
-        m.Select02 = Clip("select02");
-        m.Board = Clip("board");
-        m.Unlock = Clip("unlock");
-        m.Cancel = Clip("cancel");
-        m.Tap = Clip("tap");
-        m.Open = Clip("open");
-        m.turn = Clip("turn", 0.3f);
-        m.reward = new List<AudioClip> { Clip("reward_chara"), Clip("reward_weapon"), Clip("reward_gold") };
-        m.scrollSide = Clip("scroll_side");
-        m.scrollLoop = Clip("scroll_loop", 2f);
-        m.Halo = Clip("halo", 2f);
-        m.Fillup = Clip("fillup", 1f);
-        m.PauseSound = Clip("pause");
-        m.UnPauseSound = Clip("unpause");
     }
 
     /// <summary>The pooled loot: child 0 its shadow, child 1 the coin (GoldScript).</summary>

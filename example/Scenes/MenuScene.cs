@@ -34,26 +34,7 @@ public static class MenuScene
 
         GameObject eventSystem = Make("EventSystem", null, "EventSystem");
 
-        GameObject sounds = Make("MenuSounds", null, "MenuSounds");
-        sounds.Add<AudioSource>();
-        Make("MenuSounds02", sounds.transform).Add<AudioSource>();
-        Make("MenuSounds03", sounds.transform).Add<AudioSource>();
-        MenuSounds ms = sounds.Add<MenuSounds>();
-        ms.Select = Clip("Select", 0.2f);
-        ms.Select02 = Clip("Select02", 0.2f);
-        ms.Board = Clip("Board", 0.4f);
-        ms.Unlock = Clip("Unlock", 0.6f);
-        ms.Cancel = Clip("Cancel", 0.2f);
-        ms.Tap = Clip("Tap", 0.1f);
-        ms.Open = Clip("Open", 0.5f);
-        ms.turn = Clip("Turn", 0.4f);
-        ms.reward = new List<AudioClip> { Clip("RewardCharacter", 1f), Clip("RewardWeapon", 1f), Clip("RewardGold", 1f) };
-        ms.scrollSide = Clip("ScrollSide", 0.2f);
-        ms.scrollLoop = Clip("ScrollLoop", 1f);
-        ms.Halo = Clip("Halo", 1f);
-        ms.Fillup = Clip("Fillup", 1f);
-        ms.PauseSound = Clip("Pause", 0.2f);
-        ms.UnPauseSound = Clip("UnPause", 0.2f);
+        MenuSounds ms = MenuSoundsObject();
 
         // The reward overlay shared by the shop and the achievement chests.
         GameObject rewardGradient = Gradient("RewardGradient", null, 0.8f);
