@@ -152,8 +152,11 @@ public class SetSettings : MonoBehaviour
 
    IEnumerator WaitAndLeave()
     {
-        // The save is deleted first, then one second passes before SplashScene loads.
+        // The save is deleted first, then one second passes before SplashScene loads. The old
+        // DataScript goes with the menu, so the reloaded splash makes a fresh one.
         yield return new WaitForSeconds(1f);
+        Destroy(DataScript.gameData.gameObject);
+        DataScript.gameData = null;
         UnityEngine.SceneManagement.SceneManager.LoadScene("SplashScene");
     }
 

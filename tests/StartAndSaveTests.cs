@@ -74,7 +74,10 @@ public class StartAndSaveTests : GameTest
     public void Job04_DeleteSave()
     {
         Launch();
-        Data.EarnGold(300);
+        Data.EarnGold(500);
+        Host.Click("MainCamera", "MenuCamera.SetSettings");
+        Host.Click("Settings", "SetSettings.UnlockAll");
+        Host.Wait(0.5f);
         Data.Save();
         PlayerPrefs.SetInt("CharaCount", 4);
         var loads = new System.Collections.Generic.List<string>();
@@ -86,11 +89,13 @@ public class StartAndSaveTests : GameTest
         Assert.Equal(0, PlayerPrefs.GetInt("CharaCount"));
         Host.Wait(0.9f);
         Assert.Empty(loads);
-        Host.Wait(0.2f);
-        Assert.Equal("SplashScene", loads.First());
-        Host.Start(SaveFolder, Log.Add);
-        Host.Wait(1.5f);
+        Host.Wait(2f);
+        Assert.Equal(new[] { "SplashScene", "SettingsMenu" }, loads);
         Assert.Equal(0, Data.Gold);
+        Assert.Equal(new[] { 0 }, Data.NumbCharaUnlocked);
+        Assert.Equal(new[] { 0 }, Data.NumbWeaponUnlocked);
+        Data.Save();
+        Assert.Contains("\"totalGoldEarned\":0", File.ReadAllText(LocalSave));
     }
 
     [Fact]
