@@ -95,7 +95,7 @@ public class Startgame : MonoBehaviour
     public void StartInfiniteTower(int tower)
     {
         SetTower(tower);
-        SetNumberOfFloors(1);
+        SetNumberOfFloors(-1);
         data.Save();
         CreateMap();
         LaunchTower("Infinite_Dungeon");
@@ -140,8 +140,9 @@ public class Startgame : MonoBehaviour
     }
     public void SetNumberOfFloors(int numberFloors)
     {
-        // Resets the per-run counters before the scene loads, so every run starts at level 0 with
-        // Health 0.
+        // Stores the tower's floor count (-1 for the infinite tower) and resets the per-run
+        // counters before the scene loads, so every run starts at level 0 with Health 0.
+        PlayerPrefs.SetInt("NumberFloors", numberFloors);
         PlayerPrefs.SetInt("Interstitial", 0);
 
         PlayerPrefs.SetInt("Health", 0);

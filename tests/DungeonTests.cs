@@ -232,7 +232,6 @@ public class DungeonTests : GameTest
     {
         Launch();
         Data.QuestSelected = 5; // the goblin quest: its trap is drawn for 70% of the blocks
-        PlayerPrefs.SetInt("NumberFloors", -1); // the infinite tower: ten floors above the level
         Host.Click("StartGame", "Startgame.StartInfiniteTower", "2");
         Host.Wait(2.5f);
         Transform gen = Host.Find("Generation").transform;

@@ -225,7 +225,9 @@ public class MenuTests : GameTest
         Assert.Equal(0, PlayerPrefs.GetInt("Level"));
         Assert.Contains(PlayerPrefs.GetInt("SwordCount"), Data.NumbWeaponUnlocked);
         Assert.True(Host.Find("Map").activeInHierarchy);
-        Assert.True(Host.Find("UIFloor").transform.childCount > 0);
+        Host.Wait(0.1f);
+        Transform floors = Host.Find("UIFloor").transform;
+        Assert.Equal(17, Enumerable.Range(0, floors.childCount).Count(i => floors.GetChild(i).name.StartsWith("Floor(Clone)")));
         Host.Wait(2.2f);
         Assert.Equal("Infinite_Dungeon", SceneManager.GetActiveScene().name);
     }
