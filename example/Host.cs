@@ -20,6 +20,10 @@ public static class Host
         output = print ?? (s => { });
         System.IO.Directory.CreateDirectory(saveFolder);
         EngineLoop.Reset(saveFolder);
+        // The store's catalogue: the prices it hands for the game's three products.
+        UnityEngine.Purchasing.StandInStore.LocalizedPrices["small_pouch"] = "$1.99";
+        UnityEngine.Purchasing.StandInStore.LocalizedPrices["medium_pouch"] = "$4.99";
+        UnityEngine.Purchasing.StandInStore.LocalizedPrices["big_pouch"] = "$7.99";
         // A launch is a new process: the game's static fields start at their defaults.
         foreach (FieldInfo f in typeof(DataScript).Assembly.GetTypes().SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)))
             if (!f.IsLiteral && !f.IsInitOnly && !f.FieldType.IsGenericTypeDefinition && !f.DeclaringType.ContainsGenericParameters) f.SetValue(null, null);

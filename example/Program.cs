@@ -10,7 +10,6 @@ public static class Program
         string save = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("TOWER_SAVE_DIR")
             ?? Path.Combine(Path.GetTempPath(), "tower-climber-save");
         Host.Start(save, Console.WriteLine);
-        Host.Wait(1f);
         string line;
         while ((line = Console.ReadLine()) != null)
         {

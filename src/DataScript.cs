@@ -695,6 +695,7 @@ public class DataScript : MonoBehaviour
 			ChangeLanguage();
 			firstLoadFinished = true;
 			StartCoroutine(ProgressBar());
+			StartCoroutine(LoadingTextChange());
 		}
 	}
 

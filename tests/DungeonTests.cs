@@ -115,6 +115,18 @@ public class DungeonTests : GameTest
         Host.Wait(0.2f);
         Assert.Equal(1, PlayerPrefs.GetInt("Level"));
 
+        Data.FirstDailyChest = true; // past the first quest chest, the game over screen has its menu
+        Player.Damage(1);
+        Host.Move("Player", 0f, 5f);
+        Host.Hit("Player", "Pit");
+        Host.Key("Escape");
+        Host.Wait(2f);
+        Assert.True(Host.Find("MenuRetryButton").activeInHierarchy);
+        Host.Click("MenuRetryButton", "reset.Resetet");
+        Host.Wait(0.2f);
+        Assert.Equal(0, PlayerPrefs.GetInt("Level"));
+        Assert.Equal(3, Player.health);
+
         Data.WeaponUnlocked[0] = false;
         Data.WeaponUnlocked[31] = true;
         Data.CharactersUnlocked[5] = true;
@@ -184,7 +196,9 @@ public class DungeonTests : GameTest
     {
         EnterDungeon();
         Transform blade = Host.Find("Blade").transform, hub = Host.Find("SpinHub").transform;
-        Transform saw = Host.Find("Saw").transform, fireball = Host.Find("Fireball").transform;
+        Transform saw = Host.Find("Saw").transform, fireball = Host.Find("Fireball").transform, spinner = Host.Find("Spinner").transform;
+        float hubStart = hub.eulerAngles.z;
+        Vector3 spinnerStart = spinner.position;
         GameObject spikes = Find<Trap>("Spikes").trap;
         float sawMin = saw.position.x, sawMax = saw.position.x;
         int changes = 0;
@@ -199,7 +213,9 @@ public class DungeonTests : GameTest
         }
         Assert.InRange(changes, 2, 3);
         Assert.NotEqual(0f, blade.eulerAngles.z);
-        Assert.NotEqual(0f, hub.eulerAngles.z);
+        Assert.Equal(225f, (hub.eulerAngles.z - hubStart + 360f) % 360f, 0);
+        Assert.Equal(1.2f, Vector3.Distance(hub.position, spinner.position), 1);
+        Assert.True(Vector3.Distance(spinnerStart, spinner.position) > 1f);
         Assert.InRange(sawMax - sawMin, 2.5f, 3f);
         Assert.False(fireball.parent.gameObject.activeSelf);
 

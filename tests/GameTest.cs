@@ -15,7 +15,7 @@ public abstract class GameTest : IDisposable
     protected DataScript Data => DataScript.gameData;
 
     /// <summary>Launches the game from SplashScene and runs until SettingsMenu is up.</summary>
-    protected void Launch(float seconds = 1.5f)
+    protected void Launch(float seconds = 3f)
     {
         Host.Start(SaveFolder, Log.Add);
         UnityEngine.Random.InitState(7);

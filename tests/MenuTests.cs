@@ -83,7 +83,7 @@ public class MenuTests : GameTest
         Assert.All(Data.WeaponUnlocked, Assert.True);
 
         Host.Start(SaveFolder, Log.Add);
-        Host.Wait(1.5f);
+        Host.Wait(3f);
         Assert.True(Host.Find("SoundCross").activeSelf || PlayerPrefs.GetInt("VolumeSound", 1) == 0);
         Assert.Equal(0f, Find<AudioAmbiance>("AudioAmbiance").MusicMultiplier);
     }
@@ -161,6 +161,7 @@ public class MenuTests : GameTest
     {
         Launch();
         Assert.Equal(new[] { "small_pouch", "medium_pouch", "big_pouch" }, StandInStore.Current.products.all.Select(p => p.definition.id));
+        Assert.Equal(new[] { "$1.99", "$4.99", "$7.99" }, Enumerable.Range(0, 3).Select(i => Find<Text>("PouchPrice" + i).text));
         Host.Click("Purchaser", "Purchaser.BuyConsumable", "small_pouch");
         Host.Wait(0.5f);
         Assert.Contains(StandInStore.FailedPurchases, f => f.id == "small_pouch");

@@ -34,7 +34,7 @@ public class StartAndSaveTests : GameTest
         Data.CharactersUnlocked[5] = true;
         Data.Save();
         Host.Start(SaveFolder, Log.Add);
-        Host.Wait(1.5f);
+        Host.Wait(3f);
         Assert.Equal(1234, Data.BestScore);
         Assert.Equal(3, Data.Medal);
         Assert.True(Data.CharactersUnlocked[5]);
@@ -89,7 +89,7 @@ public class StartAndSaveTests : GameTest
         Assert.Equal(0, PlayerPrefs.GetInt("CharaCount"));
         Host.Wait(0.9f);
         Assert.Empty(loads);
-        Host.Wait(2f);
+        Host.Wait(2.5f);
         Assert.Equal(new[] { "SplashScene", "SettingsMenu" }, loads);
         Assert.Equal(0, Data.Gold);
         Assert.Equal(new[] { 0 }, Data.NumbCharaUnlocked);
@@ -104,7 +104,7 @@ public class StartAndSaveTests : GameTest
         Launch();
         string english = Language.Get("TODAY");
         Host.Start(SaveFolder, Log.Add, SystemLanguage.French);
-        Host.Wait(1.5f);
+        Host.Wait(3f);
         Assert.Equal(LanguageCode.FR, Language.Current);
         Assert.NotEqual(english, Language.Get("TODAY"));
         string src = Path.Combine(RepoRoot(), "src");

@@ -264,7 +264,7 @@ public static class DungeonScene
         GameObject menuButtons = Make("MenuButtons", finalPanel.transform, null, 0f, -2f, false);
         UiButton("MenuHomeButton", menuButtons.transform, -1.5f, 0f, 0.8f, 0.8f);
         UiButton("MenuShopButton", menuButtons.transform, -0.5f, 0f, 0.8f, 0.8f);
-        UiButton("MenuRetryButton", menuButtons.transform, 0.5f, 0f, 0.8f, 0.8f);
+        GameObject retryButton = UiButton("MenuRetryButton", menuButtons.transform, 0.5f, 0f, 0.8f, 0.8f);
         UiButton("MenuShareButton", menuButtons.transform, 1.5f, 0f, 0.8f, 0.8f);
         MoveText menuMove = menuButtons.Add<MoveText>();
         menuMove.minDist = 1f;
@@ -364,6 +364,15 @@ public static class DungeonScene
         levels.FloorProgress = Make("FloorProgress", hud, null, 0f, 4f);
         levels.uiMask = UiMask;
         levels.DiamondValue = 250;
+        // The game over screen's retry button: a reset with BUTTON on, back to level 0.
+        reset retry = retryButton.Add<reset>();
+        retry.BUTTON = true;
+        retry.Banner = levels.Banner;
+        retry.bannerStart = startBanner;
+        retry.PauseScreen = pause;
+        retry.FloorProgress = levels.FloorProgress;
+        retry.uiMask = UiMask;
+        retry.DiamondValue = 250;
 
         ads.gameOverScript = over;
         ads.dailyScript = board;
@@ -728,16 +737,14 @@ public static class DungeonScene
         };
         mh.hazard = MakePrefab(HazardPrefab("Saw"));
 
-        // Rotating hazard: spun around points[1], pinned on points[0].
+        // Rotating hazard: the hub (points[1]) spins and carries the pivot (points[0]), its child
+        // at an offset, where the body is pinned.
         GameObject spin = Make("SpinArm", t, null, 0f, 1f);
         MovingHazard sh = spin.Add<MovingHazard>();
         sh.rotate = true;
         sh.speed = 90f;
-        sh.points = new List<GameObject>
-        {
-            Art("SpinPivot", spin.transform, "path_point").gameObject,
-            Art("SpinHub", spin.transform, "path_point").gameObject,
-        };
+        GameObject hub = Art("SpinHub", spin.transform, "path_point").gameObject;
+        sh.points = new List<GameObject> { Art("SpinPivot", hub.transform, "path_point", 1.2f, 0f).gameObject, hub };
         sh.hazard = MakePrefab(HazardPrefab("Spinner"));
 
         GameObject blade = Make("Blade", t, "Trap", 1.5f, 1f);

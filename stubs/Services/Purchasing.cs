@@ -1,5 +1,5 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): the builder's products are offered as
-// available, with an empty price string unless a test sets one. The store does not take
+// available, with the price string the host sets as the store's catalogue, else empty. The store does not take
 // payment: InitiatePurchase answers OnPurchaseFailed with PaymentDeclined unless a test's own call
 // sets StandInStore.PaysNextPurchase, which pays for exactly one purchase and then ProcessPurchase
 // is called.

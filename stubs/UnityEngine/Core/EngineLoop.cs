@@ -61,12 +61,14 @@ namespace UnityEngine
             Input.BeginFrame();
             RunStarts();
             fixedAccumulator += Time.deltaTime;
+            Time.InFixedStep = true;
             while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
                 Broadcast("FixedUpdate");
                 Coroutine.Resume(Coroutine.Wake.FixedUpdate);
             }
+            Time.InFixedStep = false;
             RunStarts();
             Broadcast("Update");
             Coroutine.Resume(Coroutine.Wake.NextFrame);

@@ -1,6 +1,7 @@
 // Stand-in for Unity's SceneManager: the host registers each scene by name and build index with
 // code that builds its objects; loading destroys all but DontDestroyOnLoad objects at the end of
-// the frame, builds the new scene, wakes it and raises sceneLoaded.
+// the frame, builds the new scene, wakes it and raises sceneLoaded. An async load takes
+// AsyncLoadSeconds of real time to reach 0.9, as a device's load of a scene would.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -35,6 +36,7 @@ namespace UnityEngine.SceneManagement
         static readonly List<(string name, AsyncOperation op)> pending = new List<(string, AsyncOperation)>();
         internal static string activeName;
         internal static string LoadingSceneName;
+        const float AsyncLoadSeconds = 1.8f;
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
@@ -82,7 +84,7 @@ namespace UnityEngine.SceneManagement
         {
             if (pending.Count == 0) return;
             foreach (var p in pending.Where(p => p.op != null && p.op.progress < 0.9f))
-                p.op.progress = Mathf.Min(0.9f, p.op.progress + 0.3f);
+                p.op.progress = Mathf.Min(0.9f, p.op.progress + 0.9f * Time.FrameLength / AsyncLoadSeconds);
             var ready = pending.LastOrDefault(p => p.op == null || p.op.progress >= 0.9f);
             if (ready.name == null) return;
             pending.Remove(ready);

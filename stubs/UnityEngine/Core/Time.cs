@@ -1,4 +1,5 @@
-// Stand-in for Unity's Time: fixed 1/60 s frames, scaled by timeScale, advanced by the engine loop.
+// Stand-in for Unity's Time: fixed 1/60 s frames, scaled by timeScale, advanced by the engine loop;
+// inside the fixed step, deltaTime is fixedDeltaTime, as in Unity.
 namespace UnityEngine
 {
     public static class Time
@@ -7,7 +8,9 @@ namespace UnityEngine
 
         public static float timeScale { get; set; } = 1f;
 
-        public static float deltaTime => FrameLength * timeScale;
+        public static float deltaTime => InFixedStep ? fixedDeltaTime : FrameLength * timeScale;
+
+        internal static bool InFixedStep;
 
         public static float fixedDeltaTime { get; set; } = 0.02f;
 
@@ -25,6 +28,7 @@ namespace UnityEngine
             fixedDeltaTime = 0.02f;
             time = unscaledTime = 0f;
             frameCount = 0;
+            InFixedStep = false;
         }
     }
 }
