@@ -28,6 +28,7 @@ public class PlayerScript : MonoBehaviour
 	PlayerAudioScript audioScript;
 	bool dragging;
 	bool dead;
+	int hitsThisFlight;
 	Vector3 dragStart;
 
 	void Start()
@@ -72,6 +73,7 @@ public class PlayerScript : MonoBehaviour
 			{
 				dragging = true;
 				dragStart = Input.mousePosition;
+				PlayRandom(audioScript.soundAudioLaunch, audioScript.PrepLaunch);
 			}
 		}
 		if (Input.GetMouseButtonUp(0) && dragging)
@@ -93,6 +95,7 @@ public class PlayerScript : MonoBehaviour
 			dir = Vector2.up;
 		rb2d.velocity = dir.normalized * strength;
 		started = true;
+		hitsThisFlight = 0;
 		// The stones slide one step each time the player launches.
 		foreach (StoneScript stone in FindObjectsOfType<StoneScript>())
 			stone.MoveStone();
@@ -202,10 +205,12 @@ public class PlayerScript : MonoBehaviour
 		{
 			PlayRandom(audioScript.soundAudioAttack, audioScript.Attack);
 			PlayRandom(audioScript.soundAudioAttackParticle, audioScript.AttackParticle);
+			CountHit(other);
 			other.GetComponent<EnemyScript>().Damage(attack);
 		}
 		else if (other.tag == "Props" && other.GetComponent<Cactus>() != null)
 		{
+			CountHit(other);
 			other.GetComponent<Cactus>().Damage(attack);
 		}
 		else if (other.tag == "Trap")
@@ -217,5 +222,14 @@ public class PlayerScript : MonoBehaviour
 			anim.SetBool("Stunned", false);
 			PlayRandom(audioScript.soundAudioBounce, audioScript.Bounce);
 		}
+	}
+
+	/// <summary>
+	/// The hits of one flight make a combo: the second thing hit scores x2, the third x3.
+	/// </summary>
+	void CountHit(GameObject other)
+	{
+		hitsThisFlight++;
+		other.GetComponent<DropLoot>().combo = hitsThisFlight;
 	}
 }

@@ -152,15 +152,21 @@ public class DungeonTests : GameTest
     public void Job21_ScoreAndLoot()
     {
         EnterDungeon();
+        LaunchBall();
         Host.Hit("Player", "Goblin");
         Host.Hit("Blob", "Hole");
         Host.Hit("Player", "Pot");
         Host.Hit("Player", "Cactus");
         Host.Wait(0.3f);
-        Assert.Equal(10 + 10 * 3 + 5 + 10, Score.pointScore);
+        // One flight: the goblin, then the pot x2 and the cactus x3; the blob's hole bonus is x3.
+        Assert.Equal(10 + 10 * 3 + 5 * 2 + 10 * 3, Score.pointScore);
         Assert.Equal(new[] { 1, 1, 2, 1, 1, 1 }, new[] { Score.GoblinDefeated, Score.BlobDefeated, Score.EnemyDefeated, Score.EnemiesFall, Score.PotBroken, Score.KaktusDefeated });
         Transform labels = Host.Find("PointsList").transform;
-        Assert.Contains("+30", Enumerable.Range(0, labels.childCount).Select(i => labels.GetChild(i).GetChild(0).GetComponent<Text>().text));
+        Assert.Contains("+10 Combo x2", Enumerable.Range(0, labels.childCount).Select(i => labels.GetChild(i).GetChild(0).GetComponent<Text>().text + " " + labels.GetChild(i).GetChild(0).GetChild(0).GetComponent<TMPro.TextMeshProUGUI>().text));
+        LaunchBall();
+        Host.Hit("Player", "Barrel");
+        Host.Wait(0.3f);
+        Assert.Equal(80 + 5, Score.pointScore);
 
         int gold = Data.Gold;
         Host.Hit("CoinBody", "Player");
@@ -385,8 +391,13 @@ public class DungeonTests : GameTest
         PlayerAudioScript sounds = Find<PlayerAudioScript>("PlayerAudio");
         Assert.Equal(1.1f, sounds.pitchChara);
         Assert.Equal("Weapon2_weapon", sounds.Attack[0].name);
-        LaunchBall();
         AudioSource launch = Find<AudioSource>("LaunchSource");
+        Input.Press(540, 300);
+        EngineLoop.Frame();
+        Assert.StartsWith("Character3_prep_launch", launch.clip.name);
+        Assert.Equal(1.1f, launch.pitch);
+        Input.Release(540, 300);
+        EngineLoop.Frame();
         Assert.StartsWith("Character3_launch", launch.clip.name);
         Assert.Equal(1.1f, launch.pitch);
         Assert.Equal(0.5f, launch.volume);
