@@ -111,8 +111,8 @@ public class AdvertScript : MonoBehaviour
         {
             dailyScript.OpenDailyRewardChest();
             gameOverScript.watchedAd = true;
-            gameOverScript.banner.GetComponent<DailyChest>().skipTag.SetActive(false);
-            gameOverScript.banner.GetComponent<DailyChest>().skipButton.SetActive(false);
+            GameObject.FindGameObjectWithTag("Banner").GetComponent<DailyChest>().skipTag.SetActive(false);
+            GameObject.FindGameObjectWithTag("Banner").GetComponent<DailyChest>().skipButton.SetActive(false);
         }
         else if (rewardNumber == AD_REWARD_CONTINUE && gameOverScript != null)
         {

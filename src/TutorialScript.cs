@@ -15,6 +15,13 @@ public class TutorialScript : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        // The tutorial is for a new player: once the first daily quest chest is opened, it no
+        // longer runs.
+        if (GameObject.FindGameObjectWithTag("gameData").GetComponent<DataScript>().FirstDailyChest)
+        {
+            gameObject.SetActive(false);
+            return;
+        }
         AudioSource au = GameObject.FindGameObjectWithTag("AudioAmbiance").GetComponent<AudioSource>();
         au.Play();
 

@@ -11,21 +11,33 @@ public class DungeonQuestTests : GameTest
 {
     const float ClaimX = 540, ClaimY = 600, BannerX = 540, BannerY = 1500;
 
-    /// <summary>Starts the game, lets setup change the save, then starts the infinite tower.</summary>
-    void EnterDungeon(Action<DataScript> setup = null)
+    /// <summary>Starts the game for a player past the tutorial, lets setup change the save, then
+    /// starts the infinite tower and, with play, launches and taps the start screen away.</summary>
+    void EnterDungeon(Action<DataScript> setup = null, bool play = true)
     {
         Launch();
+        Data.FirstDailyChest = true;
         setup?.Invoke(Data);
         Data.Save();
         Host.Click("StartGame", "Startgame.StartInfiniteTower", "0");
         Host.Wait(2.5f);
+        if (play) Play();
     }
 
-    /// <summary>Climbs to the given metres and falls into the pit.</summary>
+    /// <summary>A launch, then a tap that clears the start screen.</summary>
+    static void Play()
+    {
+        Host.Swipe(540, 300, 540, 900, 0.2f);
+        Host.Tap(540, 300);
+        Host.Wait(1.1f);
+    }
+
+    /// <summary>Climbs to the given metres, falls into the pit and skips the continue countdown.</summary>
     static void DieAt(int metres, float wait = 1.5f)
     {
         Host.Move("Player", 0f, 1.5f + metres / 10f);
         Host.Hit("Player", "Pit");
+        Host.Key("Escape");
         Host.Wait(wait);
     }
 
@@ -35,29 +47,25 @@ public class DungeonQuestTests : GameTest
     [Fact]
     public void Job10_DailyReward()
     {
-        EnterDungeon(d =>
-        {
-            d.DailyRewardNumber = 2;
-            d.ResetGemAdChest = Stamp(DateTime.Today);
-            d.LastLogin = Stamp(DateTime.Now);
-        });
+        EnterDungeon(play: false);
         Host.Click("DailyReward", "DailyRewardBoard.OpenBoard");
-        Assert.Equal("Today", TextOf("DailyDay2"));
-        Assert.Equal("Tomorrow", TextOf("DailyDay3"));
+        Assert.Equal("Today", TextOf("DailyDay0"));
+        Assert.Equal("Tomorrow", TextOf("DailyDay1"));
         Assert.True(Host.Find("DailyReadyMark").activeSelf);
 
         Host.Tap(ClaimX, ClaimY);
         Host.Wait(0.5f);
+        Assert.Equal("x50", TextOf("DailyGoldChestRewardText"));
         OpenAndCollect();
         Assert.Equal(new[] { "DailyReward" }, IronSource.Agent.RewardedVideoShows);
-        Assert.Equal(Data.ListOfDailyRewards[2], Data.Gold);
-        Assert.Equal(3, Data.DailyRewardNumber);
+        Assert.Equal(50, Data.Gold);
+        Assert.Equal(1, Data.DailyRewardNumber);
 
         Host.Click("DailyReward", "DailyRewardBoard.OpenBoard");
-        Assert.All(new[] { 0, 1, 2 }, i => Assert.True(Host.Find("DailyGot" + i).activeSelf));
-        Assert.False(Host.Find("DailyGot3").activeSelf);
-        Assert.Equal("Today", TextOf("DailyDay2"));
-        Assert.Equal("Tomorrow", TextOf("DailyDay3"));
+        Assert.True(Host.Find("DailyGot0").activeSelf);
+        Assert.False(Host.Find("DailyGot1").activeSelf);
+        Assert.Equal("Today", TextOf("DailyDay0"));
+        Assert.Equal("Tomorrow", TextOf("DailyDay1"));
         Assert.Matches(@"^\d\d:\d\d:\d\d$", TextOf("DailyCountdown"));
         Assert.False(Host.Find("DailyReadyMark").activeSelf);
         Host.Tap(ClaimX, ClaimY);
@@ -73,7 +81,7 @@ public class DungeonQuestTests : GameTest
             d.DailyRewardNumber = 4;
             d.ResetGemAdChest = Stamp(DateTime.Today);
             d.LastLogin = Stamp(DateTime.Now);
-        });
+        }, play: false);
         Host.Click("DailyReward", "DailyRewardBoard.OpenBoard");
         Assert.Equal(4, Data.DailyRewardNumber);
         Assert.Equal("Today", TextOf("DailyDay4"));
@@ -92,9 +100,7 @@ public class DungeonQuestTests : GameTest
     {
         EnterDungeon(d => { d.FirstDailyChest = true; d.FirstContinueUsed = true; });
         AudioSource music = Find<AudioSource>("AudioAmbiance");
-        DieAt(100);
-        Host.Key("Escape");
-        Host.Wait(1.5f);
+        DieAt(100, 3f);
         Assert.True(Host.Find("GoldChestAd").activeInHierarchy);
         Assert.True(Everyplay.IsRecording());
         (float timeScale, bool musicPlaying, bool recordingPaused) during = default;
@@ -115,7 +121,7 @@ public class DungeonQuestTests : GameTest
     public void Job17_DailyQuest()
     {
         EnterDungeon();
-        DieAt(300, 3f);
+        DieAt(300, 4f);
         OpenAndCollect();
         Assert.Contains(Data.Gold, Find<DailyChest>("Banner").prices);
         Assert.Equal("x" + Data.Gold, TextOf("QuestRewardGold"));
@@ -123,6 +129,15 @@ public class DungeonQuestTests : GameTest
         Assert.NotEqual(0, Data.QuestSelected);
         Assert.True(Data.dailyChestFillup > 0);
         Assert.Contains(Analytics.Events, e => e.name == "Quest_completed" && (int)e.parameters["Gold"] == Data.Gold);
+
+        // The run's best stays the daily best, and a shorter run the same day is none.
+        Assert.Equal(300, Data.DailyBestScore);
+        Host.Click("ResetController", "reset.BackToBottom");
+        Host.Wait(1f);
+        Play();
+        DieAt(50, 3f);
+        Assert.Equal("Best: 300", TextOf("BestScore"));
+        Assert.False(Host.Find("BestStars").activeSelf);
     }
 
     [Fact]
@@ -131,7 +146,9 @@ public class DungeonQuestTests : GameTest
         EnterDungeon(d => { d.FirstDailyChest = true; d.FirstContinueUsed = true; });
         PlayerScript player = Find<PlayerScript>("Player");
         player.Damage(1);
-        DieAt(200);
+        Host.Move("Player", 0f, 21.5f);
+        Host.Hit("Player", "Pit");
+        Host.Wait(1.5f);
         Assert.True(Host.Find("ContinuePanel").activeInHierarchy);
         string before = TextOf("ContinueTimer");
         Host.Tap(540, 100);
@@ -153,6 +170,26 @@ public class DungeonQuestTests : GameTest
         Assert.True(Host.Find("GetAPrizeButton").activeSelf);
         Assert.Contains(Analytics.Events, e => e.name == "Game_over" && (int)e.parameters["Continue_Used"] == 100);
     }
+
+    [Fact]
+    public void AQuestFinishedBeforeAContinueOpensItsChestFromTheStartBanner()
+    {
+        EnterDungeon(QuestUnderWay(6, 1, 50));
+        Host.Move("Player", 0f, 11.5f);
+        Host.Hit("Player", "Pit");
+        Host.Wait(2.5f);
+        Host.Click("GameOver", "OverGame.ContinueWithDiamonds");
+        Host.Wait(2.5f);
+        Host.Click("ResetController", "reset.BackToBottom");
+        Host.Wait(1f);
+        Assert.Equal("Completed!", TextOf("StartTillChest"));
+        Host.Tap(BannerX, BannerY);
+        Host.Wait(0.5f);
+        OpenAndCollect();
+        Assert.Contains(Data.Gold, Find<DailyChest>("StartQuestBanner").prices);
+        Assert.Equal(7, Data.numberOfQuestCompleted);
+    }
+
     /// <summary>A save with a travel quest under way: quests done so far, chests in this set, metres left.</summary>
     static Action<DataScript> QuestUnderWay(int completed, int chestsInSet, int left, int quest = 0) => d =>
     {
@@ -216,6 +253,7 @@ public class DungeonQuestTests : GameTest
             bool revived = !Find<PlayerScript>("Player").fall;
             Host.Click("ResetController", "reset.BackToBottom");
             Host.Wait(1f);
+            Play();
             return revived;
         }
         Assert.True(ContinueWithGold());
@@ -259,6 +297,7 @@ public class DungeonQuestTests : GameTest
 
         Host.Click("ResetController", "reset.BackToBottom");
         Host.Wait(1f);
+        Play();
         DieAt(0, 3f);
         Assert.True(Host.Find("SkipTimerButton").activeSelf);
         Host.Tap(BannerX, BannerY);

@@ -13,9 +13,12 @@ public class DungeonTests : GameTest
     static PlayerScript Player => Find<PlayerScript>("Player");
     static HighScore Score => Find<HighScore>("Generation");
 
-    void EnterDungeon()
+    /// <summary>Starts the infinite tower for a player past the first quest chest (and so the
+    /// tutorial), or for a new player.</summary>
+    void EnterDungeon(bool newPlayer = false)
     {
         Launch();
+        Data.FirstDailyChest = !newPlayer;
         Host.Click("StartGame", "Startgame.StartInfiniteTower", "0");
         Host.Wait(2.5f);
         Assert.Equal("Infinite_Dungeon", SceneManager.GetActiveScene().name);
@@ -345,9 +348,7 @@ public class DungeonTests : GameTest
     [Fact]
     public void Job27_Tutorial()
     {
-        EnterDungeon();
-        Host.Find("Tutorial").SetActive(true);
-        Host.Wait(0.1f);
+        EnterDungeon(newPlayer: true);
         Assert.False(Host.Find("StartButtons").activeSelf);
         Assert.False(Host.Find("StartBanner").activeSelf);
         Assert.False(Host.Find("DailyRewardButton").activeSelf);
@@ -359,6 +360,13 @@ public class DungeonTests : GameTest
         Assert.False(hint.activeSelf);
         Host.Wait(1.1f);
         Assert.True(hint.activeSelf);
+        // A death low in the tower gives one more try.
+        Host.Move("Player", 0f, 5f);
+        Host.Hit("Player", "Pit");
+        Host.Wait(2.5f);
+        Assert.False(Player.fall);
+        Assert.Equal(3, Player.health);
+        Assert.False(Host.Find("FinalPanel").activeSelf);
         Host.Move("Player", 0f, 36f);
         Assert.True(Find<MovingPIT>("Pit").enabled);
         Assert.Equal(1f, Find<ClockScript>("Clock").pitSpeed);

@@ -300,57 +300,21 @@ public static class DungeonScene
         rec.Upload = Make("UploadIcon", upload.transform).Add<SpriteRenderer>();
         over.record = rec;
 
-        // ---- Daily quest banner (DailyChest), hidden until the game over shows it.
-        GameObject banner = UiButton("Banner", hud, 0f, 2.81f, 5f, 1.2f, false);
-        banner.tag = "Banner";
-        DailyChest quest = banner.Add<DailyChest>();
-        quest.dungeon = true;
-        quest.uiMask = UiMask;
-        quest.gamerOverScript = over;
-        quest.QuestText = Tmp("QuestText", banner.transform, "");
-        quest.OnlyXLeftText = Tmp("OnlyXLeft", banner.transform, "");
-        Tmp("OnlyXLeftShadow", quest.OnlyXLeftText.transform, "");
-        quest.SkipDiamondText = Label("SkipPrice", banner.transform, "");
-        quest.skipTag = Make("SkipTag", banner.transform, null, 2f, 0f);
-        quest.skipButton = Make("SkipTimerButton", banner.transform, null, 2f, 0f, false);
-        quest.button = Make("QuestButton", banner.transform);
-        quest.button.Add<SpriteRenderer>().sprite = Blank("quest_button");
-        quest.sprtbutton = Blank("quest_button");
-        quest.sprtbutton_pressed = Blank("quest_button_pressed");
-        quest.TriangleTuto = Make("QuestTriangle", banner.transform, null, 0f, -1f, false);
-        quest.DailyBoard = Make("QuestBoard", banner.transform, null, 0f, 0f, false);
-        quest.Timer = Make("QuestTimer", banner.transform, null, 0f, 0f, false);
-        quest.timer = Label("QuestTimerText", quest.Timer.transform, "");
-        quest.Filler = Make("QuestFiller", banner.transform);
-        quest.slider = Make("QuestSlider", quest.Filler.transform).Add<Image>();
-        quest.tillChest = Tmp("TillChest", quest.Filler.transform, "");
-        quest.backupChest = Art("BackupChest", banner.transform, "quest_chest").gameObject;
-        quest.boardChest = Art("BoardChest", banner.transform, "quest_chest").gameObject;
-        quest.chest = ChestParts("QuestChest", banner.transform, "quest_chest");
-        quest.reward = Make("QuestReward", banner.transform, null, 0f, 0f, false);
-        quest.MoneyPrice = Label("QuestRewardGold", quest.reward.transform, "");
-        quest.grad = Fade("QuestGrad", banner.transform, 0.6f);
-        quest.Chestscale = new Vector3(2f, 2f, 1f);
-        quest.chestSprite = new List<Sprite> { Blank("quest_chest"), Blank("quest_chest_fifth") };
-        // Three tiers a quest; the travel quest has a fourth, for before any quest is done.
-        quest.QuestMeters = new List<int> { 200, 400, 600, 100 };
-        quest.QuestEnemy = new List<int> { 10, 20, 30 };
-        quest.QuestPots = new List<int> { 5, 10, 15 };
-        quest.QuestCoins = new List<int> { 20, 40, 60 };
-        quest.QuestReach = new List<int> { 150, 300, 450 };
-        quest.QuestGoblin = new List<int> { 5, 10, 15 };
-        quest.QuestBlob = new List<int> { 5, 10, 15 };
-        quest.QuestWizard = new List<int> { 3, 6, 9 };
-        quest.QuestBombs = new List<int> { 3, 6, 9 };
-        quest.QuestCoinsSingle = new List<int> { 10, 20, 30 };
-        quest.QuestKaktus = new List<int> { 3, 6, 9 };
-        quest.QuestEnemiesSingle = new List<int> { 5, 10, 15 };
-        quest.QuestPotsSingle = new List<int> { 3, 6, 9 };
-        quest.QuestBombsSingle = new List<int> { 2, 4, 6 };
-        quest.QuestEnemiesHole = new List<int> { 3, 6, 9 };
-        quest.prices = new List<int> { 150, 200, 250 };
-        quest.prices02 = new List<int> { 500, 750 };
+        // ---- Daily quest banners (DailyChest): the game over one, hidden until the game over
+        // shows it, counts the run; the start screen's one opens a finished quest's chest on a tap
+        // and leaves with the start banner.
+        GameObject banner = QuestBanner("Banner", "", hud, over, false).gameObject;
+        banner.GetComponent<DailyChest>().dungeon = true;
         over.banner = banner;
+        DailyChest startQuest = QuestBanner("StartQuestBanner", "Start", hud, over, true);
+        startQuest.bannerStart = true;
+        MoveText questMove = startQuest.gameObject.Add<MoveText>();
+        questMove.banner = true;
+        questMove.minDist = 0.01f;
+        questMove.moveSpeed = new Vector3(0.5f, 0f, 0f);
+        questMove.uiMask = UiMask;
+        questMove.grad = startQuest.grad;
+        questMove.chest = startQuest.chest;
 
         // ---- Pause screen and the level controller (tag Respawn).
         GameObject pause = Make("PauseScreen", hud, null, 0f, 0f, false);
@@ -358,7 +322,7 @@ public static class DungeonScene
         Label("PauseText", pausePanel.transform, "PAUSE");
         GameObject controller = Make("ResetController", null, "Respawn");
         reset levels = controller.Add<reset>();
-        levels.Banner = startBanner;
+        levels.Banner = startQuest.gameObject;
         levels.bannerStart = startBanner;
         levels.PauseScreen = pause;
         levels.FloorProgress = Make("FloorProgress", hud, null, 0f, 4f);
@@ -380,8 +344,8 @@ public static class DungeonScene
         // ---- The floor-end block (Generation's LastBlock): chest with EndLevel.
         generation.LastBlock = MakePrefab(FloorEnd(coin, points, background));
 
-        // ---- Tutorial (off in the scene; TutorialScript runs when it is switched on).
-        GameObject tutorial = Make("Tutorial", hud, "Tutorial", 0f, 0f, false);
+        // ---- Tutorial (TutorialScript runs it for a new player and switches it off after).
+        GameObject tutorial = Make("Tutorial", hud, "Tutorial");
         GameObject hint = Make("TutoHint", tutorial.transform, null, 0f, -1f, false);
         hint.Add<Animator>();
         TutorialScript tuto = tutorial.Add<TutorialScript>();
@@ -460,6 +424,61 @@ public static class DungeonScene
         return chest;
     }
 
+    /// <summary>A daily quest banner (DailyChest, tagged Banner) on the HUD, its parts named
+    /// with prefix.</summary>
+    static DailyChest QuestBanner(string name, string prefix, Transform hud, OverGame over, bool active)
+    {
+        GameObject banner = UiButton(name, hud, 0f, 2.81f, 5f, 1.2f, active);
+        banner.tag = "Banner";
+        DailyChest quest = banner.Add<DailyChest>();
+        quest.uiMask = UiMask;
+        quest.gamerOverScript = over;
+        quest.QuestText = Tmp(prefix + "QuestText", banner.transform, "");
+        quest.OnlyXLeftText = Tmp(prefix + "OnlyXLeft", banner.transform, "");
+        Tmp(prefix + "OnlyXLeftShadow", quest.OnlyXLeftText.transform, "");
+        quest.SkipDiamondText = Label(prefix + "SkipPrice", banner.transform, "");
+        quest.skipTag = Make(prefix + "SkipTag", banner.transform, null, 2f, 0f);
+        quest.skipButton = Make(prefix + "SkipTimerButton", banner.transform, null, 2f, 0f, false);
+        quest.button = Make(prefix + "QuestButton", banner.transform);
+        quest.button.Add<SpriteRenderer>().sprite = Blank("quest_button");
+        quest.sprtbutton = Blank("quest_button");
+        quest.sprtbutton_pressed = Blank("quest_button_pressed");
+        quest.TriangleTuto = Make(prefix + "QuestTriangle", banner.transform, null, 0f, -1f, false);
+        quest.DailyBoard = Make(prefix + "QuestBoard", banner.transform, null, 0f, 0f, false);
+        quest.Timer = Make(prefix + "QuestTimer", banner.transform, null, 0f, 0f, false);
+        quest.timer = Label(prefix + "QuestTimerText", quest.Timer.transform, "");
+        quest.Filler = Make(prefix + "QuestFiller", banner.transform);
+        quest.slider = Make(prefix + "QuestSlider", quest.Filler.transform).Add<Image>();
+        quest.tillChest = Tmp(prefix + "TillChest", quest.Filler.transform, "");
+        quest.backupChest = Art(prefix + "BackupChest", banner.transform, "quest_chest").gameObject;
+        quest.boardChest = Art(prefix + "BoardChest", banner.transform, "quest_chest").gameObject;
+        quest.chest = ChestParts(prefix + "QuestChest", banner.transform, "quest_chest");
+        quest.reward = Make(prefix + "QuestReward", banner.transform, null, 0f, 0f, false);
+        quest.MoneyPrice = Label(prefix + "QuestRewardGold", quest.reward.transform, "");
+        quest.grad = Fade(prefix + "QuestGrad", banner.transform, 0.6f);
+        quest.Chestscale = new Vector3(2f, 2f, 1f);
+        quest.chestSprite = new List<Sprite> { Blank("quest_chest"), Blank("quest_chest_fifth") };
+        // Three tiers a quest; the travel quest has a fourth, for before any quest is done.
+        quest.QuestMeters = new List<int> { 200, 400, 600, 100 };
+        quest.QuestEnemy = new List<int> { 10, 20, 30 };
+        quest.QuestPots = new List<int> { 5, 10, 15 };
+        quest.QuestCoins = new List<int> { 20, 40, 60 };
+        quest.QuestReach = new List<int> { 150, 300, 450 };
+        quest.QuestGoblin = new List<int> { 5, 10, 15 };
+        quest.QuestBlob = new List<int> { 5, 10, 15 };
+        quest.QuestWizard = new List<int> { 3, 6, 9 };
+        quest.QuestBombs = new List<int> { 3, 6, 9 };
+        quest.QuestCoinsSingle = new List<int> { 10, 20, 30 };
+        quest.QuestKaktus = new List<int> { 3, 6, 9 };
+        quest.QuestEnemiesSingle = new List<int> { 5, 10, 15 };
+        quest.QuestPotsSingle = new List<int> { 3, 6, 9 };
+        quest.QuestBombsSingle = new List<int> { 2, 4, 6 };
+        quest.QuestEnemiesHole = new List<int> { 3, 6, 9 };
+        quest.prices = new List<int> { 150, 200, 250 };
+        quest.prices02 = new List<int> { 500, 750 };
+        return quest;
+    }
+
     static DailyRewardBoard DailyRewardBoardParts(GameObject root, AdvertScript ads)
     {
         DailyRewardBoard board = root.Add<DailyRewardBoard>();
@@ -474,7 +493,6 @@ public static class DungeonScene
         board.sprtbutton = Blank("claim_button");
         board.sprtbutton_pressed = Blank("claim_button_pressed");
         board.Halo = Art("DailyHalo", board.board.transform, "halo").gameObject;
-        board.RewardTextChest = Label("DailyChestGold", board.board.transform, "");
         board.RewardGot = new List<GameObject>();
         board.RewardDay = new List<TextMeshProUGUI>();
         for (int i = 0; i < 6; i++)
@@ -500,6 +518,7 @@ public static class DungeonScene
         board.DailyRewardChest = chestHolder;
         OpenGoldChestAd open = GoldChest("DailyGoldChest", chestHolder.transform, 0, true);
         board.openDailyChestScript = open;
+        board.RewardTextChest = open.reward.transform.GetChild(0).GetComponent<Text>();
         board.advertScript = ads;
         return board;
     }
