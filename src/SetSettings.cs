@@ -153,7 +153,7 @@ public class SetSettings : MonoBehaviour
    IEnumerator WaitAndLeave()
     {
         // The save is deleted first, then one second passes before SplashScene loads. The old
-        // DataScript goes with the menu, so the reloaded splash makes a fresh one.
+        // DataScript, kept across scenes, is destroyed first, so the splash makes a fresh one.
         yield return new WaitForSeconds(1f);
         Destroy(DataScript.gameData.gameObject);
         DataScript.gameData = null;

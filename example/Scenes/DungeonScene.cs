@@ -1,6 +1,6 @@
 // Infinite_Dungeon (build index 2), as its scene file would hold it: the player and its visuals,
 // Generation with the block prefabs it stacks, the camera, the pit, the clock, the game over
-// screen, the daily quest banner, the level controller and the lists, sheets and helpers the
+// screen, the daily quest banners, the level controller and the lists, sheets and helpers the
 // dungeon's scripts find by tag. The camera's HUD holds the UI; its colliders sit on layer 5 so
 // the scripts' uiMask raycasts find them (screen pixel (px, py) is HUD point
 // ((px / 1080 - 0.5) * 5.625, (py / 1920 - 0.5) * 10)).
