@@ -98,7 +98,7 @@ public class DungeonQuestTests : GameTest
     [Fact]
     public void Job16_Ads()
     {
-        EnterDungeon(d => { d.FirstDailyChest = true; d.FirstContinueUsed = true; });
+        EnterDungeon(d => d.FirstContinueUsed = true);
         AudioSource music = Find<AudioSource>("AudioAmbiance");
         DieAt(100, 3f);
         Assert.True(Host.Find("GoldChestAd").activeInHierarchy);
@@ -143,7 +143,7 @@ public class DungeonQuestTests : GameTest
     [Fact]
     public void Job18_GameOverAndContinue()
     {
-        EnterDungeon(d => { d.FirstDailyChest = true; d.FirstContinueUsed = true; });
+        EnterDungeon(d => d.FirstContinueUsed = true);
         PlayerScript player = Find<PlayerScript>("Player");
         player.Damage(1);
         Host.Move("Player", 0f, 21.5f);
@@ -232,7 +232,7 @@ public class DungeonQuestTests : GameTest
     [InlineData(4, 100, 70)]
     public void BestInOneRunQuestsKeepTheBestAndCountingQuestsDoNotCountARunTwiceAfterAContinue(int quest, int leftAfterFirstDeath, int leftAfterContinue)
     {
-        EnterDungeon(d => { QuestUnderWay(6, 1, 100, quest)(d); d.FirstDailyChest = true; });
+        EnterDungeon(QuestUnderWay(6, 1, 100, quest));
         DieAt(30, 3f);
         Assert.Equal(leftAfterFirstDeath, Data.dailyChestFillup);
         Host.Click("GameOver", "OverGame.ContinueWithDiamonds");
@@ -244,7 +244,7 @@ public class DungeonQuestTests : GameTest
     [Fact]
     public void FirstContinueIsFreeThenEachCosts250Gold()
     {
-        EnterDungeon(d => { d.FirstDailyChest = true; d.EarnGold(400); });
+        EnterDungeon(d => d.EarnGold(400));
         bool ContinueWithGold()
         {
             DieAt(50);
@@ -268,7 +268,7 @@ public class DungeonQuestTests : GameTest
     [Fact]
     public void InterstitialShowsOnEveryFifthCallUnlessAdsAreRemoved()
     {
-        EnterDungeon(d => d.FirstDailyChest = true);
+        EnterDungeon();
         void Call() { Host.Click("AdvertScript", "AdvertScript.InterstitialFunction"); Host.Wait(0.2f); }
         for (int i = 0; i < 4; i++) Call();
         Assert.Equal(0, IronSource.Agent.InterstitialShows);

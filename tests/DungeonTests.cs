@@ -118,7 +118,6 @@ public class DungeonTests : GameTest
         Host.Wait(0.2f);
         Assert.Equal(1, PlayerPrefs.GetInt("Level"));
 
-        Data.FirstDailyChest = true; // past the first quest chest, the game over screen has its menu
         Player.Damage(1);
         Host.Move("Player", 0f, 5f);
         Host.Hit("Player", "Pit");
