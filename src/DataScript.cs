@@ -276,6 +276,9 @@ public class DataScript : MonoBehaviour
 		}
 		PlayerPrefs.SetInt("Continue", 0);
 		PlayerPrefs.SetInt("NumberTries", 0);
+		// Pads the unlock lists before Load merges into them, so saved unlocks past the scene's
+		// list length are kept.
+		StartCoroutine(SetNumberOfChara());
 		// A failed sign-in sets DoNotSignIn, so later launches skip the sign-in prompt. Load runs
 		// on either outcome, and CloudLoad then falls back to the main scene when not
 		// authenticated.
@@ -300,10 +303,6 @@ public class DataScript : MonoBehaviour
 			FacebookInit();
 			Load();
 		}
-		// Pads the unlock lists while Load may already have merged into them. The merge only walks
-		// indices that exist locally, so slots added afterwards miss cloud values until the next
-		// load.
-		StartCoroutine(SetNumberOfChara());
 		GetNumbChara();
 		FacebookInit();
 	}
@@ -663,6 +662,7 @@ public class DataScript : MonoBehaviour
 			lowEndDevice = data.lowEndDevice;
 			numbCheckLowEnd = data.numbCheckLowEnd;
 		}
+		GetNumbChara();
 	}
 
 	private void CloudLoad()
