@@ -449,9 +449,8 @@ public class AchievementScript : MonoBehaviour
         // touching the chest.
         gradient.SetActive(true);
         
-        // Calls Start again so the cards refresh for the new tier; when Level is true, no refresh
-        // happens.
-        Start();
+        // Builds the cards again for the new tier, also when Level kept Start from building them.
+        startStart();
     }
     
     void SendAchievementCompleted(int goldGot, int questCompleted, int step)

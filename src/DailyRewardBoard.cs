@@ -214,6 +214,7 @@ public class DailyRewardBoard : MonoBehaviour
         }
         else
         {//unlock
+            DailyRewardButton.SetActive(true);
             GemChestButton[0].GetComponent<SpriteRenderer>().color = Color.white;
             GemChestButton[1].GetComponent<SpriteRenderer>().color = Color.white;
             GemChestButton[2].GetComponent<SpriteRenderer>().color = Color.white;

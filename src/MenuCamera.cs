@@ -58,9 +58,10 @@ public class MenuCamera : MonoBehaviour
 
     void Start()
     {
-        // Scales pixel thresholds by screen density, e.g. 450 dpi gives 1.5; on devices reporting
-        // 0 dpi this becomes 0 and later divisions by it blow up.
-        DPImultiplier = Screen.dpi / 300f;
+        // Scales pixel thresholds by screen density, e.g. 450 dpi gives 1.5; a device reporting
+        // 0 dpi (unknown) keeps the default of 3.
+        if (Screen.dpi > 0)
+            DPImultiplier = Screen.dpi / 300f;
         print("DPI IS " + Screen.dpi  );
         print( "DPImultiplier =" + DPImultiplier);
 

@@ -18,7 +18,7 @@ public class SetSettings : MonoBehaviour
         sounds = GameObject.FindGameObjectWithTag("MenuSounds").GetComponent<MenuSounds>();
         // Missing keys count as on. Start only hides crosses, so when a setting is off its cross
         // keeps whatever state the scene gives it.
-        if (PlayerPrefs.GetFloat("VolumeMusic", 1.3f) == 1.3f)
+        if (PlayerPrefs.GetInt("VolumeMusic", 1) == 1)
         {
             musicCross.SetActive(false);
         }

@@ -74,6 +74,21 @@ public class DungeonQuestTests : GameTest
     }
 
     [Fact]
+    public void DailyRewardClaimComesBackOnceAnAdIsAvailable()
+    {
+        EnterDungeon(play: false);
+        IronSource.Agent.RewardedVideoAvailable = false;
+        Host.Click("DailyReward", "DailyRewardBoard.OpenBoard");
+        Assert.False(Host.Find("DailyClaimButton").activeSelf);
+        Host.Key("Escape");
+        Host.Wait(0.2f);
+        IronSource.Agent.RewardedVideoAvailable = true;
+        Host.Click("DailyReward", "DailyRewardBoard.OpenBoard");
+        Host.Tap(ClaimX, ClaimY);
+        Assert.Single(IronSource.Agent.RewardedVideoShows);
+    }
+
+    [Fact]
     public void DailyRewardStreakRestartsOnlyAfterAMissedDay()
     {
         EnterDungeon(d =>

@@ -41,6 +41,18 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void PanelsSwipeOnADeviceThatReportsNoDpi()
+    {
+        Launch();
+        Screen.dpi = 0;
+        SceneManager.LoadScene("SettingsMenu");
+        Host.Wait(0.5f);
+        Host.Swipe(900, 960, 300, 960, 0.3f);
+        Host.Wait(1f);
+        Assert.Equal(Host.Find("ScreenPos1").transform.position.x, Camera.transform.position.x, 1);
+    }
+
+    [Fact]
     public void MenuListScrollsWithinItsLimitsAndKeepsGoingAfterAFlick()
     {
         Launch();
@@ -143,6 +155,20 @@ public class MenuTests : GameTest
         Assert.Equal(1, Data.metersTraveledCompleted);
         Assert.Equal(gold + Find<AchievementScript>("AchievPanel").Rewards[0], Data.Gold);
         Assert.Contains(Social.ReportedProgress, p => p.id == "YOUR_TRAVEL_METERS_ACHIEVEMENT_ID");
+    }
+
+    [Fact]
+    public void AchievementCardIsRebuiltAfterAClaimWhenLevelIsSet()
+    {
+        Launch();
+        Data.metersTraveled = 2000;
+        Data.Save();
+        SceneManager.LoadScene("SettingsMenu");
+        Host.Wait(0.5f);
+        Find<AchievementScript>("AchievPanel").Level = true;
+        Host.Click("AchievPanel", "AchievementScript.OpenChest", "0");
+        Host.Wait(0.5f);
+        Assert.False(Host.Find("TravelCard").transform.GetChild(0).GetChild(3).gameObject.activeSelf);
     }
 
     [Fact]

@@ -1,7 +1,7 @@
 // Stand-in for the ironSource ads SDK (IronSource.Agent, IronSourceEvents and their types): a
-// rewarded video is always available and never capped; showing one raises the opened, rewarded
-// (with its placement) and closed events at once, and showing an interstitial raises its opened
-// and closed events. Shows are counted for tests.
+// rewarded video is available (unless a test sets RewardedVideoAvailable) and never capped;
+// showing one raises the opened, rewarded (with its placement) and closed events at once, and
+// showing an interstitial raises its opened and closed events. Shows are counted for tests.
 using System;
 using System.Collections.Generic;
 
@@ -83,6 +83,9 @@ public class IronSource
 	/// <summary>The last state given to onApplicationPause.</summary>
 	public bool ApplicationPaused { get; private set; }
 
+	/// <summary>Set by a test's own call: whether a rewarded video is available.</summary>
+	public bool RewardedVideoAvailable { get; set; } = true;
+
 	bool interstitialLoaded;
 
 	public void init(string appKey, params string[] adUnits)
@@ -91,7 +94,7 @@ public class IronSource
 		InitializedAdUnits.AddRange(adUnits);
 	}
 
-	public bool isRewardedVideoAvailable() => true;
+	public bool isRewardedVideoAvailable() => RewardedVideoAvailable;
 
 	public bool isRewardedVideoPlacementCapped(string placementName) => false;
 
