@@ -293,7 +293,8 @@ public class MenuCamera : MonoBehaviour
                     pos = (Input.mousePosition.y - posStartY) / 70;
 
                     // Past half a unit of drag the EventSystem is switched off so releasing does
-                    // not also press a button; it is turned back on at TouchPhase.Ended.
+                    // not also press a button; it is turned back on when the touch ends or is
+                    // cancelled.
                     if (Mathf.Abs(pos) > 0.5f)
                     {
                         eventSystem.SetActive(false);
@@ -328,7 +329,7 @@ public class MenuCamera : MonoBehaviour
 
             } 
 
-            else if (touch.phase == TouchPhase.Ended)
+            else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
             {
                 menuSounds.StopLoop();
                 if (swiping == true)
@@ -357,12 +358,13 @@ public class MenuCamera : MonoBehaviour
                     else if ((posStartY - posEnd < -50) && (Time.time - timestart) < 0.2f)
                     {
                         speed = Mathf.Abs((posStartY - posEnd) / DPImultiplier / 500);
+                        goUp = false;
                         goDown = true;
 
                         menuSounds.PlayScrollSideLowSound();
                     }
                 }
-                // Reset in every ended touch so the next touch starts clean.
+                // Reset in every ended or cancelled touch so the next touch starts clean.
                 moving = false;
                 eventSystem.SetActive(true);
                 swiping = false;

@@ -139,7 +139,7 @@ public class OpenGoldChestAd : MonoBehaviour
 
         // Lerps 10% of the remaining gap each frame, so the chest eases toward the spot above the
         // camera without ever landing exactly; the exact position is set at the end of Rumble.
-        if (chest.transform.position != vect && transform.localScale != Chestscale && gothere)
+        if (chest.transform.position != vect && chest.transform.localScale != Chestscale && gothere)
         {
             chest.transform.localScale = Vector3.Lerp(chest.transform.localScale, Chestscale, 0.1f);
             chest.transform.position = Vector3.Lerp(chest.transform.position, vect, 0.1f);

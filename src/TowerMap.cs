@@ -119,7 +119,7 @@ public class TowerMap : MonoBehaviour {
                         floor.transform.localPosition = new Vector3(0, -1 * i, i);
 
                        GameObject path =  Instantiate(pathObj, transform.position, Quaternion.identity, UIFloor.transform);
-                        path.transform.localPosition = new Vector3(0, -1 * i,  i / 1000);
+                        path.transform.localPosition = new Vector3(0, -1 * i,  i / 1000f);
                         path.transform.GetChild(0).localPosition = new Vector3(path.transform.GetChild(0).localPosition.x, path.transform.GetChild(0).localPosition.y, -i);
 
                         path.transform.GetChild(1).GetComponent<SpriteRenderer>().sprite = numbers[PlayerPrefs.GetInt("Tower") + 1];
@@ -224,7 +224,7 @@ public class TowerMap : MonoBehaviour {
                 if (i < floorNumber)
                 {
                     GameObject path = Instantiate(pathObj, transform.position, Quaternion.identity, UIFloor.transform);
-                    path.transform.localPosition = new Vector3(0,1f * (i), i/1000);
+                    path.transform.localPosition = new Vector3(0,1f * (i), i/1000f);
                     path.transform.GetChild(0).localPosition = new Vector3(path.transform.GetChild(0).localPosition.x, path.transform.GetChild(0).localPosition.y, i);
 
                     path.transform.GetChild(1).GetComponent<SpriteRenderer>().sprite = numbers[PlayerPrefs.GetInt("Tower") + 1];
