@@ -24,7 +24,7 @@ public class AudioAmbiance : MonoBehaviour
     {
         // Saved music volume 0 mutes all fades, since every target is multiplied by
         // MusicMultiplier.
-        if (PlayerPrefs.GetFloat("VolumeMusic", 1.3f) == 0)
+        if (PlayerPrefs.GetInt("VolumeMusic", 1) == 0)
         {
             MusicMultiplier = 0;
             audi.Stop();
