@@ -39,7 +39,7 @@ public class BlockScript : MonoBehaviour {
         }
         else if (Traps.Count > 0) {
             // Traps[0] is never picked by the random branches below, since Range(1, Count) starts
-            // at 1.
+            // at 1, unless it is the only trap.
             if (!timerIsActive)
             {
                 // With quest 5, 6 or 7 selected, 70% of blocks draw from that quest's trap
@@ -59,12 +59,12 @@ public class BlockScript : MonoBehaviour {
                 else
                 {
                     // Uniform over indices 1 to Count-1; a single-trap list activates Traps[0].
-                    Traps[UnityEngine.Random.Range(1, Traps.Count)].SetActive(true);
+                    Traps[UnityEngine.Random.Range(1, Traps.Count) % Traps.Count].SetActive(true);
                 }
             }
             else
             {
-                Traps[UnityEngine.Random.Range(1, Traps.Count)].SetActive(true);
+                Traps[UnityEngine.Random.Range(1, Traps.Count) % Traps.Count].SetActive(true);
             }
         }
         player = GameObject.FindGameObjectWithTag("Player");

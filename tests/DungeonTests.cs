@@ -276,10 +276,15 @@ public class DungeonTests : GameTest
         Assert.Equal("Gradient_desert", gradient.GetComponent<SpriteRenderer>().sprite.name);
         Assert.True(Host.Find("StartPillars").activeSelf);
 
+        // With no quest weighting, a block whose trap list holds a single entry activates it.
+        Data.QuestSelected = 0;
+        foreach (GameObject prefab in Find<GenerationInfinite>("Generation").Blocks)
+            prefab.GetComponent<BlockScript>().Traps.RemoveRange(1, 9);
         Host.Move("Player", 0f, 30f);
         Host.Wait(1.1f);
         Assert.False(blocks[0].gameObject.activeSelf);
         Assert.InRange(Host.Find("EmptyFloor").transform.position.y, 0f, 12f);
+        Assert.True(gen.GetChild(5).GetComponent<BlockScript>().Traps.Single().activeSelf);
 
         PlayerPrefs.SetInt("Level", 2);
         PlayerPrefs.SetInt("NumberFloors", 2);
