@@ -29,7 +29,6 @@ public class Disappear : MonoBehaviour
         audi01 = GetComponent<AudioSource>();
         // A stored VolumeSound of 0 mutes the sound, because it scales every volume.
         soundMultiplier = PlayerPrefs.GetInt("VolumeSound", 1);
-        StartCoroutine(Disapear());
     }
 
     private void OnEnable()

@@ -110,5 +110,6 @@ public class MoveText : MonoBehaviour
     {
         // Restores the start position so the element slides in again when re-enabled.
         transform.localPosition = startPos;
+        moveAway = false;
     }
 }

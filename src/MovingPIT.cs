@@ -7,7 +7,7 @@ public class MovingPIT : MonoBehaviour {
     public float speed;
     public float maxpos;
 
-    bool wait;
+    bool wait, tapped;
 	// Use this for initialization
 	void Start ()
     {
@@ -23,11 +23,18 @@ public class MovingPIT : MonoBehaviour {
         wait = true;
     }
 
+    void Update()
+    {
+        // Taps are read each frame and kept for the next physics tick, which a frame may lack.
+        tapped |= Input.GetMouseButtonDown(0);
+    }
+
     void FixedUpdate()
     {
         // Pit stays still until the first tap made while the player is above y = 0.
-        if (speed == 0 && Input.GetMouseButtonDown(0)) //TURN ON PIT AFTER PLAYER STARTS
+        if (speed == 0 && tapped) //TURN ON PIT AFTER PLAYER STARTS
         {
+            tapped = false;
             if (player.transform.position.y > 0)
                 speed = 1;
         }

@@ -125,7 +125,7 @@ public class StoneScript : MonoBehaviour {
 
             if (speed < 1)
             {
-                speed = speed + speed / 3;
+                speed = Mathf.Min(speed + speed / 3, 1);
             }
             else
                 speed = 1;
