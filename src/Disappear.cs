@@ -29,13 +29,16 @@ public class Disappear : MonoBehaviour
         audi01 = GetComponent<AudioSource>();
         // A stored VolumeSound of 0 mutes the sound, because it scales every volume.
         soundMultiplier = PlayerPrefs.GetInt("VolumeSound", 1);
+        StartCoroutine(Disapear());
     }
 
     private void OnEnable()
     {
         GetComponent<CircleCollider2D>().enabled = true;
         anim.SetBool("Restart", value: false);
-        StartCoroutine(Disapear());
+        // The first activation's despawn starts in Start, which runs after this once.
+        if (audi01 != null)
+            StartCoroutine(Disapear());
         StartCoroutine(ActivateTrail());
     }
 
