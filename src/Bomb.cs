@@ -8,6 +8,7 @@ public class Bomb : MonoBehaviour {
 	public GameObject[] Enemies;
 	public GameObject[] Props;
     GameObject player;
+    bool lit;
 	// Use this for initialization
 	void Start () {
 
@@ -60,7 +61,10 @@ public class Bomb : MonoBehaviour {
     }
 
 	void OnCollisionEnter2D(Collision2D coll){
-		// Every collision starts another fuse; nothing here stops repeats.
-		StartCoroutine (BlowUp ());
+		// Only the first collision lights the fuse; later ones do not blow it up again.
+		if (!lit) {
+			lit = true;
+			StartCoroutine (BlowUp ());
+		}
 	}
 }

@@ -66,10 +66,10 @@ public class BreakRibbon : MonoBehaviour {
     {
         if (coll.transform.tag == "Player")
         {
-            // done is set later in Break, so triggers during the 0.1 s freeze can start Break
-            // again.
+            // done is set here, so triggers during the 0.1 s freeze do not start Break again.
             if (!done)
             {
+                done = true;
                 StartCoroutine(Break());
             }
         }
@@ -117,7 +117,6 @@ public class BreakRibbon : MonoBehaviour {
                 PlayerPrefs.SetInt("SwordCount", 38);
             }
         }
-        done = true;
         cam.GetComponent<CamFollow>().StartScreenShake(0.15f, 0.15f);
         // Parented to the camera so the medal animates in screen space as FixedUpdate lerps it
         // toward goThere.

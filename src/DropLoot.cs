@@ -164,8 +164,8 @@ public class DropLoot : MonoBehaviour
 			
 			if (dropChance == 0 || Random.value > dropChance)
 			{
-				// squish must be set before the drop coroutines run, because CoDrop reads it when
-				// it reuses pooled loot.
+				// squish must be set before the drop coroutines run, because CoDrop reads it for
+				// each item it drops.
 				squish = true;
 				drop = true;
 				if (numberToDrop >= 5)
@@ -308,7 +308,10 @@ public class DropLoot : MonoBehaviour
 		GameObject prefab =
 		(GameObject)Instantiate(Loot[0], transform.position + pos, Quaternion.identity, LootList.transform);
 		prefab.name = Loot[0].name;
-		prefab.transform.GetChild(1).GetComponent<GoldScript>().OnSquish();
+		if (squish)
+		{
+			prefab.transform.GetChild(1).GetComponent<GoldScript>().OnSquish();
+		}
 	}
 
 	/// <summary>

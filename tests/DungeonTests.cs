@@ -160,6 +160,9 @@ public class DungeonTests : GameTest
         Host.Hit("Player", "Pot");
         Host.Hit("Player", "Cactus");
         Host.Wait(0.3f);
+        // Loot that was not squished stays where it dropped.
+        Transform coins = Host.Find("LootList").transform;
+        Assert.All(Enumerable.Range(0, coins.childCount), i => Assert.Equal(Vector2.zero, coins.GetChild(i).GetChild(1).GetComponent<Rigidbody2D>().velocity));
         // One flight: the goblin, then the pot x2 and the cactus x3; the blob's hole bonus is x3.
         Assert.Equal(10 + 10 * 3 + 5 * 2 + 10 * 3, Score.pointScore);
         Assert.Equal(new[] { 1, 1, 2, 1, 1, 1 }, new[] { Score.GoblinDefeated, Score.BlobDefeated, Score.EnemyDefeated, Score.EnemiesFall, Score.PotBroken, Score.KaktusDefeated });
@@ -188,11 +191,13 @@ public class DungeonTests : GameTest
     {
         EnterDungeon();
         Host.Hit("RibbonBronze", "Player");
+        Host.Hit("RibbonBronze", "Player"); // a second player collider during the break's freeze
         Host.Hit("RibbonGold", "Player");
         Host.Wait(0.5f);
         Assert.Equal(3, Data.Medal);
         Assert.Equal(2000, Score.pointScore);
         Assert.Contains(Social.ReportedProgress, p => p.id == "GOLD_MEDAL_ACHIEVEMENT_ID");
+        Assert.Single(Social.ReportedProgress, p => p.id == "BRONZE_MEDAL_ACHIEVEMENT_ID");
         Assert.True(Data.WeaponUnlocked[38]);
         Assert.Equal(38, PlayerPrefs.GetInt("SwordCount"));
         Assert.True(Host.Find("RibbonGoldBroken").activeSelf);
@@ -229,6 +234,7 @@ public class DungeonTests : GameTest
 
         Host.Hit("Player", "Bomb");
         Host.Hit("Bomb", "Player");
+        Host.Hit("Bomb", "Player"); // a bounce: the fuse is already lit
         Host.Wait(2.2f);
         Assert.Equal(2, Player.health);
         Assert.True(Find<Rigidbody2D>("Player").velocity.x < 0f);
