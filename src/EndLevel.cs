@@ -347,6 +347,10 @@ public class EndLevel : MonoBehaviour
 		{
 			GiveGold(GoldrewardValues[rewardchosen]);
 		}
+		else if (rewardnumb == 1)
+		{
+			GiveGold(DiamondrewardValues[rewardchosen]);
+		}
 		else if (rewardnumb == 2)
 		{
 			RestoreHealth(HeartrewardValues[rewardchosen]);
@@ -372,8 +376,10 @@ public class EndLevel : MonoBehaviour
 
 	void Update()
 	{
+#if UNITY_EDITOR
 		if (Input.GetKeyDown("b"))
 			AddTempHeart(3);
+#endif
 		//*************************BUTTON****************************
 		if (Input.GetMouseButtonDown(0))
 		{

@@ -97,6 +97,12 @@ public class DungeonTests : GameTest
         Assert.Equal("floor_chest GoldReward 3 x100", Roll(0.5f, 0.2f, healthTemp: 1));
         Assert.Equal("floor_chest_rare DiamondReward 4 x25", Roll(0.98f, 0.2f, healthTemp: 3));
         Assert.Equal("floor_chest_uncommon DiamondReward 3 x10", Roll(0.8f, 0.05f));
+        int gold = Data.Gold;
+        Host.Tap(540, 300);
+        Host.Wait(1.5f);
+        Host.Tap(540, 300);
+        Host.Wait(0.5f);
+        Assert.Equal(gold + 10, Data.Gold); // the diamonds taken are paid as gold
     }
 
     [Fact]
