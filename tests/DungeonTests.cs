@@ -97,6 +97,12 @@ public class DungeonTests : GameTest
         Assert.Equal("floor_chest GoldReward 3 x100", Roll(0.5f, 0.2f, healthTemp: 1));
         Assert.Equal("floor_chest_rare DiamondReward 4 x25", Roll(0.98f, 0.2f, healthTemp: 3));
         Assert.Equal("floor_chest_uncommon DiamondReward 3 x10", Roll(0.8f, 0.05f));
+        int gold = Data.Gold;
+        Host.Tap(540, 300);
+        Host.Wait(1.5f);
+        Host.Tap(540, 300);
+        Host.Wait(0.5f);
+        Assert.Equal(gold + 10, Data.Gold); // the diamonds taken are paid as gold
     }
 
     [Fact]
@@ -160,6 +166,9 @@ public class DungeonTests : GameTest
         Host.Hit("Player", "Pot");
         Host.Hit("Player", "Cactus");
         Host.Wait(0.3f);
+        // Loot that was not squished stays where it dropped.
+        Transform coins = Host.Find("LootList").transform;
+        Assert.All(Enumerable.Range(0, coins.childCount), i => Assert.Equal(Vector2.zero, coins.GetChild(i).GetChild(1).GetComponent<Rigidbody2D>().velocity));
         // One flight: the goblin, then the pot x2 and the cactus x3; the blob's hole bonus is x3.
         Assert.Equal(10 + 10 * 3 + 5 * 2 + 10 * 3, Score.pointScore);
         Assert.Equal(new[] { 1, 1, 2, 1, 1, 1 }, new[] { Score.GoblinDefeated, Score.BlobDefeated, Score.EnemyDefeated, Score.EnemiesFall, Score.PotBroken, Score.KaktusDefeated });
@@ -188,11 +197,13 @@ public class DungeonTests : GameTest
     {
         EnterDungeon();
         Host.Hit("RibbonBronze", "Player");
+        Host.Hit("RibbonBronze", "Player"); // a second player collider during the break's freeze
         Host.Hit("RibbonGold", "Player");
         Host.Wait(0.5f);
         Assert.Equal(3, Data.Medal);
         Assert.Equal(2000, Score.pointScore);
         Assert.Contains(Social.ReportedProgress, p => p.id == "GOLD_MEDAL_ACHIEVEMENT_ID");
+        Assert.Single(Social.ReportedProgress, p => p.id == "BRONZE_MEDAL_ACHIEVEMENT_ID");
         Assert.True(Data.WeaponUnlocked[38]);
         Assert.Equal(38, PlayerPrefs.GetInt("SwordCount"));
         Assert.True(Host.Find("RibbonGoldBroken").activeSelf);
@@ -229,6 +240,7 @@ public class DungeonTests : GameTest
 
         Host.Hit("Player", "Bomb");
         Host.Hit("Bomb", "Player");
+        Host.Hit("Bomb", "Player"); // a bounce: the fuse is already lit
         Host.Wait(2.2f);
         Assert.Equal(2, Player.health);
         Assert.True(Find<Rigidbody2D>("Player").velocity.x < 0f);
