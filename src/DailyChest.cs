@@ -1077,14 +1077,17 @@ public class DailyChest : MonoBehaviour {
 
 
     /// <summary>
-    /// Re-runs itself every second with no stop condition, so every call starts another independent
-    /// ticking chain.
+    /// Re-runs itself every second while the timer is shown; once ResetChest or a skip hides it,
+    /// every chain ends.
     /// </summary>
     IEnumerator CheckTime()
     {
         GetTimeRemaining();
         yield return new WaitForSeconds(1f);
-        StartCoroutine("CheckTime");
+        if (Timer.activeSelf)
+        {
+            StartCoroutine("CheckTime");
+        }
     }
 
     private void GetTimeRemaining()
@@ -1107,14 +1110,15 @@ public class DailyChest : MonoBehaviour {
 
         int total = h1- h2;
 
-        // A negative seconds difference means the reset time of day has already passed today, so a
-        // full day is added. With the reset weekday being today, -1 becomes 6, read as a full week
-        // ahead.
+        // A negative seconds difference means the reset time of day has already passed today. With
+        // the reset weekday being today the reset is due, even when a tick missed its exact second;
+        // otherwise it falls tomorrow and a full day is added.
         if (total < 0) {
             if (DaysLeft == -1) {
-                DaysLeft = 6;
+                total = 0;
+            } else {
+                total += 3600 * 24;
             }
-            total += 3600 * 24;
         }
 
         if (DaysLeft == -1) {
@@ -1135,9 +1139,9 @@ public class DailyChest : MonoBehaviour {
             timer.text = HoursLeft.ToString("00") + ":" + MinutesLeft.ToString("00") + ":" + SecondsLeft.ToString("00");
         }
 
-        // Fires once all parts reach zero, which holds only in the second where the reset time
-        // equals now; the coroutine ticks once a second.
-        if(DaysLeft + HoursLeft + MinutesLeft + SecondsLeft <= 0)
+        // Fires once all parts reach zero, while the timer is shown, so of several chains only the
+        // first resets the chest.
+        if(Timer.activeSelf && DaysLeft + HoursLeft + MinutesLeft + SecondsLeft <= 0)
         {
             ResetChest();
         }

@@ -228,6 +228,28 @@ public class DungeonQuestTests : GameTest
     }
 
     [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void ACooldownResetsTheQuestOnceWhetherItEndsOrIsSkippedThroughAnAd(bool skip)
+    {
+        DateTime end = DateTime.Now.AddSeconds(5);
+        EnterDungeon(d =>
+        {
+            QuestUnderWay(3, 0, 0)(d);
+            d.ResetDailyChestDate = Stamp(end);
+            (d.DayOfReset, d.HourOfReset, d.MinuteOfReset, d.SecondsOfReset) = (end.DayOfWeek.ToString(), end.Hour, end.Minute, end.Second);
+        });
+        DieAt(0, 3f);
+        Assert.True(Host.Find("QuestTimer").activeSelf);
+        if (skip) Host.Tap(BannerX, BannerY);
+        while (DateTime.Now < end.AddSeconds(1.5)) Host.Wait(0.25f);
+        Assert.Equal(skip ? new[] { "SkipQuestTimer" } : new string[0], IronSource.Agent.RewardedVideoShows);
+        Assert.False(Host.Find("QuestTimer").activeSelf);
+        Assert.Equal(4, Data.numberOfQuestCompleted);
+        Assert.Equal("0/200", TextOf("TillChest"));
+    }
+
+    [Theory]
     [InlineData(0, 70, 20)]
     [InlineData(4, 100, 70)]
     public void BestInOneRunQuestsKeepTheBestAndCountingQuestsDoNotCountARunTwiceAfterAContinue(int quest, int leftAfterFirstDeath, int leftAfterContinue)
