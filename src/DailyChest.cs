@@ -338,10 +338,9 @@ public class DailyChest : MonoBehaviour {
 
         data.LastLogin = timeNow;
 
-        // Day numbers come from the packed form, so "plus one" matches the next calendar day only
-        // inside a month; e.g. 20240131 + 1 is 20240132, not 20240201, so a month change falls
-        // into the else branch and resets the streak.
-        if(comeB + 1 == (int)(timeNow / 1000000))
+        // The previous session's day is compared with yesterday's packed day, so a month or year
+        // change still counts as the next day; e.g. 20240131 then 20240201.
+        if(comeB == (int)(GetDateAsInt(System.DateTime.Now.AddDays(-1).Year, System.DateTime.Now.AddDays(-1).Month, System.DateTime.Now.AddDays(-1).Day, 0, 0, 0) / 1000000))
         {
             data.DailyBestScore = 0;
             data.comeBackNow++;

@@ -250,6 +250,15 @@ public class DungeonQuestTests : GameTest
     }
 
     [Theory]
+    [InlineData(1, 4)]
+    [InlineData(2, 0)]
+    public void TheComeBackStreakGrowsOnlyWhenThePreviousSessionWasYesterday(int daysAgo, int streak)
+    {
+        EnterDungeon(d => { d.comeBackNow = 3; d.LastLogin = Stamp(DateTime.Now.AddDays(-daysAgo)); }, play: false);
+        Assert.Equal(streak, Data.comeBackNow);
+    }
+
+    [Theory]
     [InlineData(0, 70, 20)]
     [InlineData(4, 100, 70)]
     public void BestInOneRunQuestsKeepTheBestAndCountingQuestsDoNotCountARunTwiceAfterAContinue(int quest, int leftAfterFirstDeath, int leftAfterContinue)
