@@ -489,7 +489,7 @@ public class DailyChest : MonoBehaviour {
 
     /// <summary>
     /// Uses the same rule as the tier choice in SetChestLimit, so reported difficulty matches the
-    /// target tier; but it is called after CurrentQuestCounter has been incremented.
+    /// target tier; OpenChest passes the counter as it was before its increment.
     /// </summary>
     int GetDifficulty(int QuestCompleted, int CurrentQuest)
     {
@@ -778,11 +778,11 @@ public class DailyChest : MonoBehaviour {
 
         if (skipped == true)
         {
-            SendQuestSkipped(moneyGot, data.QuestSelected, GetDifficulty(data.numberOfQuestCompleted, data.CurrentQuestCounter));
+            SendQuestSkipped(moneyGot, data.QuestSelected, GetDifficulty(data.numberOfQuestCompleted, data.CurrentQuestCounter - 1));
         }
         else
         {
-            SendQuestCompleted(moneyGot, data.QuestSelected, GetDifficulty(data.numberOfQuestCompleted, data.CurrentQuestCounter));
+            SendQuestCompleted(moneyGot, data.QuestSelected, GetDifficulty(data.numberOfQuestCompleted, data.CurrentQuestCounter - 1));
         }
         
 
@@ -858,6 +858,7 @@ public class DailyChest : MonoBehaviour {
         grad.gameObject.SetActive(true);
         gothere = true;
         chestReady = true;
+        numberRumble = 0;
         
 
         StartCoroutine(GiveGold(moneyGot));
