@@ -338,10 +338,9 @@ public class DailyChest : MonoBehaviour {
 
         data.LastLogin = timeNow;
 
-        // Day numbers come from the packed form, so "plus one" matches the next calendar day only
-        // inside a month; e.g. 20240131 + 1 is 20240132, not 20240201, so a month change falls
-        // into the else branch and resets the streak.
-        if(comeB + 1 == (int)(timeNow / 1000000))
+        // The previous session's day is compared with yesterday's packed day, so a month or year
+        // change still counts as the next day; e.g. 20240131 then 20240201.
+        if(comeB == (int)(GetDateAsInt(System.DateTime.Now.AddDays(-1).Year, System.DateTime.Now.AddDays(-1).Month, System.DateTime.Now.AddDays(-1).Day, 0, 0, 0) / 1000000))
         {
             data.DailyBestScore = 0;
             data.comeBackNow++;
@@ -490,7 +489,7 @@ public class DailyChest : MonoBehaviour {
 
     /// <summary>
     /// Uses the same rule as the tier choice in SetChestLimit, so reported difficulty matches the
-    /// target tier; but it is called after CurrentQuestCounter has been incremented.
+    /// target tier; OpenChest passes the counter as it was before its increment.
     /// </summary>
     int GetDifficulty(int QuestCompleted, int CurrentQuest)
     {
@@ -779,11 +778,11 @@ public class DailyChest : MonoBehaviour {
 
         if (skipped == true)
         {
-            SendQuestSkipped(moneyGot, data.QuestSelected, GetDifficulty(data.numberOfQuestCompleted, data.CurrentQuestCounter));
+            SendQuestSkipped(moneyGot, data.QuestSelected, GetDifficulty(data.numberOfQuestCompleted, data.CurrentQuestCounter - 1));
         }
         else
         {
-            SendQuestCompleted(moneyGot, data.QuestSelected, GetDifficulty(data.numberOfQuestCompleted, data.CurrentQuestCounter));
+            SendQuestCompleted(moneyGot, data.QuestSelected, GetDifficulty(data.numberOfQuestCompleted, data.CurrentQuestCounter - 1));
         }
         
 
@@ -859,6 +858,7 @@ public class DailyChest : MonoBehaviour {
         grad.gameObject.SetActive(true);
         gothere = true;
         chestReady = true;
+        numberRumble = 0;
         
 
         StartCoroutine(GiveGold(moneyGot));
@@ -1077,14 +1077,17 @@ public class DailyChest : MonoBehaviour {
 
 
     /// <summary>
-    /// Re-runs itself every second with no stop condition, so every call starts another independent
-    /// ticking chain.
+    /// Re-runs itself every second while the timer is shown; once ResetChest or a skip hides it,
+    /// every chain ends.
     /// </summary>
     IEnumerator CheckTime()
     {
         GetTimeRemaining();
         yield return new WaitForSeconds(1f);
-        StartCoroutine("CheckTime");
+        if (Timer.activeSelf)
+        {
+            StartCoroutine("CheckTime");
+        }
     }
 
     private void GetTimeRemaining()
@@ -1107,14 +1110,15 @@ public class DailyChest : MonoBehaviour {
 
         int total = h1- h2;
 
-        // A negative seconds difference means the reset time of day has already passed today, so a
-        // full day is added. With the reset weekday being today, -1 becomes 6, read as a full week
-        // ahead.
+        // A negative seconds difference means the reset time of day has already passed today. With
+        // the reset weekday being today the reset is due, even when a tick missed its exact second;
+        // otherwise it falls tomorrow and a full day is added.
         if (total < 0) {
             if (DaysLeft == -1) {
-                DaysLeft = 6;
+                total = 0;
+            } else {
+                total += 3600 * 24;
             }
-            total += 3600 * 24;
         }
 
         if (DaysLeft == -1) {
@@ -1135,9 +1139,9 @@ public class DailyChest : MonoBehaviour {
             timer.text = HoursLeft.ToString("00") + ":" + MinutesLeft.ToString("00") + ":" + SecondsLeft.ToString("00");
         }
 
-        // Fires once all parts reach zero, which holds only in the second where the reset time
-        // equals now; the coroutine ticks once a second.
-        if(DaysLeft + HoursLeft + MinutesLeft + SecondsLeft <= 0)
+        // Fires once all parts reach zero, while the timer is shown, so of several chains only the
+        // first resets the chest.
+        if(Timer.activeSelf && DaysLeft + HoursLeft + MinutesLeft + SecondsLeft <= 0)
         {
             ResetChest();
         }
