@@ -999,7 +999,7 @@ public class DailyChest : MonoBehaviour {
 
         // Eases the chest toward the spot in front of the camera by 10% of the gap each frame, so
         // it nears the target but never lands exactly.
-        if (chest.transform.position != vect && this.transform.localScale != Chestscale && gothere == true)
+        if (chest.transform.position != vect && chest.transform.localScale != Chestscale && gothere == true)
         {
             chest.transform.localScale = Vector3.Lerp(chest.transform.localScale, Chestscale, 0.1f);
             chest.transform.position = Vector3.Lerp(chest.transform.position, vect, 0.1f);
