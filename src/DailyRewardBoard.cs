@@ -70,17 +70,17 @@ public class DailyRewardBoard : MonoBehaviour
 
     IEnumerator CoOpenDailyRewardChest()
     {
-        int rewNumb = data.DailyRewardNumber;
+        int rewardIndex = data.DailyRewardNumber;
 
         // Clamps the index to 5 so that streaks past six days keep giving the sixth entry of
         // ListOfDailyRewards.
-        if(rewNumb > 5)
+        if(rewardIndex > 5)
         {
-            rewNumb = 5;
+            rewardIndex = 5;
         }
 
-        openDailyChestScript.GoldToGive = data.ListOfDailyRewards[rewNumb];
-        RewardTextChest.text = "x" + data.ListOfDailyRewards[rewNumb].ToString();
+        openDailyChestScript.GoldToGive = data.ListOfDailyRewards[rewardIndex];
+        RewardTextChest.text = "x" + data.ListOfDailyRewards[rewardIndex].ToString();
         
         // Starting the close here hides the board 0.1 s later, while the chest below opens over
         // it.
@@ -118,13 +118,13 @@ public class DailyRewardBoard : MonoBehaviour
         }
         data.Save();
 
-        int rewNumb = data.DailyRewardNumber;
+        int rewardIndex = data.DailyRewardNumber;
 
-        // Clamped to 5 because rewNumb indexes RewardGot below, so RewardGot needs at least six
+        // Clamped to 5 because rewardIndex indexes RewardGot below, so RewardGot needs at least six
         // entries.
-        if (rewNumb > 5)
+        if (rewardIndex > 5)
         {
-            rewNumb = 5;
+            rewardIndex = 5;
         }
 
         for (int i = 0; i < RewardGot.Count; i++)
@@ -132,39 +132,39 @@ public class DailyRewardBoard : MonoBehaviour
             RewardGot[i].SetActive(false);
         }
 
-        // Unlike rewNumb, this is clamped to 6 so that a finished six-day streak can still mark
+        // Unlike rewardIndex, this is clamped to 6 so that a finished six-day streak can still mark
         // the last slot.
-        int abc = data.DailyRewardNumber;
-        if (abc > 6)
+        int dayIndex = data.DailyRewardNumber;
+        if (dayIndex > 6)
         {
-            abc = 6;
+            dayIndex = 6;
         }
 
         for(int i = 0; i < RewardDay.Count; i++)
         {
             // With a full streak that is still locked, the last slot reads TOMORROW, because the
             // index cannot move past it.
-            if(i == abc -1 && i == RewardDay.Count-1 && data.LastLogin < data.ResetGemAdChest)
+            if(i == dayIndex -1 && i == RewardDay.Count-1 && data.LastLogin < data.ResetGemAdChest)
             {
                 RewardDay[i].text = Language.Get("TOMORROW");
                 RewardDay[i].transform.GetChild(0).GetComponent<TextMeshProUGUI>().text = Language.Get("TOMORROW");
             }
-            else if (i == abc && data.LastLogin > data.ResetGemAdChest)
+            else if (i == dayIndex && data.LastLogin > data.ResetGemAdChest)
             {
                 RewardDay[i].text = Language.Get("TODAY");
                 RewardDay[i].transform.GetChild(0).GetComponent<TextMeshProUGUI>().text = Language.Get("TODAY");
             }
-            else if (i == abc+1 && data.LastLogin > data.ResetGemAdChest)
+            else if (i == dayIndex+1 && data.LastLogin > data.ResetGemAdChest)
             {
                 RewardDay[i].text = Language.Get("TOMORROW");
                 RewardDay[i].transform.GetChild(0).GetComponent<TextMeshProUGUI>().text = Language.Get("TOMORROW");
             }
-            else if (i == abc-1 && data.LastLogin < data.ResetGemAdChest)
+            else if (i == dayIndex-1 && data.LastLogin < data.ResetGemAdChest)
             {
                 RewardDay[i].text = Language.Get("TODAY");
                 RewardDay[i].transform.GetChild(0).GetComponent<TextMeshProUGUI>().text = Language.Get("TODAY");
             }
-            else if (i == abc && data.LastLogin < data.ResetGemAdChest)
+            else if (i == dayIndex && data.LastLogin < data.ResetGemAdChest)
             {
                 RewardDay[i].text = Language.Get("TOMORROW");
                 RewardDay[i].transform.GetChild(0).GetComponent<TextMeshProUGUI>().text = Language.Get("TOMORROW");
@@ -182,16 +182,16 @@ public class DailyRewardBoard : MonoBehaviour
             }
         }
 
-            if (rewNumb > 0)
+            if (rewardIndex > 0)
         {
-            for (int i = 0; i < rewNumb; i++)
+            for (int i = 0; i < rewardIndex; i++)
             {
                 RewardGot[i].SetActive(true);
             }
         }
 
         // The selection marker sits slightly in front of the next unclaimed slot on z.
-        RewardSelected.transform.position = RewardGot[rewNumb].transform.position + new Vector3(0, 0, -1);
+        RewardSelected.transform.position = RewardGot[rewardIndex].transform.position + new Vector3(0, 0, -1);
 
         if (data.LastLogin < data.ResetGemAdChest)
         {//lock
@@ -230,10 +230,10 @@ public class DailyRewardBoard : MonoBehaviour
 
     IEnumerator TimerDailyReward()
     {
-        // Counts down to local midnight. At 13:00:00, tim is 46800 and diff is 39600, which shows
+        // Counts down to local midnight. At 13:00:00, secondsToday is 46800 and diff is 39600, which shows
         // 11:00:00.
-        int tim = DateTime.Now.Hour * 3600 + DateTime.Now.Minute * 60 + DateTime.Now.Second;
-        int diff = 86400 - tim;
+        int secondsToday = DateTime.Now.Hour * 3600 + DateTime.Now.Minute * 60 + DateTime.Now.Second;
+        int diff = 86400 - secondsToday;
 
         int HoursLeft = diff / 3600;
         int MinutesLeft = ((diff) / 60) - (HoursLeft * 60);
@@ -284,12 +284,12 @@ public class DailyRewardBoard : MonoBehaviour
             {
                 // A 0.1-unit ray from the tap point serves as a point test against uiMask. A miss
                 // closes the board.
-                RaycastHit2D hit1 = Physics2D.Raycast(cam.ScreenToWorldPoint(Input.mousePosition), Vector2.right, 0.1f, uiMask);
-                if (hit1)
+                RaycastHit2D hit = Physics2D.Raycast(cam.ScreenToWorldPoint(Input.mousePosition), Vector2.right, 0.1f, uiMask);
+                if (hit)
                 {
-                    if (hit1.transform.tag == "DailyBoard" || hit1.transform.tag == "Button")
+                    if (hit.transform.tag == "DailyBoard" || hit.transform.tag == "Button")
                     {
-                        if (hit1.transform.tag == "Button")
+                        if (hit.transform.tag == "Button")
                         {
                             // The button is white only in the unlocked branch of CheckDailyReward,
                             // so presses register only while a reward is ready and an ad is
@@ -302,7 +302,7 @@ public class DailyRewardBoard : MonoBehaviour
                         }
                         else
                         {
-                            print(hit1.transform.name);
+                            print(hit.transform.name);
                         }
                     }
                     else
@@ -317,12 +317,12 @@ public class DailyRewardBoard : MonoBehaviour
             }
             else if (Input.GetMouseButtonUp(0))
             {
-                RaycastHit2D hit1 = Physics2D.Raycast(cam.ScreenToWorldPoint(Input.mousePosition), Vector2.right, 0.1f, uiMask);
-                if (hit1)
+                RaycastHit2D hit = Physics2D.Raycast(cam.ScreenToWorldPoint(Input.mousePosition), Vector2.right, 0.1f, uiMask);
+                if (hit)
                 {
                     // The ad plays only when the press began on the button and the release is also
                     // on a Button.
-                    if (pressed && hit1.transform.tag == "Button")
+                    if (pressed && hit.transform.tag == "Button")
                     {
                         advertScript.PlayRewardedVideo(0);
                     }
