@@ -11,7 +11,7 @@ public class DailyRewardBoard : MonoBehaviour
     public GameObject board;
     public GameObject Halo;
     DataScript data;
-    public UnityEngine.UI.Text RewardTextChest;
+    public Text RewardTextChest;
     public List<GameObject> RewardGot;
     public List<TextMeshProUGUI> RewardDay;
     public List<GameObject> GemChestButton;
@@ -245,7 +245,7 @@ public class DailyRewardBoard : MonoBehaviour
         yield return new WaitForSeconds(1f);
         // LastLogin is refreshed each second. The timer restarts itself until the reset moment
         // passes, then CheckDailyReward redraws the unlocked state.
-        data.LastLogin = GetDateAsInt(System.DateTime.Now.Year, System.DateTime.Now.Month, System.DateTime.Now.Day, System.DateTime.Now.Hour, System.DateTime.Now.Minute, System.DateTime.Now.Second);
+        data.LastLogin = GetDateAsInt(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
 
         if (data.LastLogin < data.ResetGemAdChest)
         {
@@ -271,8 +271,7 @@ public class DailyRewardBoard : MonoBehaviour
         long min1 = min;
         long s1 = s;
 
-        long num = (y1 * 10000000000) + (m1 * 100000000) + (d1 * 1000000) + (h1 * 10000) + (min1 * 100) + s1;
-        return num;
+        return (y1 * 10000000000) + (m1 * 100000000) + (d1 * 1000000) + (h1 * 10000) + (min1 * 100) + s1;
     }
 
     // Update is called once per frame
