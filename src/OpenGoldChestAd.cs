@@ -20,7 +20,7 @@ public class OpenGoldChestAd : MonoBehaviour
     bool rewardGot;
     bool moveSide;
     bool waiting;
-    Vector3 vect;
+    Vector3 chestTarget;
     public GameObject eventSyst;
     Camera cam;
     MenuSounds menuSounds;
@@ -65,7 +65,7 @@ public class OpenGoldChestAd : MonoBehaviour
 
         // The target sits 1 unit above and 50 units in front of the camera along z, taken once
         // when the chest opens.
-        vect = new Vector3(cam.transform.position.x, cam.transform.position.y + 1f, cam.transform.position.z + 50f);
+        chestTarget = new Vector3(cam.transform.position.x, cam.transform.position.y + 1f, cam.transform.position.z + 50f);
         grad.gameObject.SetActive(true);
         chest.transform.GetChild(2).gameObject.SetActive(true);
         chest.transform.GetChild(0).GetComponent<SpriteRenderer>().sortingOrder = 102;
@@ -107,12 +107,12 @@ public class OpenGoldChestAd : MonoBehaviour
     /// </summary>
     void GiveGold(int gold)
     {
-        Text gold2;
+        Text goldText;
         Animator animGold;
-        gold2 = GameObject.FindGameObjectWithTag("Gold").GetComponent<Text>();
+        goldText = GameObject.FindGameObjectWithTag("Gold").GetComponent<Text>();
         animGold = GameObject.FindGameObjectWithTag("Gold").transform.parent.GetComponent<Animator>();
         data.EarnGold(gold);
-        gold2.text = data.Gold.ToString();
+        goldText.text = data.Gold.ToString();
 
         animGold.SetTrigger("Pulse");
 
@@ -139,10 +139,10 @@ public class OpenGoldChestAd : MonoBehaviour
 
         // Lerps 10% of the remaining gap each frame, so the chest eases toward the spot above the
         // camera without ever landing exactly; the exact position is set at the end of Rumble.
-        if (chest.transform.position != vect && chest.transform.localScale != Chestscale && gothere)
+        if (chest.transform.position != chestTarget && chest.transform.localScale != Chestscale && gothere)
         {
             chest.transform.localScale = Vector3.Lerp(chest.transform.localScale, Chestscale, 0.1f);
-            chest.transform.position = Vector3.Lerp(chest.transform.position, vect, 0.1f);
+            chest.transform.position = Vector3.Lerp(chest.transform.position, chestTarget, 0.1f);
         }
 
 
@@ -205,9 +205,9 @@ public class OpenGoldChestAd : MonoBehaviour
 
 
         float elapsed = 0.0f;
-        // The shake centres on the resting target vect, not the current position, so repeated
+        // The shake centres on the resting target chestTarget, not the current position, so repeated
         // shakes never drift.
-        Vector3 originalCamPos = vect;
+        Vector3 originalChestPos = chestTarget;
         while (elapsed < duration)
         {
             elapsed += Time.deltaTime;
@@ -224,7 +224,7 @@ public class OpenGoldChestAd : MonoBehaviour
             x *= magnitude * damper;
             y *= magnitude * damper;
 
-            chest.transform.position = new Vector3(originalCamPos.x + x, originalCamPos.y + y, originalCamPos.z);
+            chest.transform.position = new Vector3(originalChestPos.x + x, originalChestPos.y + y, originalChestPos.z);
 
             yield return null;
         }
@@ -233,7 +233,7 @@ public class OpenGoldChestAd : MonoBehaviour
 
 
 
-        chest.transform.position = vect;
+        chest.transform.position = chestTarget;
 
     }
 }
