@@ -64,7 +64,7 @@ public class DailyChest : MonoBehaviour {
     private bool moveSide = false;
     private float magnitude = 0.15f;
     private float duration = 0.15f;
-    private Vector3 vect;
+    private Vector3 chestTarget;
     private Camera cam;
     private GameObject eventSyst;
     private DataScript data;
@@ -82,7 +82,7 @@ public class DailyChest : MonoBehaviour {
     public bool dead = false;   
     public bool bannerStart = false;
     int questBeforeContinue = 0;
-    private int i = 1;
+    private int step = 1;
 
     public List<Sprite> chestSprite;
 
@@ -175,18 +175,18 @@ public class DailyChest : MonoBehaviour {
     /// </summary>
     void SetChestLimit()
     {
-        int moneySelection;
+        int tier;
         if (data.CurrentQuestCounter == 4 && data.numberOfQuestCompleted > 4)
         {
-            moneySelection = 2;
+            tier = 2;
         }
         else if (data.numberOfQuestCompleted > 4 && data.numberOfQuestCompleted % 2 != 0)
         {
-            moneySelection = 1;
+            tier = 1;
         }
         else
         {
-            moneySelection = 0;
+            tier = 0;
         }
 
         StartCoroutine(SetChestGraphic());
@@ -197,81 +197,81 @@ public class DailyChest : MonoBehaviour {
             {
                 // Tier 3 is used only for the travel quest before any quest is completed, so
                 // QuestMeters must hold four entries.
-                moneySelection = 3;
+                tier = 3;
             }
 
-            chestMaxvalue = QuestMeters[moneySelection];
-            QuestText.text = Language.Get("TRAVEL_METERS").Replace("{0}", QuestMeters[moneySelection].ToString());
+            chestMaxvalue = QuestMeters[tier];
+            QuestText.text = Language.Get("TRAVEL_METERS").Replace("{0}", QuestMeters[tier].ToString());
         }
         else if (data.QuestSelected == 1)
         {
-            chestMaxvalue = QuestEnemy[moneySelection];
-            QuestText.text = Language.Get("DEFEAT_ENEMIES").Replace("{0}", QuestEnemy[moneySelection].ToString());
+            chestMaxvalue = QuestEnemy[tier];
+            QuestText.text = Language.Get("DEFEAT_ENEMIES").Replace("{0}", QuestEnemy[tier].ToString());
         }
         else if (data.QuestSelected == 2)
         {
-            chestMaxvalue = QuestPots[moneySelection];
-            QuestText.text = Language.Get("BREAK_POTS").Replace("{0}", QuestPots[moneySelection].ToString());
+            chestMaxvalue = QuestPots[tier];
+            QuestText.text = Language.Get("BREAK_POTS").Replace("{0}", QuestPots[tier].ToString());
         }
         else if (data.QuestSelected == 3)
         {
-            chestMaxvalue = QuestCoins[moneySelection];
-            QuestText.text = Language.Get("COLLECT_COINS").Replace("{0}", QuestCoins[moneySelection].ToString());
+            chestMaxvalue = QuestCoins[tier];
+            QuestText.text = Language.Get("COLLECT_COINS").Replace("{0}", QuestCoins[tier].ToString());
         }
         else if (data.QuestSelected == 4)
         {
-            chestMaxvalue = QuestReach[moneySelection];
-            QuestText.text = Language.Get("REACH_METERS").Replace("{0}", QuestReach[moneySelection].ToString());
+            chestMaxvalue = QuestReach[tier];
+            QuestText.text = Language.Get("REACH_METERS").Replace("{0}", QuestReach[tier].ToString());
         }
         else if (data.QuestSelected == 5)
         {
-            chestMaxvalue = QuestGoblin[moneySelection];
-            QuestText.text = Language.Get("DEFEAT_GOBLINS").Replace("{0}", QuestGoblin[moneySelection].ToString());
+            chestMaxvalue = QuestGoblin[tier];
+            QuestText.text = Language.Get("DEFEAT_GOBLINS").Replace("{0}", QuestGoblin[tier].ToString());
         }
         else if (data.QuestSelected == 6)
         {
-            chestMaxvalue = QuestBlob[moneySelection];
-            QuestText.text = Language.Get("DEFEAT_BLOBS").Replace("{0}", QuestBlob[moneySelection].ToString());
+            chestMaxvalue = QuestBlob[tier];
+            QuestText.text = Language.Get("DEFEAT_BLOBS").Replace("{0}", QuestBlob[tier].ToString());
         }
         else if (data.QuestSelected == 7)
         {
-            chestMaxvalue = QuestWizard[moneySelection];
-            QuestText.text = Language.Get("DEFEAT_WIZARDS").Replace("{0}", QuestWizard[moneySelection].ToString());
+            chestMaxvalue = QuestWizard[tier];
+            QuestText.text = Language.Get("DEFEAT_WIZARDS").Replace("{0}", QuestWizard[tier].ToString());
         }
         else if (data.QuestSelected == 8)
         {
-            chestMaxvalue = QuestBombs[moneySelection];
-            QuestText.text = Language.Get("DESTROY_BOMBS").Replace("{0}", QuestBombs[moneySelection].ToString());
+            chestMaxvalue = QuestBombs[tier];
+            QuestText.text = Language.Get("DESTROY_BOMBS").Replace("{0}", QuestBombs[tier].ToString());
         }
         else if (data.QuestSelected == 9)
         {
-            chestMaxvalue = QuestCoinsSingle[moneySelection];
-            QuestText.text = Language.Get("COLLECT_COINS_SINGLE").Replace("{0}", QuestCoinsSingle[moneySelection].ToString());
+            chestMaxvalue = QuestCoinsSingle[tier];
+            QuestText.text = Language.Get("COLLECT_COINS_SINGLE").Replace("{0}", QuestCoinsSingle[tier].ToString());
         }
         else if (data.QuestSelected == 10)
         {
-            chestMaxvalue = QuestKaktus[moneySelection];
-            QuestText.text = Language.Get("DEFEAT_KAKTUS").Replace("{0}", QuestKaktus[moneySelection].ToString());
+            chestMaxvalue = QuestKaktus[tier];
+            QuestText.text = Language.Get("DEFEAT_KAKTUS").Replace("{0}", QuestKaktus[tier].ToString());
         }
         else if (data.QuestSelected == 11)
         {
-            chestMaxvalue = QuestEnemiesSingle[moneySelection];
-            QuestText.text = Language.Get("DEFEAT_ENEMIES_SINGLE").Replace("{0}", QuestEnemiesSingle[moneySelection].ToString());
+            chestMaxvalue = QuestEnemiesSingle[tier];
+            QuestText.text = Language.Get("DEFEAT_ENEMIES_SINGLE").Replace("{0}", QuestEnemiesSingle[tier].ToString());
         }
         else if (data.QuestSelected == 12)
         {
-            chestMaxvalue = QuestPotsSingle[moneySelection];
-            QuestText.text = Language.Get("BREAK_POTS_SINGLE").Replace("{0}", QuestPotsSingle[moneySelection].ToString());
+            chestMaxvalue = QuestPotsSingle[tier];
+            QuestText.text = Language.Get("BREAK_POTS_SINGLE").Replace("{0}", QuestPotsSingle[tier].ToString());
         }
         else if (data.QuestSelected == 13)
         {
-            chestMaxvalue = QuestBombsSingle[moneySelection];
-            QuestText.text = Language.Get("DESTROY_BOMBS_SINGLE").Replace("{0}", QuestBombsSingle[moneySelection].ToString());
+            chestMaxvalue = QuestBombsSingle[tier];
+            QuestText.text = Language.Get("DESTROY_BOMBS_SINGLE").Replace("{0}", QuestBombsSingle[tier].ToString());
         }
         else if (data.QuestSelected == 14)
         {
-            chestMaxvalue = QuestEnemiesHole[moneySelection];
-            QuestText.text = Language.Get("THROW_HOLE").Replace("{0}", QuestEnemiesHole[moneySelection].ToString());
+            chestMaxvalue = QuestEnemiesHole[tier];
+            QuestText.text = Language.Get("THROW_HOLE").Replace("{0}", QuestEnemiesHole[tier].ToString());
         }
 
 
@@ -333,14 +333,14 @@ public class DailyChest : MonoBehaviour {
         data = GameObject.FindGameObjectWithTag("gameData").GetComponent<DataScript>();
 
         // Read before LastLogin is overwritten below, so this holds the previous session's day.
-        int comeB = (int)(data.LastLogin / 1000000);
+        int lastLoginDay = (int)(data.LastLogin / 1000000);
         long timeNow = GetDateAsInt(System.DateTime.Now.Year, System.DateTime.Now.Month, System.DateTime.Now.Day, System.DateTime.Now.Hour, System.DateTime.Now.Minute, System.DateTime.Now.Second);
 
         data.LastLogin = timeNow;
 
         // The previous session's day is compared with yesterday's packed day, so a month or year
         // change still counts as the next day; e.g. 20240131 then 20240201.
-        if(comeB == (int)(GetDateAsInt(System.DateTime.Now.AddDays(-1).Year, System.DateTime.Now.AddDays(-1).Month, System.DateTime.Now.AddDays(-1).Day, 0, 0, 0) / 1000000))
+        if(lastLoginDay == (int)(GetDateAsInt(System.DateTime.Now.AddDays(-1).Year, System.DateTime.Now.AddDays(-1).Month, System.DateTime.Now.AddDays(-1).Day, 0, 0, 0) / 1000000))
         {
             data.DailyBestScore = 0;
             data.comeBackNow++;
@@ -349,7 +349,7 @@ public class DailyChest : MonoBehaviour {
                 data.comeBack = data.comeBackNow;
             }
         }
-        else if (comeB != (int)(timeNow / 1000000))
+        else if (lastLoginDay != (int)(timeNow / 1000000))
         {
             data.DailyBestScore = 0;
             data.comeBackNow = 0;
@@ -630,26 +630,26 @@ public class DailyChest : MonoBehaviour {
             menuSounds.PlayFillup();
             if (valueNow - data.dailyChestFillup > 300)
             {
-                i = 50;
+                step = 50;
             }
             else if (valueNow - data.dailyChestFillup > 100)
             {
-                i = 10;
+                step = 10;
             }
             else if (valueNow - data.dailyChestFillup > 50)
             {
-                i = 5;
+                step = 5;
             }
             else if (valueNow - data.dailyChestFillup > 30)
             {
-                i = 3;
+                step = 3;
             }
             else
             {
-                i = 1;
+                step = 1;
             }
 
-            valueNow = valueNow - i;
+            valueNow = valueNow - step;
             if (data.QuestSelected == 4 || data.QuestSelected == 9 || data.QuestSelected == 11 || data.QuestSelected == 12 || data.QuestSelected == 13)
             {
                 tillChest.text = Language.Get("BEST").Replace("{0}", (chestMaxvalue - valueNow).ToString());
@@ -854,7 +854,7 @@ public class DailyChest : MonoBehaviour {
         }
 
         eventSyst.SetActive(false);
-        vect = new Vector3(cam.transform.position.x, cam.transform.position.y + 1f, cam.transform.position.z + 50f);
+        chestTarget = new Vector3(cam.transform.position.x, cam.transform.position.y + 1f, cam.transform.position.z + 50f);
         grad.gameObject.SetActive(true);
         gothere = true;
         chestReady = true;
@@ -999,10 +999,10 @@ public class DailyChest : MonoBehaviour {
 
         // Eases the chest toward the spot in front of the camera by 10% of the gap each frame, so
         // it nears the target but never lands exactly.
-        if (chest.transform.position != vect && chest.transform.localScale != Chestscale && gothere == true)
+        if (chest.transform.position != chestTarget && chest.transform.localScale != Chestscale && gothere == true)
         {
             chest.transform.localScale = Vector3.Lerp(chest.transform.localScale, Chestscale, 0.1f);
-            chest.transform.position = Vector3.Lerp(chest.transform.position, vect, 0.1f);
+            chest.transform.position = Vector3.Lerp(chest.transform.position, chestTarget, 0.1f);
         }
 
         // The first tap opens the chest; later taps up to seven in all only count, since Rumble
@@ -1049,7 +1049,7 @@ public class DailyChest : MonoBehaviour {
             menuSounds.PlayTapSound();
             float elapsed = 0.0f;
 
-            Vector3 originalCamPos = vect;
+            Vector3 originalChestPos = chestTarget;
 
             while (elapsed < duration)
             {
@@ -1066,12 +1066,12 @@ public class DailyChest : MonoBehaviour {
                 x *= magnitude * damper;
                 y *= magnitude * damper;
 
-                chest.transform.position = new Vector3(originalCamPos.x + x, originalCamPos.y + y, originalCamPos.z);
+                chest.transform.position = new Vector3(originalChestPos.x + x, originalChestPos.y + y, originalChestPos.z);
 
                 yield return null;
             }
             yield return new WaitForSeconds(0.3f);
-            chest.transform.position = vect;
+            chest.transform.position = chestTarget;
         }
     }
 
@@ -1105,10 +1105,10 @@ public class DailyChest : MonoBehaviour {
 
         // Seconds since midnight for the reset and now; e.g. 02:30:15 is 2*3600 + 30*60 + 15 =
         // 9015.
-        int h1 = HourOfReset * 3600 + MinuteOfReset * 60 + SecondsOfReset;
-        int h2 = System.DateTime.Now.Hour * 3600 + System.DateTime.Now.Minute * 60 + System.DateTime.Now.Second;
+        int resetSeconds = HourOfReset * 3600 + MinuteOfReset * 60 + SecondsOfReset;
+        int nowSeconds = System.DateTime.Now.Hour * 3600 + System.DateTime.Now.Minute * 60 + System.DateTime.Now.Second;
 
-        int total = h1- h2;
+        int total = resetSeconds- nowSeconds;
 
         // A negative seconds difference means the reset time of day has already passed today. With
         // the reset weekday being today the reset is due, even when a tick missed its exact second;
