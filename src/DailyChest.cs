@@ -830,8 +830,7 @@ public class DailyChest : MonoBehaviour {
 
             // The date part is taken from today plus the day offset, then the reset clock is
             // packed so it compares with LastLogin.
-            long resDate = (GetDateAsInt(System.DateTime.Now.AddDays(day).Year, System.DateTime.Now.AddDays(day).Month, System.DateTime.Now.AddDays(day).Day, HourOfReset, MinuteOfReset, SecondsOfReset));
-            data.ResetDailyChestDate = resDate;
+            data.ResetDailyChestDate = GetDateAsInt(System.DateTime.Now.AddDays(day).Year, System.DateTime.Now.AddDays(day).Month, System.DateTime.Now.AddDays(day).Day, HourOfReset, MinuteOfReset, SecondsOfReset);
 
 
             Timer.SetActive(true);
@@ -1177,7 +1176,6 @@ public class DailyChest : MonoBehaviour {
         // Packs a local date and time as digits yyyyMMddHHmmss in one long, so two values compare
         // in time order; e.g. 2024-03-05 14:07:09 gives 20240305140709. Dividing by 1000000 keeps
         // yyyyMMdd for day comparisons.
-        long conv = (y * 10000000000) + (m * 100000000) + (d * 1000000) + (h * 10000) + (min * 100) + s; // Convert the current date into a single, comparable number
-        return conv;
+        return (y * 10000000000) + (m * 100000000) + (d * 1000000) + (h * 10000) + (min * 100) + s; // Convert the current date into a single, comparable number
     }
 }
