@@ -170,7 +170,7 @@ public class DataScript : MonoBehaviour
 	{
 		if (goldEarned < 0)
 		{
-			UnityEngine.Debug.LogError("Cannot earn negative gold (" + goldEarned + ")");
+			Debug.LogError("Cannot earn negative gold (" + goldEarned + ")");
 		}
 		else
 		{
@@ -182,7 +182,7 @@ public class DataScript : MonoBehaviour
 	{
 		if (goldSpent < 0)
 		{
-			UnityEngine.Debug.LogError("Cannot spend negative gold (" + goldSpent + ")");
+			Debug.LogError("Cannot spend negative gold (" + goldSpent + ")");
 		}
 		else
 		{
@@ -263,7 +263,7 @@ public class DataScript : MonoBehaviour
 		// the splash scene destroys its own object, yet the rest of this method still runs on it.
 		if (gameData == null)
 		{
-			UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+			DontDestroyOnLoad(gameObject);
 			gameData = this;
 			IronSource.Agent.init("YOUR_IRONSOURCE_APP_KEY", IronSourceAdUnits.REWARDED_VIDEO, IronSourceAdUnits.INTERSTITIAL);
 			PlayGamesClientConfiguration configuration = new PlayGamesClientConfiguration.Builder().EnableSavedGames().Build();
@@ -272,7 +272,7 @@ public class DataScript : MonoBehaviour
 		}
 		else
 		{
-			UnityEngine.Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 		PlayerPrefs.SetInt("Continue", 0);
 		PlayerPrefs.SetInt("NumberTries", 0);
@@ -282,19 +282,19 @@ public class DataScript : MonoBehaviour
 		// A failed sign-in sets DoNotSignIn, so later launches skip the sign-in prompt. Load runs
 		// on either outcome, and CloudLoad then falls back to the main scene when not
 		// authenticated.
-		if (!UnityEngine.Social.localUser.authenticated && PlayerPrefs.GetInt("DoNotSignIn", 0) == 0)
+		if (!Social.localUser.authenticated && PlayerPrefs.GetInt("DoNotSignIn", 0) == 0)
 		{
-			UnityEngine.Social.localUser.Authenticate(delegate(bool success)
+			Social.localUser.Authenticate(delegate(bool success)
 			{
 				Load();
 				if (success)
 				{
-					UnityEngine.Debug.Log("Authentication successful");
+					Debug.Log("Authentication successful");
 				}
 				else
 				{
 					PlayerPrefs.SetInt("DoNotSignIn", 1);
-					UnityEngine.Debug.Log("Authentication failed");
+					Debug.Log("Authentication failed");
 				}
 			});
 		}
@@ -327,7 +327,7 @@ public class DataScript : MonoBehaviour
 		}
 		else
 		{
-			UnityEngine.Debug.LogError("failed to init FB SDK");
+			Debug.LogError("failed to init FB SDK");
 		}
 	}
 
@@ -339,13 +339,13 @@ public class DataScript : MonoBehaviour
 	{
 		if (CharactersUnlocked.Count < 38)
 		{
-			CharactersUnlocked.Add(item: false);
+			CharactersUnlocked.Add(false);
 			StartCoroutine(SetNumberOfChara());
 			yield break;
 		}
 		if (WeaponUnlocked.Count < 36)
 		{
-			WeaponUnlocked.Add(item: false);
+			WeaponUnlocked.Add(false);
 			StartCoroutine(SetNumberOfChara());
 			yield break;
 		}
@@ -445,7 +445,7 @@ public class DataScript : MonoBehaviour
 		string text = PlayerData.ToJson(playerData);
 		if (string.IsNullOrEmpty(text))
 		{
-			UnityEngine.Debug.LogError("Failed to encode save data");
+			Debug.LogError("Failed to encode save data");
 			return;
 		}
 		try
@@ -454,16 +454,16 @@ public class DataScript : MonoBehaviour
 		}
 		catch (Exception ex)
 		{
-			UnityEngine.Debug.LogError("Error while saving: " + ex);
+			Debug.LogError("Error while saving: " + ex);
 		}
 		CloudSave(text, playerData);
 	}
 
 	private void OpenSavedGame(string filename)
 	{
-		UnityEngine.Debug.Log("GPG Open saved game 1");
+		Debug.Log("GPG Open saved game 1");
 		ISavedGameClient savedGame = PlayGamesPlatform.Instance.SavedGame;
-		UnityEngine.Debug.Log("GPG Open saved game 2");
+		Debug.Log("GPG Open saved game 2");
 		savedGame.OpenWithAutomaticConflictResolution(filename, DataSource.ReadCacheOrNetwork, ConflictResolutionStrategy.UseLongestPlaytime, OnSavedGameOpened);
 	}
 
@@ -474,7 +474,7 @@ public class DataScript : MonoBehaviour
 	/// </summary>
 	public void OnSavedGameOpened(SavedGameRequestStatus status, ISavedGameMetadata game)
 	{
-		UnityEngine.Debug.Log("GPG On saved game opened!");
+		Debug.Log("GPG On saved game opened!");
 		if (status == SavedGameRequestStatus.Success)
 		{
 			if (cloudSaveMode == CloudSaveMode.Saving)
@@ -494,7 +494,7 @@ public class DataScript : MonoBehaviour
 			{
 				CheckLoadMainScene();
 			}
-			UnityEngine.Debug.LogError("GPG Couldn't open cloud save " + status);
+			Debug.LogError("GPG Couldn't open cloud save " + status);
 		}
 		cloudSaveMode = CloudSaveMode.Idle;
 	}
@@ -515,11 +515,11 @@ public class DataScript : MonoBehaviour
 	{
 		if (status == SavedGameRequestStatus.Success)
 		{
-			UnityEngine.Debug.Log("GPG Save game success!");
+			Debug.Log("GPG Save game success!");
 		}
 		else
 		{
-			UnityEngine.Debug.LogError("GPG Save game failed!+ " + status);
+			Debug.LogError("GPG Save game failed!+ " + status);
 		}
 	}
 
@@ -537,12 +537,12 @@ public class DataScript : MonoBehaviour
 			PlayerData playerData = PlayerData.FromJson(json);
 			if (playerData != null)
 			{
-				SetPlayerData(playerData, isCloudData: true);
+				SetPlayerData(playerData, true);
 			}
 		}
 		else
 		{
-			UnityEngine.Debug.LogError("GPG Saved game data read fail! " + status);
+			Debug.LogError("GPG Saved game data read fail! " + status);
 		}
 		// Runs on success and on failure alike, so a bad cloud read cannot stop the game from
 		// starting.
@@ -558,7 +558,7 @@ public class DataScript : MonoBehaviour
 		}
 		else
 		{
-			UnityEngine.Debug.LogError("Could not delete game, error opening save file [" + status + "]");
+			Debug.LogError("Could not delete game, error opening save file [" + status + "]");
 		}
 	}
 
@@ -581,14 +581,14 @@ public class DataScript : MonoBehaviour
 		}
 		if (PlayGamesPlatform.Instance.IsAuthenticated())
 		{
-			UnityEngine.Debug.Log("GPG Cloud Save!");
+			Debug.Log("GPG Cloud Save!");
 			cloudJson = saveDataJson;
 			cloudSaveMode = CloudSaveMode.Saving;
 			OpenSavedGame("gameDataCloud");
 		}
 		else
 		{
-			UnityEngine.Debug.LogError("GPG Play games not authenticated");
+			Debug.LogError("GPG Play games not authenticated");
 		}
 	}
 
@@ -673,13 +673,13 @@ public class DataScript : MonoBehaviour
 		}
 		if (PlayGamesPlatform.Instance.IsAuthenticated())
 		{
-			UnityEngine.Debug.Log("GPG Cloud load!");
+			Debug.Log("GPG Cloud load!");
 			cloudSaveMode = CloudSaveMode.Loading;
 			OpenSavedGame("gameDataCloud");
 		}
 		else
 		{
-			UnityEngine.Debug.LogError("GPG Play games not authenticated");
+			Debug.LogError("GPG Play games not authenticated");
 			CheckLoadMainScene();
 		}
 	}
@@ -753,7 +753,7 @@ public class DataScript : MonoBehaviour
 			PlayerData playerData = PlayerData.FromJson(json);
 			if (playerData != null)
 			{
-				SetPlayerData(playerData, isCloudData: false);
+				SetPlayerData(playerData, false);
 			}
 		}
 		CloudLoad();
@@ -867,7 +867,7 @@ internal class PlayerData
 		}
 		catch (Exception ex)
 		{
-			UnityEngine.Debug.LogError("Error encoding playerdata: " + ex);
+			Debug.LogError("Error encoding playerdata: " + ex);
 			return string.Empty;
 		}
 	}
@@ -883,7 +883,7 @@ internal class PlayerData
 		}
 		catch (Exception ex)
 		{
-			UnityEngine.Debug.LogError("Error decoding playerdata: " + ex);
+			Debug.LogError("Error decoding playerdata: " + ex);
 			return null;
 		}
 	}
