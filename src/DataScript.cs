@@ -575,7 +575,7 @@ public class DataScript : MonoBehaviour
 	{
 		// A request already in flight makes this call do nothing, and that save reaches only the
 		// local file.
-		if (cloudSaveMode != 0)
+		if (cloudSaveMode != CloudSaveMode.Idle)
 		{
 			return;
 		}
@@ -667,7 +667,7 @@ public class DataScript : MonoBehaviour
 
 	private void CloudLoad()
 	{
-		if (cloudSaveMode != 0)
+		if (cloudSaveMode != CloudSaveMode.Idle)
 		{
 			return;
 		}
