@@ -442,21 +442,21 @@ public class DataScript : MonoBehaviour
 		playerData.justStarted = completedOneQuest;
 		playerData.lowEndDevice = lowEndDevice;
 		playerData.numbCheckLowEnd = numbCheckLowEnd;
-		string text = PlayerData.ToJson(playerData);
-		if (string.IsNullOrEmpty(text))
+		string json = PlayerData.ToJson(playerData);
+		if (string.IsNullOrEmpty(json))
 		{
 			Debug.LogError("Failed to encode save data");
 			return;
 		}
 		try
 		{
-			File.WriteAllText(Application.persistentDataPath + "/gameData.selrelia", text, Encoding.UTF8);
+			File.WriteAllText(Application.persistentDataPath + "/gameData.selrelia", json, Encoding.UTF8);
 		}
 		catch (Exception ex)
 		{
 			Debug.LogError("Error while saving: " + ex);
 		}
-		CloudSave(text, playerData);
+		CloudSave(json, playerData);
 	}
 
 	private void OpenSavedGame(string filename)
