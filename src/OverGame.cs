@@ -13,8 +13,8 @@ public class OverGame : MonoBehaviour
 	int medalMinus;
 	public SpriteRenderer IphoneXHide;
 	public float IphoneXFix;
-	bool cont;
-	bool contend;
+	bool continueRunning;
+	bool continueEnded;
 	int score;
 	int distance;
 	int best;
@@ -120,7 +120,7 @@ public class OverGame : MonoBehaviour
 		if(Screen.height/Screen.width <1.7) IphoneXFix =0;
 		GameObject ClockFind;
 		ClockFind = GameObject.FindGameObjectWithTag("Clock");
-		if (!contend)
+		if (!continueEnded)
 		{
 			StartCoroutine("Continue");
 		}
@@ -219,15 +219,15 @@ public class OverGame : MonoBehaviour
 			AAS.VolDown(0.01f, 0.001f);
         }
 
-		// contend true means the continue countdown is skipped and the final screen is shown
+		// continueEnded true means the continue countdown is skipped and the final screen is shown
 		// straight away.
 		if(PlayerPrefs.GetInt("Continue") > 0||!data.FirstDailyChest)
         {
-			contend = true;
+			continueEnded = true;
 		}
 		if (!(IronSource.Agent.isRewardedVideoAvailable()) || watchedAd)
         {
-			contend = true;
+			continueEnded = true;
         }
 		else
         {
@@ -239,10 +239,10 @@ public class OverGame : MonoBehaviour
 		{
 			DiamondContinueButton.SetActive(true);
 			AdContinueButton.SetActive(false);
-			contend = false;
+			continueEnded = false;
 		}
 
-		if (contend && tuto == false)
+		if (continueEnded && tuto == false)
 		{
 			StartCoroutine(YouDead());
 		}
@@ -449,7 +449,7 @@ public class OverGame : MonoBehaviour
 			yield return new WaitForSeconds(0.3f);
 		}
 		StopCoroutine("Continue");
-		contend = true;
+		continueEnded = true;
 		continueUsed = true;
 		// Marks a continue as used; OnEnable then skips the countdown on the next death.
 		PlayerPrefs.SetInt("Continue",1);
@@ -539,7 +539,7 @@ public class OverGame : MonoBehaviour
 	{
 
 		StopCoroutine("Continue");
-		cont = false;
+		continueRunning = false;
 		Time.timeScale = 0f;
 
 	}
@@ -574,7 +574,7 @@ public class OverGame : MonoBehaviour
 	IEnumerator Continue()
 	{	
 		SendScore();
-		cont = true;
+		continueRunning = true;
 		yield return new WaitForSeconds(1f);
 		opa.gameObject.SetActive(true);
 		banner.SetActive(true);
@@ -593,7 +593,7 @@ public class OverGame : MonoBehaviour
 		}
 		yield return new WaitForSeconds(0.2f);
 		print("contend IS HERE");
-		contend = true;
+		continueEnded = true;
 		showscreen = true;
 		continueButton.interactable = false;
 		yield return new WaitForSeconds(0.2f);
@@ -614,7 +614,7 @@ public class OverGame : MonoBehaviour
             IphoneXHide.color += new Color(0, 0, 0, 0.1f);
 
         }
-		if (cont && Input.GetMouseButtonDown(0) && timerTime > 0)
+		if (continueRunning && Input.GetMouseButtonDown(0) && timerTime > 0)
 		{
 			timerTime = timerTime - 1;
 			Timer.text = timerTime.ToString();
@@ -624,7 +624,7 @@ public class OverGame : MonoBehaviour
 			timerTime = 0;
 		}
 
-		if (transform.GetChild(0).position.x < 10 && contend)
+		if (transform.GetChild(0).position.x < 10 && continueEnded)
 		{
 			// The continue panel speeds up as it moves right, since each step adds a tenth of its
 			// x.
