@@ -197,8 +197,7 @@ public class OverGame : MonoBehaviour
 
 	private void OnEnable()
 	{
-		GameObject tc = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerScript>().touchControl;
-		tc.SetActive(false);
+		GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerScript>().touchControl.SetActive(false);
 		AAS = GameObject.FindGameObjectWithTag("AudioAmbiance").GetComponent<AudioAmbiance>();
         if (tuto)
         {
