@@ -369,10 +369,10 @@ public class OverGame : MonoBehaviour
 		var parameters = new Dictionary<string, object>();
 		parameters.Add("Reward", rewardAdPlacement);
 		Analytics.CustomEvent(eventName, parameters);
-		if (Facebook.Unity.FB.IsInitialized)
+		if (FB.IsInitialized)
 		{
 
-			Facebook.Unity.FB.LogAppEvent(
+			FB.LogAppEvent(
 				eventName,
 				null,
 				parameters
@@ -417,10 +417,10 @@ public class OverGame : MonoBehaviour
 			paramsCont.Add("TimeScore", clockScript.timeTotal);
 			paramsCont.Add("Continue_Used",continueUsedAnalytics);
 			Analytics.CustomEvent(eventNameContinue, paramsCont);
-		if (Facebook.Unity.FB.IsInitialized)
+		if (FB.IsInitialized)
 		{
 
-			Facebook.Unity.FB.LogAppEvent(
+			FB.LogAppEvent(
 				eventNameContinue,
 				null,
 				 paramsCont
