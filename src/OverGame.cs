@@ -230,7 +230,7 @@ public class OverGame : MonoBehaviour
         }
 		else
         {
-			SendAdPresentedEvent(1);
+			SendAdPresentedEvent(AdvertScript.AD_REWARD_CONTINUE);
 		}
 		// The first free continue with gems overrides the earlier checks and always offers the
 		// continue.
@@ -356,7 +356,7 @@ public class OverGame : MonoBehaviour
 		if(!GetAPrizeButton.activeSelf && IronSource.Agent.isRewardedVideoAvailable()&& data.FirstDailyChest&& !watchedAd)
 		{
 			openAdChestScript.transform.parent.gameObject.SetActive(true);
-			SendAdPresentedEvent(2);
+			SendAdPresentedEvent(AdvertScript.AD_REWARD_CHEST_GOLD);
 		}
 
 
