@@ -38,10 +38,10 @@ public class AchievementScript : MonoBehaviour
     Image img;
     Text txt;
     TextMeshProUGUI maintxt;
-    Transform trsfrm;
-    GameObject gmobj;
+    Transform stars;
+    GameObject cardChest;
     GameObject btn;
-    GameObject cmpltd;
+    GameObject completedMark;
     GameObject chest;
     const string TRAVEL_METERS_ACHV_ID = "YOUR_TRAVEL_METERS_ACHIEVEMENT_ID";
     
@@ -200,24 +200,24 @@ public class AchievementScript : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
         data = GameObject.FindGameObjectWithTag("gameData").GetComponent<DataScript>();
         
-        // GetObjs overwrites the shared img/txt/trsfrm/gmobj/maintxt/btn/cmpltd fields, so every
+        // GetObjs overwrites the shared img/txt/stars/cardChest/maintxt/btn/completedMark fields, so every
         // SetCard and text assignment must follow its own GetObjs call.
         GetObjs(TravelDistanceCard);
         // Unlike GetNotif, these lookups index with unclamped tier counts, so a count above 3
         // throws here unless GetNotif ran first.
-        SetCard(TravelDistanceGoal[data.metersTraveledCompleted], data.metersTraveled, img, txt, data.metersTraveledCompleted, trsfrm, gmobj);
+        SetCard(TravelDistanceGoal[data.metersTraveledCompleted], data.metersTraveled, img, txt, data.metersTraveledCompleted, stars, cardChest);
         maintxt.text = Language.Get("TRAVEL_METERS_ACHIEV").Replace("{0}", TravelDistanceGoal[data.metersTraveledCompleted].ToString("N0"));
 
         GetObjs(KillCard);
-        SetCard(KillGoal[data.killTotalCompleted], data.killTotal, img, txt, data.killTotalCompleted, trsfrm, gmobj);
+        SetCard(KillGoal[data.killTotalCompleted], data.killTotal, img, txt, data.killTotalCompleted, stars, cardChest);
         maintxt.text = Language.Get("DEFEAT_ENEMIES_ACHIEV").Replace("{0}", KillGoal[data.killTotalCompleted].ToString("N0"));
         
         GetObjs(BreakCard);
-        SetCard(BreakGoal[data.breakTotalCompleted], data.breakTotal, img, txt, data.breakTotalCompleted, trsfrm, gmobj);
+        SetCard(BreakGoal[data.breakTotalCompleted], data.breakTotal, img, txt, data.breakTotalCompleted, stars, cardChest);
         maintxt.text = Language.Get("BREAK_POTS_ACHIEV").Replace("{0}", BreakGoal[data.breakTotalCompleted].ToString("N0"));
         
         GetObjs(ReachCard);
-        SetCard(ReachGoal[data.reachTotalCompleted], data.BestDistance, img, txt, data.reachTotalCompleted, trsfrm, gmobj);
+        SetCard(ReachGoal[data.reachTotalCompleted], data.BestDistance, img, txt, data.reachTotalCompleted, stars, cardChest);
         // Counts of 2 and above all show the gold text, including finished cards at 3.
         if (data.reachTotalCompleted == 0)
         {
@@ -233,23 +233,23 @@ public class AchievementScript : MonoBehaviour
         }
         
         GetObjs(DeathCard);
-        SetCard(DeathGoal[data.deathTotalCompleted], data.deathTotal, img, txt, data.deathTotalCompleted, trsfrm, gmobj);
+        SetCard(DeathGoal[data.deathTotalCompleted], data.deathTotal, img, txt, data.deathTotalCompleted, stars, cardChest);
         maintxt.text = Language.Get("KNOCK_OUT").Replace("{0}", DeathGoal[data.deathTotalCompleted].ToString("N0"));
         
         GetObjs(FallCard);
-        SetCard(FallGoal[data.fallTotalCompleted], data.fallTotal, img, txt, data.fallTotalCompleted, trsfrm, gmobj);
+        SetCard(FallGoal[data.fallTotalCompleted], data.fallTotal, img, txt, data.fallTotalCompleted, stars, cardChest);
         maintxt.text = Language.Get("FALL").Replace("{0}", FallGoal[data.fallTotalCompleted].ToString("N0"));
         
         GetObjs(UnlockCharaCard);
-        SetCard(UnlockCharaGoal[data.unlockCharaCompleted], data.NumbCharaUnlocked.Count - 1, img, txt, data.unlockCharaCompleted, trsfrm, gmobj);
+        SetCard(UnlockCharaGoal[data.unlockCharaCompleted], data.NumbCharaUnlocked.Count - 1, img, txt, data.unlockCharaCompleted, stars, cardChest);
         maintxt.text = Language.Get("UNLOCK_CHARA").Replace("{0}", UnlockCharaGoal[data.unlockCharaCompleted].ToString("N0"));
         
         GetObjs(UnlockWeaponCard);
-        SetCard(UnlockWeaponGoal[data.unlockWeaponCompleted], data.NumbWeaponUnlocked.Count - 1, img, txt, data.unlockWeaponCompleted, trsfrm, gmobj);
+        SetCard(UnlockWeaponGoal[data.unlockWeaponCompleted], data.NumbWeaponUnlocked.Count - 1, img, txt, data.unlockWeaponCompleted, stars, cardChest);
         maintxt.text = Language.Get("UNLOCK_WEAPON").Replace("{0}", UnlockWeaponGoal[data.unlockWeaponCompleted].ToString("N0"));
 
         GetObjs(ComeBackCard);
-        SetCard(ComeBackGoal[data.comeBackCompleted], data.comeBack, img, txt, data.comeBackCompleted, trsfrm, gmobj);
+        SetCard(ComeBackGoal[data.comeBackCompleted], data.comeBack, img, txt, data.comeBackCompleted, stars, cardChest);
 
         // Tier 0 gets a fixed "tomorrow" text; higher tiers format the goal as a number of days.
         if (data.comeBackCompleted == 0)
@@ -294,15 +294,15 @@ public class AchievementScript : MonoBehaviour
     /// Assumes a fixed child layout in each card: child 0 holds image, title, counter text, button
     /// and completed mark; child 1 the stars; child 2 the chest.
     /// </summary>
-    void GetObjs(Transform obj)
+    void GetObjs(Transform card)
     {
-        img = obj.GetChild(0).GetChild(0).GetComponent<Image>();
-        txt = obj.GetChild(0).GetChild(2).GetComponent<Text>();
-        trsfrm = obj.GetChild(1);
-        gmobj = obj.GetChild(2).GetChild(0).gameObject;
-        maintxt = obj.GetChild(0).GetChild(1).GetComponent<TextMeshProUGUI>();
-        btn = obj.GetChild(0).GetChild(3).gameObject;
-        cmpltd = obj.GetChild(0).GetChild(4).gameObject;
+        img = card.GetChild(0).GetChild(0).GetComponent<Image>();
+        txt = card.GetChild(0).GetChild(2).GetComponent<Text>();
+        stars = card.GetChild(1);
+        cardChest = card.GetChild(2).GetChild(0).gameObject;
+        maintxt = card.GetChild(0).GetChild(1).GetComponent<TextMeshProUGUI>();
+        btn = card.GetChild(0).GetChild(3).gameObject;
+        completedMark = card.GetChild(0).GetChild(4).gameObject;
     }
 
     /// <summary>
@@ -317,7 +317,7 @@ public class AchievementScript : MonoBehaviour
             valueText.gameObject.SetActive(false);
             
             btn.SetActive(false);
-            cmpltd.SetActive(true);
+            completedMark.SetActive(true);
             StartCoroutine(HideChest(chest));
         }
         else if (value >= Goal)
@@ -326,9 +326,9 @@ public class AchievementScript : MonoBehaviour
             valueText.gameObject.SetActive(false);
             notif.SetActive(true);
             btn.SetActive(true);
-            // Uses the gmobj field rather than the chest parameter; both are the same object only
+            // Uses the cardChest field rather than the chest parameter; both are the same object only
             // because GetObjs just ran for this card.
-            SetCardAtTop(gmobj.transform.parent.parent.gameObject);    
+            SetCardAtTop(cardChest.transform.parent.parent.gameObject);    
         }
         else
         {
