@@ -461,7 +461,7 @@ public class AchievementScript : MonoBehaviour
         // Name plus tier, e.g. quest 2 at tier 1 gives "DESTROY_ENEMIES_1".
         parameters.Add("Achievement_Name", NameOfAchievement(questCompleted) + "_" + step);
         parameters.Add("Step", step);
-        UnityEngine.Analytics.Analytics.CustomEvent(eventName, parameters);
+        Analytics.CustomEvent(eventName, parameters);
 
         if (FB.IsInitialized)
         {
