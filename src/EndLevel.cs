@@ -387,7 +387,7 @@ public class EndLevel : MonoBehaviour
 			{
 				// A tap anywhere except on UI in uiMask collects the reward. rewardGot is cleared
 				// first so GoUp runs once.
-				RaycastHit2D hit = Physics2D.Raycast(cam.ScreenToWorldPoint(Input.mousePosition), Vector2.right, 0.1f, (int)uiMask);
+				RaycastHit2D hit = Physics2D.Raycast(cam.ScreenToWorldPoint(Input.mousePosition), Vector2.right, 0.1f, uiMask);
 				if (!hit)
 				{
 					rewardGot = false;
@@ -464,7 +464,7 @@ public class EndLevel : MonoBehaviour
 				yield return null;
 			}
 			yield return new WaitForSeconds(0.3f);
-			this.transform.position = vect;
+			transform.position = vect;
 		}
 	}
 }
