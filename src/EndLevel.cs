@@ -54,7 +54,7 @@ public class EndLevel : MonoBehaviour
     private int lvl;
 
 	public GameObject grad;
-	Vector3 vect;
+	Vector3 targetPosition;
 	bool gothere;
 	bool moveSide;
 	bool rewardGot;
@@ -298,7 +298,7 @@ public class EndLevel : MonoBehaviour
 	}
 	IEnumerator FloorChest()
 	{
-		vect = new Vector3(cam.transform.position.x, cam.transform.position.y + 1, cam.transform.position.z + 1);
+		targetPosition = new Vector3(cam.transform.position.x, cam.transform.position.y + 1, cam.transform.position.z + 1);
 		transform.GetChild(1).gameObject.SetActive(true);
 		grad.gameObject.SetActive(true);
 		gothere = true;
@@ -416,10 +416,10 @@ public class EndLevel : MonoBehaviour
 		}
 		// Eases the chest toward the spot in front of the camera at twice its scale, moving 10% of
 		// the remaining gap each frame.
-		if (transform.position != vect && transform.localScale != new Vector3(2, 2, 1) && gothere)
+		if (transform.position != targetPosition && transform.localScale != new Vector3(2, 2, 1) && gothere)
 		{
 			transform.localScale = Vector3.Lerp(transform.localScale, new Vector3(2, 2, 1), 0.1f);
-			transform.position = Vector3.Lerp(transform.position, vect, 0.1f);
+			transform.position = Vector3.Lerp(transform.position, targetPosition, 0.1f);
 		}
 	}
 
@@ -444,7 +444,7 @@ public class EndLevel : MonoBehaviour
 			PlaySound(tap);
 			float elapsed = 0.0f;
 
-			Vector3 originalCamPos = vect;
+			Vector3 originalPos = targetPosition;
 
 			while (elapsed < duration)
 			{
@@ -459,12 +459,12 @@ public class EndLevel : MonoBehaviour
 				float y = UnityEngine.Random.value * 2.0f - 1.0f;
 				x *= magnitude * damper;
 				y *= magnitude * damper;
-				transform.position = new Vector3(originalCamPos.x + x, originalCamPos.y + y, originalCamPos.z);
+				transform.position = new Vector3(originalPos.x + x, originalPos.y + y, originalPos.z);
 
 				yield return null;
 			}
 			yield return new WaitForSeconds(0.3f);
-			transform.position = vect;
+			transform.position = targetPosition;
 		}
 	}
 }
