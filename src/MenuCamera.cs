@@ -35,7 +35,7 @@ public class MenuCamera : MonoBehaviour
 
     public GameObject ScreenLeftpos, ScreenRightpos, ScreenCenterpos;
     public List<GameObject> ScreenPosList;
-    int x;
+    int currentScreen;
 
     public Vector3 destination;
 
@@ -130,7 +130,7 @@ public class MenuCamera : MonoBehaviour
     public void SetDestination(int dest)
     {
         destination = ScreenPosList[dest].transform.position;
-        x = dest;
+        currentScreen = dest;
 
         settingsActive = false;
         if (settingsScreen.activeSelf)
@@ -142,12 +142,12 @@ public class MenuCamera : MonoBehaviour
 
         // Index to panel mapping (0 characters, 1 shop, 2 achievements, 3 leaderboard) must stay
         // in step with MOVERight and MOVELeft.
-        if (x == 1)
+        if (currentScreen == 1)
         {
               selectYMax = YmaxShop;
               Select = SelectShop;
         }
-        else if (x == 0)
+        else if (currentScreen == 0)
         {   
             // Reaching the character panel clears its notification badge.
             if (CharaNotif.activeSelf)
@@ -158,13 +158,13 @@ public class MenuCamera : MonoBehaviour
             Select = SelectChara;
         }
       
-        else if (x == 2)
+        else if (currentScreen == 2)
         {     
             selectYMax = YmaxAchiev;
             Select = SelectAchiev;
         }
 
-        else if (x == 3)
+        else if (currentScreen == 3)
         {     
             selectYMax = YmaxLeader;
             Select = SelectLeader;
@@ -177,30 +177,30 @@ public class MenuCamera : MonoBehaviour
     {
         menuSounds.PlayScrollSideSound();
         // Clamped to the last panel, so swiping past the end stays put but still plays the sound.
-        x = x + 1;
-        if (x > ScreenPosList.Count - 1)
+        currentScreen = currentScreen + 1;
+        if (currentScreen > ScreenPosList.Count - 1)
         {
-            x = ScreenPosList.Count - 1;
+            currentScreen = ScreenPosList.Count - 1;
         }
-        destination = ScreenPosList[x].transform.position;
+        destination = ScreenPosList[currentScreen].transform.position;
 
-        if (x == 0)
+        if (currentScreen == 0)
         {    
             selectYMax = YmaxCharaScreen;
             Select = SelectChara;
         }
-        else if (x == 1)
+        else if (currentScreen == 1)
         {    
             selectYMax = YmaxShop;
             Select = SelectShop;
         }
-        else if (x == 2)
+        else if (currentScreen == 2)
         {  
             selectYMax = YmaxAchiev;
             Select = SelectAchiev;
         }
 
-        else if (x == 3)
+        else if (currentScreen == 3)
         {    
             selectYMax = YmaxLeader;
             Select = SelectLeader;
@@ -210,14 +210,14 @@ public class MenuCamera : MonoBehaviour
     void MOVELeft()
     {
         menuSounds.PlayScrollSideSound();
-        x = x - 1;
-        if (x < 0)
+        currentScreen = currentScreen - 1;
+        if (currentScreen < 0)
         {
-            x = 0;
+            currentScreen = 0;
         }
-        destination = ScreenPosList[x].transform.position;
+        destination = ScreenPosList[currentScreen].transform.position;
 
-        if (x == 0)
+        if (currentScreen == 0)
         {
             if (CharaNotif.activeSelf)
             {
@@ -226,18 +226,18 @@ public class MenuCamera : MonoBehaviour
             selectYMax = YmaxCharaScreen;
             Select = SelectChara;
         }
-        else if (x == 1)
+        else if (currentScreen == 1)
         {
             selectYMax = YmaxShop;
             Select = SelectShop;
         }
-        else if (x == 2)
+        else if (currentScreen == 2)
         {
             selectYMax = YmaxAchiev;
             Select = SelectAchiev;
         }
 
-        else if (x == 3)
+        else if (currentScreen == 3)
         {
             selectYMax = YmaxLeader;
             Select = SelectLeader;
@@ -408,9 +408,9 @@ public class MenuCamera : MonoBehaviour
         }
     }
     #region cameraShake
-    public void StartScreenShake(float a, float b)
+    public void StartScreenShake(float duration, float magnitude)
     {
-        StartCoroutine(ScreenShake(a, b));
+        StartCoroutine(ScreenShake(duration, magnitude));
     }
 
     /// <summary>
