@@ -89,7 +89,7 @@ public class MenuCamera : MonoBehaviour
                     tutoGradient.SetActive(true);
                     // Disables this script so no swiping or scrolling happens during the
                     // first-chest tutorial.
-                    this.enabled = false;
+                    enabled = false;
 
                 }
             }
