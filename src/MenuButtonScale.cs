@@ -5,11 +5,11 @@ public class MenuButtonScale : MonoBehaviour
 {
     public Transform destination;
     private MenuCamera cam;
-    private Button butn;
+    private Button button;
     private float IphoneXfix;
 	void Start()
     {
-        butn = GetComponent<Button>();
+        button = GetComponent<Button>();
         cam = transform.root.GetComponent<MenuCamera>();
         // Integer division: Screen.height / Screen.width truncates, so this only passes when
         // height is at least twice width (e.g. 2436/1125 = 2).
@@ -26,12 +26,12 @@ public class MenuButtonScale : MonoBehaviour
 
         // The button for the panel the camera is heading to is disabled, unless settings are open,
         // so every button is live under settings.
-        if (cam.destination == destination.position && butn.interactable && cam.settingsActive == false)
-        butn.interactable = false;
+        if (cam.destination == destination.position && button.interactable && cam.settingsActive == false)
+        button.interactable = false;
         else if (cam.destination != destination.position || cam.settingsActive == true)
         {
-            if (!butn.interactable)
-                butn.interactable = true;
+            if (!button.interactable)
+                button.interactable = true;
         }
 
         // Shrinks with distance from the panel: 15 units away gives 1 - 0.5 = 0.5, clamped to 0.8;
