@@ -306,7 +306,7 @@ public class DropLoot : MonoBehaviour
 		}
 		// New copies take Loot[0]'s name so later pool searches by name will find them.
 		GameObject prefab =
-		(GameObject)Instantiate(Loot[0], transform.position + pos, Quaternion.identity, LootList.transform);
+		Instantiate(Loot[0], transform.position + pos, Quaternion.identity, LootList.transform);
 		prefab.name = Loot[0].name;
 		if (squish)
 		{
@@ -334,7 +334,7 @@ public class DropLoot : MonoBehaviour
 			}
 		}
 		GameObject prefab =
-		(GameObject)Instantiate(PointDrop, transform.position + pos, Quaternion.identity, PointsList.transform);
+		Instantiate(PointDrop, transform.position + pos, Quaternion.identity, PointsList.transform);
 		prefab.name = PointDrop.name;
 		prefab.transform.position = transform.position + pos;
 		GetPointText(prefab.transform, hole);
