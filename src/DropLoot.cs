@@ -305,12 +305,12 @@ public class DropLoot : MonoBehaviour
 			}
 		}
 		// New copies take Loot[0]'s name so later pool searches by name will find them.
-		GameObject prefab =
+		GameObject copy =
 		Instantiate(Loot[0], transform.position + pos, Quaternion.identity, LootList.transform);
-		prefab.name = Loot[0].name;
+		copy.name = Loot[0].name;
 		if (squish)
 		{
-			prefab.transform.GetChild(1).GetComponent<GoldScript>().OnSquish();
+			copy.transform.GetChild(1).GetComponent<GoldScript>().OnSquish();
 		}
 	}
 
@@ -333,11 +333,11 @@ public class DropLoot : MonoBehaviour
 				}
 			}
 		}
-		GameObject prefab =
+		GameObject copy =
 		Instantiate(PointDrop, transform.position + pos, Quaternion.identity, PointsList.transform);
-		prefab.name = PointDrop.name;
-		prefab.transform.position = transform.position + pos;
-		GetPointText(prefab.transform, hole);
+		copy.name = PointDrop.name;
+		copy.transform.position = transform.position + pos;
+		GetPointText(copy.transform, hole);
 	}
 
 	/// <summary>
