@@ -60,7 +60,7 @@ public class ShopScript : MonoBehaviour
     Vector3 chestStartPos;
     Vector3 chestStartScale;
     int chestStartOrder;
-    Vector3 vect;
+    Vector3 chestTargetPos;
     bool gothere;
     bool chestReady;
     bool rewardGot;
@@ -233,15 +233,15 @@ public class ShopScript : MonoBehaviour
         chest = chestObject;
         chestStartPos = chest.transform.localPosition;
         chestStartScale = chest.transform.localScale;
-        SpriteRenderer sprt = chest.transform.GetChild(0).GetComponent<SpriteRenderer>();
-        chestStartOrder = sprt.sortingOrder;
-        sprt.sortingOrder = 102;
+        SpriteRenderer chestRenderer = chest.transform.GetChild(0).GetComponent<SpriteRenderer>();
+        chestStartOrder = chestRenderer.sortingOrder;
+        chestRenderer.sortingOrder = 102;
         chest.SetActive(true);
         chest.transform.GetChild(2).gameObject.SetActive(true);
         gradient.SetActive(true);
 
         // 1 unit above and 50 in front of the camera, as the other chests.
-        vect = new Vector3(cam.transform.position.x, cam.transform.position.y + 1f, cam.transform.position.z + 50f);
+        chestTargetPos = new Vector3(cam.transform.position.x, cam.transform.position.y + 1f, cam.transform.position.z + 50f);
         numberRumble = 0;
         rewardGot = false;
         gothere = true;
@@ -253,7 +253,7 @@ public class ShopScript : MonoBehaviour
         if (gothere)
         {
             chest.transform.localScale = Vector3.Lerp(chest.transform.localScale, Chestscale, 0.1f);
-            chest.transform.position = Vector3.Lerp(chest.transform.position, vect, 0.1f);
+            chest.transform.position = Vector3.Lerp(chest.transform.position, chestTargetPos, 0.1f);
         }
 
         if (Input.GetMouseButtonDown(0))
