@@ -16,13 +16,13 @@ public class TowerMap : MonoBehaviour {
 
     int numberFloors;
 
-    Vector3 pos01, pos02;
+    Vector3 markerTarget, uiFloorTarget;
 
-    AudioSource audi01;
+    AudioSource audioSource;
     
 	// Use this for initialization
 	void Start () {
-        audi01 = GetComponent<AudioSource>();
+        audioSource = GetComponent<AudioSource>();
         StartCoroutine(CoStart());
        
     }
@@ -110,7 +110,7 @@ public class TowerMap : MonoBehaviour {
                 // units via MoveDown.
                 if (lvl == pallier && lvl > 8)
                 {
-                    int p = pallier - 8;
+                    int previousPallier = pallier - 8;
 
                     for (int i = 1; i < 3; i++)
                     {
@@ -124,15 +124,15 @@ public class TowerMap : MonoBehaviour {
 
                         path.transform.GetChild(1).GetComponent<SpriteRenderer>().sprite = numbers[PlayerPrefs.GetInt("Tower") + 1];
 
-                        if ((-i + 1 + p) > 9)
+                        if ((-i + 1 + previousPallier) > 9)
                         {
-                            path.transform.GetChild(2).GetComponent<SpriteRenderer>().sprite = numbers[(int)Mathf.Floor((-i + 1 + p) / 10)];
+                            path.transform.GetChild(2).GetComponent<SpriteRenderer>().sprite = numbers[(int)Mathf.Floor((-i + 1 + previousPallier) / 10)];
                             path.transform.GetChild(3).gameObject.SetActive(true);
-                            path.transform.GetChild(3).GetComponent<SpriteRenderer>().sprite = numbers[(-i + 1 + p) % 10];
+                            path.transform.GetChild(3).GetComponent<SpriteRenderer>().sprite = numbers[(-i + 1 + previousPallier) % 10];
                         }
                         else
                         {
-                            path.transform.GetChild(2).GetComponent<SpriteRenderer>().sprite = numbers[(-i + 1 + p) % 10];
+                            path.transform.GetChild(2).GetComponent<SpriteRenderer>().sprite = numbers[(-i + 1 + previousPallier) % 10];
                         }
                     }
                 }
@@ -258,31 +258,31 @@ public class TowerMap : MonoBehaviour {
         Vector3 pos = new Vector3(marker.transform.localPosition.x, marker.transform.localPosition.y + 1f, marker.transform.localPosition.z);
         yield return new WaitForSeconds(0.05f);
         // Multiplies by 0 or 1, muting the climb sound when sound is off; the default is on.
-        audi01.volume = audi01.volume * PlayerPrefs.GetInt("VolumeSound", 1);
-        audi01.Play();
-        pos01 = pos;
+        audioSource.volume = audioSource.volume * PlayerPrefs.GetInt("VolumeSound", 1);
+        audioSource.Play();
+        markerTarget = pos;
     }
 
     IEnumerator MoveDown()
     {
         Vector3 pos = new Vector3(UIFloor.transform.localPosition.x, UIFloor.transform.localPosition.y - 8f, UIFloor.transform.localPosition.z);
         yield return new WaitForSeconds(0.3f);
-        pos02 = pos;
+        uiFloorTarget = pos;
     }
 
     // Update is called once per frame
     void Update()
     {
-        // Vector3.zero means no target yet, so nothing moves until the coroutines set pos01 and
-        // pos02.
-        if (marker.transform.localPosition != pos01 && pos01 != Vector3.zero)
+        // Vector3.zero means no target yet, so nothing moves until the coroutines set markerTarget and
+        // uiFloorTarget.
+        if (marker.transform.localPosition != markerTarget && markerTarget != Vector3.zero)
         {
-            marker.transform.localPosition = Vector3.Lerp(marker.transform.localPosition, pos01, 0.2f);
+            marker.transform.localPosition = Vector3.Lerp(marker.transform.localPosition, markerTarget, 0.2f);
         }
 
-        if (UIFloor.transform.localPosition != pos02 && pos02 != Vector3.zero)
+        if (UIFloor.transform.localPosition != uiFloorTarget && uiFloorTarget != Vector3.zero)
         {
-            UIFloor.transform.localPosition = Vector3.Lerp(UIFloor.transform.localPosition, pos02, 0.1f);
+            UIFloor.transform.localPosition = Vector3.Lerp(UIFloor.transform.localPosition, uiFloorTarget, 0.1f);
         }
     }
 }
