@@ -18,7 +18,7 @@ public class AudioAmbiance : MonoBehaviour
     string sceneNow;
     int musicNumb;
     bool switched;
-    AudioSource audi;
+    AudioSource audioSource;
 
     void Start()
     {
@@ -27,7 +27,7 @@ public class AudioAmbiance : MonoBehaviour
         if (PlayerPrefs.GetInt("VolumeMusic", 1) == 0)
         {
             MusicMultiplier = 0;
-            audi.Stop();
+            audioSource.Stop();
         }
     }
     
@@ -56,12 +56,12 @@ public class AudioAmbiance : MonoBehaviour
         // Fades are fire-and-forget; volume is forced to 0 right away, then the new clip starts
         // after 0.7 seconds.
         VolDown(0, 0.007f);
-        audi.time = 0;
-        audi.volume = 0;
+        audioSource.time = 0;
+        audioSource.volume = 0;
         yield return new WaitForSeconds(0.7f);
-        audi.clip = dungeonMusic[song];
-        audi.loop = true;
-        audi.Play();
+        audioSource.clip = dungeonMusic[song];
+        audioSource.loop = true;
+        audioSource.Play();
         tower = song;
         VolUp(0.1f, 0.005f);
     }
@@ -75,11 +75,11 @@ public class AudioAmbiance : MonoBehaviour
     {
         // Restarts only when the scene, the saved tower or silence differs, so re-entering the
         // same menu keeps the track playing.
-        if (sceneNow != scene.name || PlayerPrefs.GetInt("Tower") != tower || audi.volume == 0)
+        if (sceneNow != scene.name || PlayerPrefs.GetInt("Tower") != tower || audioSource.volume == 0)
         {
             sceneNow = scene.name;
-            audi.time = 0;
-            audi.volume = 0;
+            audioSource.time = 0;
+            audioSource.volume = 0;
             if (scene.name == "Dungeon" || scene.name == "Infinite_Dungeon")
             {
                 if (GameObject.FindGameObjectWithTag("gameData").GetComponent<DataScript>().numberOfLevelLoaded >= 5 && !switched)
@@ -97,25 +97,25 @@ public class AudioAmbiance : MonoBehaviour
                     switched = true;
                 }
                 print(musicNumb);
-                audi.clip = dungeonMusic[musicNumb];
-                audi.loop = true;
-                audi.Play();
+                audioSource.clip = dungeonMusic[musicNumb];
+                audioSource.loop = true;
+                audioSource.Play();
                 tower = 0;
             }
             else
             {
-                audi.clip = MenuMusic[Random.Range(0, MenuMusic.Count)];
-                audi.loop = true;
-                audi.Play();
+                audioSource.clip = MenuMusic[Random.Range(0, MenuMusic.Count)];
+                audioSource.loop = true;
+                audioSource.Play();
             }
-            audi.UnPause();
+            audioSource.UnPause();
 
             yield return new WaitForSeconds(0.1f);
 
             // Fades in only if nothing else raised the volume during the 0.1 second wait.
-            if (audi.volume == 0)
+            if (audioSource.volume == 0)
             {
-                audi.time = 0;
+                audioSource.time = 0;
                 VolUp(0.1f, 0.005f);
             }
         }
@@ -137,14 +137,14 @@ public class AudioAmbiance : MonoBehaviour
     /// </summary>
     IEnumerator ChangeVolumeDown(float target, float speed)
     {
-        if (audi.volume > target * MusicMultiplier)
+        if (audioSource.volume > target * MusicMultiplier)
         {
-            audi.volume = audi.volume - speed;
+            audioSource.volume = audioSource.volume - speed;
             yield return new WaitForSeconds(0.01f);
         }
         else
         {
-            audi.volume = target * MusicMultiplier;
+            audioSource.volume = target * MusicMultiplier;
             yield break;
         }
 
@@ -153,15 +153,15 @@ public class AudioAmbiance : MonoBehaviour
 
     IEnumerator ChangeVolumeUp(float target, float speed)
     {
-        if (audi.volume < target * MusicMultiplier)
+        if (audioSource.volume < target * MusicMultiplier)
         {
-            audi.volume = audi.volume + speed;
+            audioSource.volume = audioSource.volume + speed;
             // Waits on the fixed step, which stops advancing while timeScale is 0 during ads.
             yield return new WaitForFixedUpdate();
         }
         else
         {
-            audi.volume = target * MusicMultiplier;
+            audioSource.volume = target * MusicMultiplier;
             yield break;
         }
 
@@ -183,9 +183,9 @@ public class AudioAmbiance : MonoBehaviour
             Destroy(gameObject);
         }
         
-        if (audi == null)
+        if (audioSource == null)
         {
-            audi = GetComponent<AudioSource>();
+            audioSource = GetComponent<AudioSource>();
         }
     }
 }
