@@ -21,7 +21,7 @@ public class Startgame : MonoBehaviour
     public SelectCharacter selectchara;
 
     DataScript data;
-    AudioAmbiance AAS;
+    AudioAmbiance audioAmbiance;
     private int bestScoreTower;
     private int bestScoreFloor;
     private int medalMinus;
@@ -43,11 +43,11 @@ public class Startgame : MonoBehaviour
     {
 
         // The short wait gives the objects tagged "gameData" and "AudioAmbiance" time to exist
-        // before they are looked up; data and AAS stay null until then, so SetNumberOfFloors or
+        // before they are looked up; data and audioAmbiance stay null until then, so SetNumberOfFloors or
         // SetTower called earlier would throw.
         yield return new WaitForSeconds(0.07f);
         data = GameObject.FindGameObjectWithTag("gameData").GetComponent<DataScript>();
-        AAS = GameObject.FindGameObjectWithTag("AudioAmbiance").GetComponent<AudioAmbiance>();
+        audioAmbiance = GameObject.FindGameObjectWithTag("AudioAmbiance").GetComponent<AudioAmbiance>();
         Gold.text = data.Gold.ToString();
     }
 
@@ -150,7 +150,7 @@ public class Startgame : MonoBehaviour
 
         selectchara.StopShowRandoChara();
         selectchara.StopShowRandoWeapon();
-        AAS.VolDown(0, 0.001f);
+        audioAmbiance.VolDown(0, 0.001f);
 
         // With random hero on, a value is picked from the unlocked list; Random.Range with int
         // bounds excludes the upper bound, so any index is valid, but an empty list throws.
