@@ -110,18 +110,18 @@ public class reset : MonoBehaviour {
 	}
 
 	public void FinalScore() {
-		DataScript data2 = GameObject.FindGameObjectWithTag ("gameData").GetComponent<DataScript> ();
+		DataScript dataScript = GameObject.FindGameObjectWithTag ("gameData").GetComponent<DataScript> ();
 		int score;
 		int scoreDisplay;
 
-		score = data2.BestScore;
+		score = dataScript.BestScore;
 		scoreDisplay = GameObject.FindGameObjectWithTag ("Generation").GetComponent<HighScore> ().scoreDisplay;
 
 		if (score < scoreDisplay)
 		{
 			score = scoreDisplay;
-			data2.BestScore = score;
-			data2.Save ();
+			dataScript.BestScore = score;
+			dataScript.Save ();
 		}
 	}
 
@@ -204,7 +204,7 @@ public class reset : MonoBehaviour {
 
 	void Update () {
 		if (Input.GetMouseButtonDown (0) && paused && Time.timeScale == 0) {
-			RaycastHit2D hit = Physics2D.Raycast ((Vector2)cam.ScreenToWorldPoint (Input.mousePosition), Vector2.right, 0.1f, uiMask);
+			RaycastHit2D hit = Physics2D.Raycast (cam.ScreenToWorldPoint (Input.mousePosition), Vector2.right, 0.1f, uiMask);
 			
 			// A click that misses every uiMask collider resumes play; clicks on the pause UI do
 			// not.
