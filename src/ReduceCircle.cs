@@ -14,8 +14,8 @@ public class ReduceCircle : MonoBehaviour {
 
 	void Start() {
 		lvl = PlayerPrefs.GetInt ("Level");
-		int modulo = (int)(Mathf.Floor (lvl / 4) * 4);
-		if (lvl == modulo && lvl >= 4) {
+		int multipleOfFour = (int)(Mathf.Floor (lvl / 4) * 4);
+		if (lvl == multipleOfFour && lvl >= 4) {
 			waitlonger = 0.6f;
 		}
 		shrink = true;
