@@ -22,17 +22,15 @@ public class TutorialScript : MonoBehaviour
             gameObject.SetActive(false);
             return;
         }
-        AudioSource au = GameObject.FindGameObjectWithTag("AudioAmbiance").GetComponent<AudioSource>();
-        au.Play();
+        GameObject.FindGameObjectWithTag("AudioAmbiance").GetComponent<AudioSource>().Play();
 
         menuButtons.SetActive(false);
         bannerStart.SetActive(false);
         dailyRewardButton.SetActive(false);
         dailyRewardScript.SetActive(false);
 
-        ClockScript clock = GameObject.FindGameObjectWithTag("Clock").GetComponent<ClockScript>();
         // The rising hazard and its clock are frozen until the player climbs above 35.
-        clock.pitSpeed = 0f;
+        GameObject.FindGameObjectWithTag("Clock").GetComponent<ClockScript>().pitSpeed = 0f;
 
         GameObject.FindGameObjectWithTag("Pit").GetComponent<MovingPIT>().enabled = false;
 
