@@ -46,9 +46,9 @@ public class TutorialScript : MonoBehaviour
         player = GameObject.FindGameObjectWithTag("Player");
 
       // The tutorial blocks' first child is handed to OverGame as its arrow.
-      GameObject TUTO =  Instantiate(tutoBlocks);
+      GameObject blocks =  Instantiate(tutoBlocks);
         
-        GameObject.FindGameObjectWithTag("GameOver").GetComponent<OverGame>().tutoArrowObj = TUTO.transform.GetChild(0).gameObject;
+        GameObject.FindGameObjectWithTag("GameOver").GetComponent<OverGame>().tutoArrowObj = blocks.transform.GetChild(0).gameObject;
 
         bigArrow.SetActive(true);
     }
