@@ -12,18 +12,17 @@ public class DisplayFPS : MonoBehaviour
 
 	private void OnGUI()
 	{
-		int width = UnityEngine.Screen.width;
-		int height = UnityEngine.Screen.height;
-		GUIStyle gUIStyle = new GUIStyle();
+		int width = Screen.width;
+		int height = Screen.height;
+		GUIStyle style = new GUIStyle();
 		// The label rectangle is only 2% of screen height while the font is 7%. GUI.Label does not
 		// clip by default, so the text still shows.
 		Rect position = new Rect(0f, 0f, width, height * 2 / 100);
-		gUIStyle.alignment = TextAnchor.UpperLeft;
-		gUIStyle.fontSize = height * 7 / 100;
-		gUIStyle.normal.textColor = new Color(1f, 0f, 0f, 1f);
-		float num = deltaTime * 1000f;
-		float num2 = 1f / deltaTime;
-		string text = $"{num:0.0} ms ({num2:0.} fps)";
-		GUI.Label(position, text, gUIStyle);
+		style.alignment = TextAnchor.UpperLeft;
+		style.fontSize = height * 7 / 100;
+		style.normal.textColor = new Color(1f, 0f, 0f, 1f);
+		float milliseconds = deltaTime * 1000f;
+		float fps = 1f / deltaTime;
+		GUI.Label(position, $"{milliseconds:0.0} ms ({fps:0.} fps)", style);
 	}
 }
