@@ -13,7 +13,7 @@ public class Disappear : MonoBehaviour
 
     public float disTime;
 
-    private AudioSource audi01;
+    private AudioSource audioSource;
 
     private float soundMultiplier;
 
@@ -26,7 +26,7 @@ public class Disappear : MonoBehaviour
 
     private void Start()
     {
-        audi01 = GetComponent<AudioSource>();
+        audioSource = GetComponent<AudioSource>();
         // A stored VolumeSound of 0 mutes the sound, because it scales every volume.
         soundMultiplier = PlayerPrefs.GetInt("VolumeSound", 1);
         StartCoroutine(Disapear());
@@ -35,9 +35,9 @@ public class Disappear : MonoBehaviour
     private void OnEnable()
     {
         GetComponent<CircleCollider2D>().enabled = true;
-        anim.SetBool("Restart", value: false);
+        anim.SetBool("Restart", false);
         // The first activation's despawn starts in Start, which runs after this once.
-        if (audi01 != null)
+        if (audioSource != null)
             StartCoroutine(Disapear());
         StartCoroutine(ActivateTrail());
     }
@@ -47,22 +47,22 @@ public class Disappear : MonoBehaviour
         // The trail turns on one physics step after enabling, so it does not streak from the old
         // off-screen position.
         yield return new WaitForFixedUpdate();
-        trail.SetActive(value: true);
+        trail.SetActive(true);
     }
 
     private IEnumerator Disapear()
     {
         yield return new WaitForSeconds(disTime);
-        trail.SetActive(value: false);
+        trail.SetActive(false);
         anim.SetTrigger("Disapear");
         GetComponent<CircleCollider2D>().enabled = false;
-        PlaySound(audi01, 1f, 0.1f);
+        PlaySound(audioSource, 1f, 0.1f);
         yield return new WaitForSeconds(0.5f);
         // Moved far off-screen before the restart animation so it is not seen snapping back.
-        base.transform.position = new Vector3(-1000f, -1000f, 0f);
+        transform.position = new Vector3(-1000f, -1000f, 0f);
         yield return new WaitForFixedUpdate();
-        anim.SetBool("Restart", value: true);
+        anim.SetBool("Restart", true);
         yield return new WaitForSeconds(0.3f);
-        base.transform.parent.gameObject.SetActive(value: false);
+        transform.parent.gameObject.SetActive(false);
     }
 }
