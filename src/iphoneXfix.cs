@@ -13,30 +13,30 @@ public class IphoneXfix : MonoBehaviour
 		// wide pass.
 		if (Screen.height / Screen.width > 1.7f)
 		{
-			if (base.GetComponent<Camera>() != null)
+			if (GetComponent<Camera>() != null)
 			{
-				base.GetComponent<Camera>().orthographicSize = 6f;
+				GetComponent<Camera>().orthographicSize = 6f;
 			}
-			for (int i = 0; i < this.MoveUp.Count; i++)
+			for (int i = 0; i < MoveUp.Count; i++)
 			{
-				this.MoveUp[i].transform.position += new Vector3(0f, 0.5f, 0f);
+				MoveUp[i].transform.position += new Vector3(0f, 0.5f, 0f);
 			}
-			for (int i = 0; i < this.MoveUpper.Count; i++)
+			for (int i = 0; i < MoveUpper.Count; i++)
 			{
-				this.MoveUpper[i].transform.position += new Vector3(0f, 1f, 0f);
+				MoveUpper[i].transform.position += new Vector3(0f, 1f, 0f);
 			}
-			for (int i = 0; i < this.MoveDown.Count; i++)
+			for (int i = 0; i < MoveDown.Count; i++)
 			{
-				this.MoveDown[i].transform.position += new Vector3(0f, -0.8f, 0f);
+				MoveDown[i].transform.position += new Vector3(0f, -0.8f, 0f);
 			}
-			if (base.GetComponent<MenuCamera>() != null)
+			if (GetComponent<MenuCamera>() != null)
 			{
-				base.GetComponent<MenuCamera>().IphoneXFix = 1f;
+				GetComponent<MenuCamera>().IphoneXFix = 1f;
 			}
 			// thisDown is an int, so this shift moves only in whole world units.
-			if (this.thisDown != 0)
+			if (thisDown != 0)
 			{
-				base.transform.position += new Vector3(0f, (float)this.thisDown, 0f);
+				transform.position += new Vector3(0f, thisDown, 0f);
 			}
 		}
 	}
