@@ -17,7 +17,7 @@ public class RecordingScript : MonoBehaviour
 	public float PlayerPosY;
 
 	void Start () {
-		float ratio = (float)Screen.height / (float)Screen.width;
+		float ratio = (float)Screen.height / Screen.width;
 		thumbnailHeight = Mathf.RoundToInt (thumbnailWidth * ratio);
 		myThumbnailTexture = new Texture2D(thumbnailHeight, thumbnailWidth, TextureFormat.RGBA32, false);
 		myThumbnailTexture.wrapMode = TextureWrapMode.Clamp;
