@@ -53,7 +53,7 @@ public class DetectLowEnd : MonoBehaviour
 			m_frameCounter++;
 			return;
 		}
-		m_lastFramerate = (float)m_frameCounter / m_timeCounter;
+		m_lastFramerate = m_frameCounter / m_timeCounter;
 		m_frameCounter = 0;
 		m_timeCounter = 0f;
 		numbCheck++;
