@@ -71,14 +71,14 @@ public class BlockScript : MonoBehaviour {
         StartCoroutine(Disapear());//disable block if too far from player
         for (int a = 0; a < transform.childCount; a++) {
             if (transform.GetChild(a).tag == "Hole") {
-                GameObject tempback = Instantiate(background, transform.position, Quaternion.identity) as GameObject;
+                GameObject tempback = Instantiate(background, transform.position, Quaternion.identity);
                 tempback.GetComponent<RandomBackground>().rdm = rdm;
                 // Checks the new object's root before reparenting, so it only flips if the
                 // instance itself is mirrored.
                 if (tempback.transform.root.lossyScale.x == -1) {
                     tempback.transform.localScale = new Vector3(-1, 1, 1);
                 }
-                GameObject tempback2 = Instantiate(background, transform.position, Quaternion.identity) as GameObject;
+                GameObject tempback2 = Instantiate(background, transform.position, Quaternion.identity);
                 tempback2.GetComponent<RandomBackground>().rdm = rdm;
                 if (tempback.transform.root.lossyScale.x == -1)
                 {
