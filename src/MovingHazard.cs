@@ -12,20 +12,20 @@ public class MovingHazard : MonoBehaviour {
     GameObject Hazard;
     public List<GameObject> points;
 
-    int h;
+    int targetIndex;
     bool done;
     Rigidbody2D rb2d;
 	// Use this for initialization
 	void Start ()
     {
 
-        h = 1;
+        targetIndex = 1;
         // Spawns the hazard at the first point; its child at index 1 is the moving part and must
         // have a Rigidbody2D.
-        GameObject EnemyObj = Instantiate(hazard, points[0].transform.position, Quaternion.identity) as GameObject;
-        EnemyObj.transform.localScale = transform.localScale;
-        EnemyObj.transform.localScale *= 0.9f;
-        Hazard = EnemyObj.transform.GetChild(1).gameObject;
+        GameObject hazardObj = Instantiate(hazard, points[0].transform.position, Quaternion.identity);
+        hazardObj.transform.localScale = transform.localScale;
+        hazardObj.transform.localScale *= 0.9f;
+        Hazard = hazardObj.transform.GetChild(1).gameObject;
         rb2d = Hazard.GetComponent<Rigidbody2D>();
         for (int i = 0; i < points.Count; i++)
         {
@@ -40,14 +40,14 @@ public class MovingHazard : MonoBehaviour {
 
         if (translate)
         {
-            if (Hazard.transform.position != points[h].transform.position)
+            if (Hazard.transform.position != points[targetIndex].transform.position)
             {
                 // Step is speed/100 plus deltaTime per physics tick, so it still moves when speed
                 // is 0.
-                Hazard.transform.position = Vector3.MoveTowards(Hazard.transform.position, points[h].transform.position,(speed /100) + Time.deltaTime);
+                Hazard.transform.position = Vector3.MoveTowards(Hazard.transform.position, points[targetIndex].transform.position,(speed /100) + Time.deltaTime);
             }
 
-            else if (Hazard.transform.position == points[h].transform.position && done == false && !done)
+            else if (Hazard.transform.position == points[targetIndex].transform.position && done == false && !done)
             {
                 // The done flag stops a second wait from starting while the hazard rests at the
                 // point.
@@ -69,10 +69,10 @@ public class MovingHazard : MonoBehaviour {
     {
         done = true;
         yield return new WaitForSeconds(wait);
-        h += 1;
+        targetIndex += 1;
         // Wraps to the first point, looping the path.
-        if (h >= points.Count)
-            h = 0;
+        if (targetIndex >= points.Count)
+            targetIndex = 0;
         done = false;
     }
 
