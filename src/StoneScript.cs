@@ -9,7 +9,7 @@ using UnityEngine;
 public class StoneScript : MonoBehaviour {
 
     public List<Transform> points;
-    int p;
+    int targetIndex;
     public GameObject stone;
     public GameObject Stone;
     public Rigidbody2D rb2d;
@@ -19,7 +19,7 @@ public class StoneScript : MonoBehaviour {
     public bool moving;
     CamFollow cam;
     bool shake;
-    PlayStoneSounds PSS;
+    PlayStoneSounds stoneSounds;
 
     // Use this for initialization
     void Start () {
@@ -30,11 +30,11 @@ public class StoneScript : MonoBehaviour {
         go.transform.localScale = transform.localScale;
 
         Stone = go.transform.GetChild(1).gameObject;
-        PSS = Stone.GetComponent<PlayStoneSounds>();
+        stoneSounds = Stone.GetComponent<PlayStoneSounds>();
         rb2d = Stone.GetComponent<Rigidbody2D>();
         target = points[1];
 
-        p = 1;
+        targetIndex = 1;
         moving = false;
 
         // A negative product of the X and Y scales means the stone is mirrored once, so the two
@@ -84,16 +84,16 @@ public class StoneScript : MonoBehaviour {
         }
     }
 
-    void Squash(GameObject obj)
+    void Squash(GameObject victim)
     {
-        PSS.PlaySound(PSS.audi01, PSS.Squish, 1f, 0.23f);
+        stoneSounds.PlaySound(stoneSounds.audi01, stoneSounds.Squish, 1f, 0.23f);
 
-        if (obj.tag == "Player")
-            obj.GetComponent<PlayerScript>().Squish();
-        else if (obj.tag == "Enemy")
-            obj.GetComponent<EnemyScript>().Squish();
-        else if (obj.tag == "Props")
-            obj.GetComponent<Cactus>().Squish();
+        if (victim.tag == "Player")
+            victim.GetComponent<PlayerScript>().Squish();
+        else if (victim.tag == "Enemy")
+            victim.GetComponent<EnemyScript>().Squish();
+        else if (victim.tag == "Props")
+            victim.GetComponent<Cactus>().Squish();
         
     }
 
@@ -103,7 +103,7 @@ public class StoneScript : MonoBehaviour {
         // step while the wall is hit.
         if (!shake)
         {
-            PSS.PlaySound(PSS.audi01, PSS.hitWall, 1f, 0.2f);
+            stoneSounds.PlaySound(stoneSounds.audi01, stoneSounds.hitWall, 1f, 0.2f);
 
             shake = true;
             cam.StartScreenShake(0.07f, 0.1f);
@@ -140,14 +140,14 @@ public class StoneScript : MonoBehaviour {
         {
             Stone.transform.position = there.transform.position;
 
-            p++;
+            targetIndex++;
 
-            if (p > points.Count - 1)
+            if (targetIndex > points.Count - 1)
             {
-                p = 0;
+                targetIndex = 0;
             }
 
-            target = points[p];
+            target = points[targetIndex];
             // Arriving reverses direction, so the probes swap to the new leading side.
             Stone.transform.GetChild(0).localPosition = -Stone.transform.GetChild(0).localPosition;
             Stone.transform.GetChild(1).localPosition = -Stone.transform.GetChild(1).localPosition;
@@ -161,7 +161,7 @@ public class StoneScript : MonoBehaviour {
         // Ignored while a move is in progress, so a stone cannot be sent twice.
         if (!moving)
         {
-            PSS.PlaySound(PSS.audi01, PSS.Move, 1f, 0.2f);
+            stoneSounds.PlaySound(stoneSounds.audi01, stoneSounds.Move, 1f, 0.2f);
 
             speed = speedStart;
             StartCoroutine(GoThere(target));
