@@ -10,13 +10,13 @@ public class BlockFace : MonoBehaviour {
 	public List<bool> FaceNight;
 	GenerationInfinite gen;
 	// Use this for initialization
-	void SetFace (List<bool> boolist){
+	void SetFace (List<bool> themeFaces){
 		// Index a of each theme list maps to Faces[a]; a shorter list leaves the remaining faces
 		// untouched.
-		for (int a = 0; a < boolist.Count; a++) {
-			if (boolist [a]) {
+		for (int a = 0; a < themeFaces.Count; a++) {
+			if (themeFaces [a]) {
 				Faces [a].SetActive (true);
-			} else if (!boolist [a]) {
+			} else if (!themeFaces [a]) {
 				Faces [a].SetActive (false);
 			}
 		}
