@@ -25,7 +25,7 @@ public class MoveText : MonoBehaviour
 
     public GameObject dailyRewardButton;
     public GameObject dailyrewardObj;
-    GameObject EventSyst;
+    GameObject eventSystem;
 	void Start ()
     {
         cam = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>();
@@ -41,7 +41,7 @@ public class MoveText : MonoBehaviour
         }
 
         if (banner)
-            EventSyst = GameObject.FindGameObjectWithTag("EventSystem");
+            eventSystem = GameObject.FindGameObjectWithTag("EventSystem");
     }
 
     IEnumerator Disable()
@@ -71,7 +71,7 @@ public class MoveText : MonoBehaviour
                 // Blocked only while both the gradient and chest are shown.
                 if (!grad.activeSelf || !chest.activeSelf)
                 {
-                    if (playerScript.started && EventSyst.activeSelf)
+                    if (playerScript.started && eventSystem.activeSelf)
                     {
 
                         banner = false;
