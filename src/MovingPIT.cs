@@ -3,7 +3,7 @@ using System.Collections;
 
 public class MovingPIT : MonoBehaviour {
     GameObject player, cam;
-    PlayerScript playScript;
+    PlayerScript playerScript;
     public float speed;
     public float maxpos;
 
@@ -12,7 +12,7 @@ public class MovingPIT : MonoBehaviour {
 	void Start ()
     {
         player = GameObject.FindGameObjectWithTag("Player");
-        playScript = player.GetComponent<PlayerScript>();
+        playerScript = player.GetComponent<PlayerScript>();
         cam = GameObject.FindGameObjectWithTag("MainCamera");
         StartCoroutine(Wait());
     }
@@ -41,7 +41,7 @@ public class MovingPIT : MonoBehaviour {
 
         // Rises 0.002 * speed per physics tick, only while below the camera by 1.5, after the
         // one-second delay, and while the player is alive and not squished.
-        if (transform.position.y < cam.transform.position.y - 1.5f && wait && playScript.health > 0 && !playScript.squish)
+        if (transform.position.y < cam.transform.position.y - 1.5f && wait && playerScript.health > 0 && !playerScript.squish)
         transform.position = new Vector3(transform.position.x, transform.position.y + (0.002f * speed), transform.position.z);
 
         // Never falls more than maxpos behind the player; jumps up to that gap instead.
