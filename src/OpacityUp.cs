@@ -4,7 +4,7 @@ using System.Collections;
 public class OpacityUp : MonoBehaviour {
     public bool UpdateOpa;
     public Color col;
-    SpriteRenderer sprt;
+    SpriteRenderer spriteRenderer;
     public float multy;
 	// Use this for initialization
 	void Start ()
@@ -15,9 +15,9 @@ public class OpacityUp : MonoBehaviour {
 	}
     void OnEnable()
     {
-        sprt = GetComponent<SpriteRenderer>();
+        spriteRenderer = GetComponent<SpriteRenderer>();
         // Starts fully transparent each time it is enabled, then fades toward col.
-        sprt.color =  new Color(0, 0, 0, 0);
+        spriteRenderer.color =  new Color(0, 0, 0, 0);
         StartCoroutine("Opacity");
     }
 
@@ -26,19 +26,19 @@ public class OpacityUp : MonoBehaviour {
     {
         if (UpdateOpa)
         {
-            if (sprt.color.a < col.a)
+            if (spriteRenderer.color.a < col.a)
             {
                 // Eases 10% * multy of the remaining alpha per frame; being a lerp it never quite
                 // reaches col.a.
-                sprt.color = new Color(col.r, col.g, col.b, Mathf.Lerp(sprt.color.a, col.a, 0.1f * multy));
+                spriteRenderer.color = new Color(col.r, col.g, col.b, Mathf.Lerp(spriteRenderer.color.a, col.a, 0.1f * multy));
             }
         }
     }
     IEnumerator Opacity()
     {
-        if (sprt.color.a < col.a)
+        if (spriteRenderer.color.a < col.a)
         {
-            sprt.color = new Color(col.r, col.g, col.b, Mathf.Lerp(sprt.color.a, col.a, 0.1f * multy));
+            spriteRenderer.color = new Color(col.r, col.g, col.b, Mathf.Lerp(spriteRenderer.color.a, col.a, 0.1f * multy));
         }
         yield return new WaitForFixedUpdate();
         // Restarts itself each physics tick until Opa stops it.
@@ -53,17 +53,17 @@ public class OpacityUp : MonoBehaviour {
 
     IEnumerator OpaDown()
     {
-        SpriteRenderer sprt = GetComponent<SpriteRenderer>();
+        SpriteRenderer spriteRenderer = GetComponent<SpriteRenderer>();
         // Fades 0.05 * multy per physics tick, e.g. 20 ticks from 1 to 0 at multy 1, then clamps
         // to 0.
-        while (sprt.color.a > 0)
+        while (spriteRenderer.color.a > 0)
         {
-            sprt.color = new Color(col.r, col.g, col.b, sprt.color.a - (0.05f * multy));
+            spriteRenderer.color = new Color(col.r, col.g, col.b, spriteRenderer.color.a - (0.05f * multy));
             yield return new WaitForFixedUpdate();
         }
-        if (sprt.color.a <= 0)
+        if (spriteRenderer.color.a <= 0)
         {
-            sprt.color = new Color(sprt.color.r, sprt.color.g, sprt.color.b, 0);
+            spriteRenderer.color = new Color(spriteRenderer.color.r, spriteRenderer.color.g, spriteRenderer.color.b, 0);
         }
 
     }
