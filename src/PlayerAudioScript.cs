@@ -64,27 +64,27 @@ public class PlayerAudioScript : MonoBehaviour
 		int CharacterChosen = PlayerPrefs.GetInt("CharaCount");
 		// The saved character index picks this character's sound set; it must be within the
 		// CharacterSounds range.
-		PlayerSounds ps = GameObject.FindGameObjectWithTag("UpgradeSheet").GetComponent<UpgradeScript>().CharacterSounds[CharacterChosen];
+		PlayerSounds charaSounds = GameObject.FindGameObjectWithTag("UpgradeSheet").GetComponent<UpgradeScript>().CharacterSounds[CharacterChosen];
 
-		LaunchLow = ps.LaunchLow;
-		LaunchMedium = ps.LaunchMedium;
-		LaunchHigh = ps.LaunchHigh;
-		GetHit = ps.GetHit;
-		Fall = ps.Fall;
-		Death = ps.Death;
-		Bounce = ps.Bounce;
-		PrepLaunch = ps.PrepLaunch;
+		LaunchLow = charaSounds.LaunchLow;
+		LaunchMedium = charaSounds.LaunchMedium;
+		LaunchHigh = charaSounds.LaunchHigh;
+		GetHit = charaSounds.GetHit;
+		Fall = charaSounds.Fall;
+		Death = charaSounds.Death;
+		Bounce = charaSounds.Bounce;
+		PrepLaunch = charaSounds.PrepLaunch;
         // A pitch of 0 is treated as unset, and the default of 1 is kept.
-        if (ps.pitch !=0)
+        if (charaSounds.pitch !=0)
         {
-			pitchChara = ps.pitch;
+			pitchChara = charaSounds.pitch;
 		}
 
 
 		int weaponChosen = PlayerPrefs.GetInt("SwordCount");
-		PlayerSounds wps = GameObject.FindGameObjectWithTag("UpgradeSheet").GetComponent<UpgradeScript>().SwordSounds[weaponChosen];
-		Attack = wps.Weapon;
-		AttackParticle = wps.WeaponParticle;
+		PlayerSounds weaponSounds = GameObject.FindGameObjectWithTag("UpgradeSheet").GetComponent<UpgradeScript>().SwordSounds[weaponChosen];
+		Attack = weaponSounds.Weapon;
+		AttackParticle = weaponSounds.WeaponParticle;
 	
 	}
 
