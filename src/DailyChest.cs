@@ -431,10 +431,10 @@ public class DailyChest : MonoBehaviour {
 
     void SendAdPresentedEvent()
     {
-        string reward = AdvertScript.GetPlacementName(3);
+        string reward = AdvertScript.GetPlacementName(AdvertScript.AD_REWARD_SKIP_TIMER);
         if (Timer.activeSelf == false && data.dailyChestFillup != 0 && skipTag.activeSelf == true && waiting == false)
         {
-            reward = AdvertScript.GetPlacementName(4);
+            reward = AdvertScript.GetPlacementName(AdvertScript.AD_REWARD_SKIP_QUEST);
         }
         
         Analytics.CustomEvent("Ad_offered", new Dictionary<string, object>
@@ -979,13 +979,13 @@ public class DailyChest : MonoBehaviour {
                 {
                     if (hit.collider.tag == "Banner")
                     {
-                        GameObject.FindGameObjectWithTag("AdvertScript").GetComponent<AdvertScript>().PlayRewardedVideo(4);
+                        GameObject.FindGameObjectWithTag("AdvertScript").GetComponent<AdvertScript>().PlayRewardedVideo(AdvertScript.AD_REWARD_SKIP_QUEST);
                     }
 
                 }
                 else if (hit && hit.transform.GetComponent<DailyChest>() != null && Timer.activeSelf == true && skipButton.activeSelf == true)
                 {
-                    GameObject.FindGameObjectWithTag("AdvertScript").GetComponent<AdvertScript>().PlayRewardedVideo(3);
+                    GameObject.FindGameObjectWithTag("AdvertScript").GetComponent<AdvertScript>().PlayRewardedVideo(AdvertScript.AD_REWARD_SKIP_TIMER);
                     skipTag.SetActive(false);
                 }
             

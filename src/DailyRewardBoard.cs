@@ -323,7 +323,7 @@ public class DailyRewardBoard : MonoBehaviour
                     // on a Button.
                     if (pressed && hit.transform.tag == "Button")
                     {
-                        advertScript.PlayRewardedVideo(0);
+                        advertScript.PlayRewardedVideo(AdvertScript.AD_REWARD_CHEST_REGULAR);
                     }
                 }
 

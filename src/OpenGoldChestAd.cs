@@ -44,7 +44,7 @@ public class OpenGoldChestAd : MonoBehaviour
 
     public void WatchAdGoldChest()
     {
-        adScript.PlayRewardedVideo(2);
+        adScript.PlayRewardedVideo(AdvertScript.AD_REWARD_CHEST_GOLD);
     }
 
     public void OpenChest()
