@@ -14,7 +14,7 @@ public class AdvertScript : MonoBehaviour
     public OverGame gameOverScript;
     public ShopScript shopScript;
     public DailyRewardBoard dailyScript;
-    AudioAmbiance audi;
+    AudioAmbiance audioAmbiance;
     public int rewardNumber;
     DataScript data;
     bool playingAd;
@@ -45,7 +45,7 @@ public class AdvertScript : MonoBehaviour
         string eventName = "Ad_watched";
         Dictionary<string, object> parameters = new Dictionary<string, object>();
         parameters.Add("Reward", GetPlacementName(rewardNumber));
-        UnityEngine.Analytics.Analytics.CustomEvent(eventName, parameters);
+        Analytics.CustomEvent(eventName, parameters);
 
         if (FB.IsInitialized)
         {
@@ -95,7 +95,7 @@ public class AdvertScript : MonoBehaviour
         }
     }
 
-    void RewardedVideoAdRewardedEvent(IronSourcePlacement ssp)
+    void RewardedVideoAdRewardedEvent(IronSourcePlacement placement)
     {
         // Watching a rewarded video restarts the interstitial count, so a rewarded ad defers the
         // next interstitial.

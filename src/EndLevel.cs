@@ -54,7 +54,7 @@ public class EndLevel : MonoBehaviour
     private int lvl;
 
 	public GameObject grad;
-	Vector3 targetPosition;
+	Vector3 chestTarget;
 	bool gothere;
 	bool moveSide;
 	bool rewardGot;
@@ -63,7 +63,7 @@ public class EndLevel : MonoBehaviour
 
 	bool chestReady;
 
-	AudioSource audi;
+	AudioSource audioSource;
 	public AudioClip collide;
 	public AudioClip tap;
 	public AudioClip Open;
@@ -78,7 +78,7 @@ public class EndLevel : MonoBehaviour
 
 	void Start()
 	{
-		audi = GetComponent<AudioSource>();
+		audioSource = GetComponent<AudioSource>();
 
 		data = GameObject.FindGameObjectWithTag("gameData").GetComponent<DataScript>();
 		// Read as an int and used as a multiplier, so a setting of 0 mutes every clip played
@@ -115,9 +115,9 @@ public class EndLevel : MonoBehaviour
 	{
 		// This multiplies the current volume and does not set it; with a setting of 1 it stays the
 		// same.
-		audi.volume = audi.volume * soundMultiplier;
-		audi.clip = sound;
-		audi.Play();
+		audioSource.volume = audioSource.volume * soundMultiplier;
+		audioSource.clip = sound;
+		audioSource.Play();
 	}
 
 	void GiveGold(int gold)
@@ -298,7 +298,7 @@ public class EndLevel : MonoBehaviour
 	}
 	IEnumerator FloorChest()
 	{
-		targetPosition = new Vector3(cam.transform.position.x, cam.transform.position.y + 1, cam.transform.position.z + 1);
+		chestTarget = new Vector3(cam.transform.position.x, cam.transform.position.y + 1, cam.transform.position.z + 1);
 		transform.GetChild(1).gameObject.SetActive(true);
 		grad.gameObject.SetActive(true);
 		gothere = true;
@@ -416,10 +416,10 @@ public class EndLevel : MonoBehaviour
 		}
 		// Eases the chest toward the spot in front of the camera at twice its scale, moving 10% of
 		// the remaining gap each frame.
-		if (transform.position != targetPosition && transform.localScale != new Vector3(2, 2, 1) && gothere)
+		if (transform.position != chestTarget && transform.localScale != new Vector3(2, 2, 1) && gothere)
 		{
 			transform.localScale = Vector3.Lerp(transform.localScale, new Vector3(2, 2, 1), 0.1f);
-			transform.position = Vector3.Lerp(transform.position, targetPosition, 0.1f);
+			transform.position = Vector3.Lerp(transform.position, chestTarget, 0.1f);
 		}
 	}
 
@@ -444,7 +444,7 @@ public class EndLevel : MonoBehaviour
 			PlaySound(tap);
 			float elapsed = 0.0f;
 
-			Vector3 originalPos = targetPosition;
+			Vector3 originalChestPos = chestTarget;
 
 			while (elapsed < duration)
 			{
@@ -459,12 +459,12 @@ public class EndLevel : MonoBehaviour
 				float y = UnityEngine.Random.value * 2.0f - 1.0f;
 				x *= magnitude * damper;
 				y *= magnitude * damper;
-				transform.position = new Vector3(originalPos.x + x, originalPos.y + y, originalPos.z);
+				transform.position = new Vector3(originalChestPos.x + x, originalChestPos.y + y, originalChestPos.z);
 
 				yield return null;
 			}
 			yield return new WaitForSeconds(0.3f);
-			transform.position = targetPosition;
+			transform.position = chestTarget;
 		}
 	}
 }

@@ -3,12 +3,12 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Expects an AudioSource on this object and on its first two children: audi01 for UI clicks,
-/// audi02 for scroll and reward sounds, audi03 for loops.
+/// Expects an AudioSource on this object and on its first two children: uiSource for UI clicks,
+/// scrollSource for scroll and reward sounds, loopSource for loops.
 /// </summary>
 public class MenuSounds : MonoBehaviour
 {
-    AudioSource audi01, audi02, audi03;
+    AudioSource uiSource, scrollSource, loopSource;
     public AudioClip Select, Select02, Board, Unlock, Cancel, Tap, Open, turn;
     public List<AudioClip> reward;
     public AudioClip scrollSide, scrollLoop, Halo, Fillup, PauseSound, UnPauseSound;
@@ -17,9 +17,9 @@ public class MenuSounds : MonoBehaviour
 
     void Start()
     {
-        audi01 = GetComponent<AudioSource>();
-        audi02 = transform.GetChild(0).GetComponent<AudioSource>();
-        audi03 = transform.GetChild(1).GetComponent<AudioSource>();
+        uiSource = GetComponent<AudioSource>();
+        scrollSource = transform.GetChild(0).GetComponent<AudioSource>();
+        loopSource = transform.GetChild(1).GetComponent<AudioSource>();
 
         // Stored as an integer, so volume is effectively on (1) or off (0); defaults to on.
         soundMultiplier = PlayerPrefs.GetInt("VolumeSound", 1);
@@ -27,56 +27,56 @@ public class MenuSounds : MonoBehaviour
 
     public void PlayPauseSound()
     {
-        PlaySound(audi01, PauseSound, 1, 0.3f);
+        PlaySound(uiSource, PauseSound, 1, 0.3f);
     }
     public void PlayUnPauseSound()
     {
-        PlaySound(audi01, UnPauseSound, 1, 0.3f);
+        PlaySound(uiSource, UnPauseSound, 1, 0.3f);
     }
     public void PlayScrollSideSound()
     {
-        PlaySound(audi02, scrollSide, 1, 0.2f);
+        PlaySound(scrollSource, scrollSide, 1, 0.2f);
     }
 
     public void PlayScrollSideLowSound()
     {
-        PlaySound(audi02, scrollSide, 0.7f, 0.1f);
+        PlaySound(scrollSource, scrollSide, 0.7f, 0.1f);
     }
 
     public void PlayScrollLoop()
     {
         // Only starts when idle so per-frame calls while dragging do not restart the loop.
-        if (!audi03.isPlaying)
+        if (!loopSource.isPlaying)
         {
-            audi03.volume = 0.1f * soundMultiplier;
-            audi03.clip = scrollLoop;
-            audi03.Play();
+            loopSource.volume = 0.1f * soundMultiplier;
+            loopSource.clip = scrollLoop;
+            loopSource.Play();
 
         }
     }
     /// <summary>
-    /// Unlike the other audi03 sounds this interrupts whatever is playing.
+    /// Unlike the other loopSource sounds this interrupts whatever is playing.
     /// </summary>
     public void PlayHalo()
     {
-            audi03.volume = 0.35f * soundMultiplier;
-            audi03.clip = Halo;
-            audi03.Play();
+            loopSource.volume = 0.35f * soundMultiplier;
+            loopSource.clip = Halo;
+            loopSource.Play();
     }
     public void PlayFillup()
     {
-        if (!audi03.isPlaying)
+        if (!loopSource.isPlaying)
         {
-            audi03.volume = 0.35f * soundMultiplier;
-            audi03.clip = Fillup;
-            audi03.Play();
+            loopSource.volume = 0.35f * soundMultiplier;
+            loopSource.clip = Fillup;
+            loopSource.Play();
 
         }
     }
 
     public void StopLoop()
     {
-        audi03.Stop();
+        loopSource.Stop();
     }
 
     public void PlayRewardSound(int charaweapongem)
@@ -89,37 +89,37 @@ public class MenuSounds : MonoBehaviour
     /// </summary>
     IEnumerator CoReward(int charaweapongem)
     {
-        PlaySound(audi02, turn, 1, 0.2f);
-        while (audi02.isPlaying)
+        PlaySound(scrollSource, turn, 1, 0.2f);
+        while (scrollSource.isPlaying)
             yield return null;
 
         // Reward clip for the given index, played on the same source once it falls silent.
-        PlaySound(audi02, reward[charaweapongem], 1, 0.25f);
+        PlaySound(scrollSource, reward[charaweapongem], 1, 0.25f);
     }
 
     public void PlayOpenSound()
     {
 
-        PlaySound(audi01, Open, 1, 0.3f);
+        PlaySound(uiSource, Open, 1, 0.3f);
     }
 
     public void PlayTapSound()
     {
-        PlaySound(audi01, Tap, 1, 0.3f);
+        PlaySound(uiSource, Tap, 1, 0.3f);
     }
 
     public void PlayButtonSound()
     {
-        PlaySound(audi01, Select, 1, 0.15f);
+        PlaySound(uiSource, Select, 1, 0.15f);
     }
 
     public void PlayButton02Sound()
     {
-        PlaySound(audi01, Select02, 0.7f, 0.2f);
+        PlaySound(uiSource, Select02, 0.7f, 0.2f);
     }
     public void PlayWrongButtonSound()
     {
-        PlaySound(audi01, Select, 0.5f, 0.2f);
+        PlaySound(uiSource, Select, 0.5f, 0.2f);
     }
 
     public void PlayBoardSound()
@@ -130,7 +130,7 @@ public class MenuSounds : MonoBehaviour
     IEnumerator CoPlayBoardSound()
     {
         yield return new WaitForSeconds(0.1f);
-        PlaySound(audi01, Board, 1, 0.2f);
+        PlaySound(uiSource, Board, 1, 0.2f);
     }
     public void PlayUnlockSound()
     {
@@ -140,7 +140,7 @@ public class MenuSounds : MonoBehaviour
     IEnumerator CoPlayUnlockSound()
     {
         yield return new WaitForSeconds(0.1f);
-        PlaySound(audi01, Unlock, 1, 0.25f);
+        PlaySound(uiSource, Unlock, 1, 0.25f);
     }
 
     public void PlayUnlockLowSound()
@@ -151,12 +151,12 @@ public class MenuSounds : MonoBehaviour
     IEnumerator CoPlayUnlockLowSound()
     {
         yield return new WaitForSeconds(0.1f);
-        PlaySound(audi01, Unlock, 0.7f, 0.25f);
+        PlaySound(uiSource, Unlock, 0.7f, 0.25f);
     }
 
     public void PlayCancelSound()
     {
-        PlaySound(audi01, Cancel, 1, 0.2f);
+        PlaySound(uiSource, Cancel, 1, 0.2f);
     }
 
     /// <summary>

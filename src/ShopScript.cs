@@ -60,7 +60,7 @@ public class ShopScript : MonoBehaviour
     Vector3 chestStartPos;
     Vector3 chestStartScale;
     int chestStartOrder;
-    Vector3 chestTargetPos;
+    Vector3 chestTarget;
     bool gothere;
     bool chestReady;
     bool rewardGot;
@@ -241,7 +241,7 @@ public class ShopScript : MonoBehaviour
         gradient.SetActive(true);
 
         // 1 unit above and 50 in front of the camera, as the other chests.
-        chestTargetPos = new Vector3(cam.transform.position.x, cam.transform.position.y + 1f, cam.transform.position.z + 50f);
+        chestTarget = new Vector3(cam.transform.position.x, cam.transform.position.y + 1f, cam.transform.position.z + 50f);
         numberRumble = 0;
         rewardGot = false;
         gothere = true;
@@ -253,7 +253,7 @@ public class ShopScript : MonoBehaviour
         if (gothere)
         {
             chest.transform.localScale = Vector3.Lerp(chest.transform.localScale, Chestscale, 0.1f);
-            chest.transform.position = Vector3.Lerp(chest.transform.position, chestTargetPos, 0.1f);
+            chest.transform.position = Vector3.Lerp(chest.transform.position, chestTarget, 0.1f);
         }
 
         if (Input.GetMouseButtonDown(0))
